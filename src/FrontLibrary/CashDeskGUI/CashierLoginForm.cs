@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
 using QuaneRen.MP2003.CashDesk.Globals;
-using QuaneRen.MP2003.CashDesk.Globals.CashProfile;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
+using static QuaneRen.MP2003.CashDesk.Globals.CashProfile;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
 using FrontConsole.DeviceControl;
 using QuaneRen.Devices;
 using QuaneRen.MP2003.Globals.CashDesk;

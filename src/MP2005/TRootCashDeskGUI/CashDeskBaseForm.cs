@@ -10,12 +10,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 
 	using QuaneRen.MP2003.CashDesk.CashDeskSys;
 	using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
-	using QuaneRen.MP2003.CashDesk.CashDeskSys.Document.ModeManager;
-	using QuaneRen.MP2003.CashDesk.CashDeskSys.Document.TempTables;
 	using QuaneRen.MP2003.CashDesk.Globals;
 	using QuaneRen.MP2003.CashDesk.Globals.Forms;
-	using QuaneRen.MP2003.Globals.CashDesk.PropertyNames;
-	using QuaneRen.UserExceptions;
 
 	using Userform = QuaneRen.MP2003.Globals.CashDesk.UserColors;
 

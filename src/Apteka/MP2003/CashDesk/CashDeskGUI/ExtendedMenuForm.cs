@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.MP2003.CashDesk.Globals;
-using Globals;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {

@@ -1,0 +1,64 @@
+using System.Windows.Forms;
+
+using QuaneRen.MP2003.CashDesk.CashDeskGUI;
+using Xunit;
+
+namespace CashDesk.Tests
+{
+	public class FoundationTests
+	{
+		private static string Text(MessageForm form)
+		{
+			return form.Controls[0].Text;
+		}
+
+		[Fact]
+		public void WrongPasswordIsRefusedAndRightOneLogsIn()
+		{
+			string refused = null;
+			Ui.Sta(() => Ui.Run(
+				Ui.On<CashierLoginForm>("0000\r"),
+				Ui.On<MessageForm>(f => { refused = Text(f); Ui.Type("\r"); }),
+				Ui.On<CashierLoginForm>(f => Assert.Null(Ui.Profile.Cashier)),
+				Ui.On<CashierLoginForm>("1111\r"),
+				Ui.On<MainForm>(f => { })));
+			Assert.Equal("Неверный пароль кассира", refused);
+			Assert.Equal("Иванова Анна", Ui.Profile.Cashier.Name);
+		}
+
+		[Fact]
+		public void FastKeysGoToTheTopScreenFirst()
+		{
+			bool menuClosed = false;
+			Ui.Sta(() => Ui.Run(
+				Ui.On<CashierLoginForm>("1111\r"),
+				Ui.On<MainForm>("{F10}"),
+				// the menu's own F10 closes it instead of the main form opening it again
+				Ui.On<ExtendedMenuForm>("{F10}"),
+				Ui.On<MainForm>(f => { menuClosed = f.ChildForm == null; Ui.Type("{F10}"); }),
+				// keypad digits are the menu's digit keys: 4 is the administration menu
+				Ui.On<ExtendedMenuForm>("{NumPad4}"),
+				Ui.On<RisePermissionsForm>("\u001b"),
+				Ui.On<ExtendedMenuForm>("\u001b")));
+			Assert.True(menuClosed);
+		}
+
+		[Fact]
+		public void MissingRightAsksForASupervisorCard()
+		{
+			string refused = null, shown = null;
+			Ui.Sta(() => Ui.Run(
+				Ui.On<CashierLoginForm>("1111\r"),
+				Ui.On<MainForm>("{F10}"),
+				Ui.On<ExtendedMenuForm>("4"),
+				// a card without the right is refused, the supervisor's card grants it
+				Ui.On<RisePermissionsForm>(";1111?"),
+				Ui.On<MessageForm>(f => { refused = Text(f); Ui.Type("\r"); }),
+				Ui.On<RisePermissionsForm>(";9999?"),
+				Ui.On<MessageForm>(f => { shown = Text(f); Ui.Type("\r"); }),
+				Ui.On<ExtendedMenuForm>("\u001b")));
+			Assert.Equal("Нет права на это действие", refused);
+			Assert.Equal("Меню администратора недоступно", shown);
+		}
+	}
+}
