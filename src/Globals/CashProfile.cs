@@ -149,6 +149,14 @@ namespace QuaneRen.MP2003.CashDesk.Globals
 				get { return Number("RightIndentForTouchScreen", 20); }
 			}
 
+			/// <summary>
+			/// Число чеков продажи, открытых одновременно
+			/// </summary>
+			public int SlotCount
+			{
+				get { return Number("SlotCount", 1); }
+			}
+
 			public int ExtButtonWidthForTouchScreen
 			{
 				get { return Number("ExtButtonWidthForTouchScreen", 20); }

@@ -1,4 +1,8 @@
+using System;
+using System.IO;
 using System.Media;
+
+using QuaneRen.Devices.Printers;
 
 using QuaneRen.MP2003.CashDesk.CashDeskGUI;
 using QuaneRen.MP2003.CashDesk.Globals;
@@ -22,6 +26,61 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			if (uniqueInstance == null)
 				uniqueInstance = new CashDeskDomainService();
 			return uniqueInstance;
+		}
+
+		private readonly ReceiptSlots slots = new ReceiptSlots();
+		private readonly Market market = new Market();
+		private ArticleCatalogue catalogue;
+		private TextFiscalPrinter printer;
+		private CashDrawer drawer;
+		private Journal journal;
+
+		/// <summary>
+		/// Чеки продажи
+		/// </summary>
+		public ReceiptSlots Slots
+		{
+			get { return slots; }
+		}
+
+		/// <summary>
+		/// Чеки возврата, аннулирования и аванса
+		/// </summary>
+		public Market Market
+		{
+			get { return market; }
+		}
+
+		/// <summary>
+		/// Справочник товаров
+		/// </summary>
+		public ArticleCatalogue Catalogue
+		{
+			get { return catalogue ?? (catalogue = new ArticleCatalogue(CurrentCashProfile.LoadData("Articles.xml"))); }
+		}
+
+		/// <summary>
+		/// Фискальный принтер (печатает в printer.txt рядом с программой)
+		/// </summary>
+		public TextFiscalPrinter Printer
+		{
+			get { return printer ?? (printer = new TextFiscalPrinter(AppDomain.CurrentDomain.BaseDirectory)); }
+		}
+
+		/// <summary>
+		/// Денежный ящик
+		/// </summary>
+		public CashDrawer Drawer
+		{
+			get { return drawer ?? (drawer = new CashDrawer(AppDomain.CurrentDomain.BaseDirectory)); }
+		}
+
+		/// <summary>
+		/// Журнал кассы (journal.xml рядом с программой)
+		/// </summary>
+		public Journal Journal
+		{
+			get { return journal ?? (journal = new Journal(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "journal.xml"))); }
 		}
 
 		public CashProfile CurrentCashProfile
