@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.Devices.BankTerminals;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {
@@ -162,10 +162,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
                 resources.ApplyResources(this, "$this");
                 this.Controls.Add(this.pnlParameters);
                 this.Name = "BankTerminalExtParamsForm";
-                this.FormDeactivated += new QuaneRen.MP2003.CashDesk.Globals.CashDeskBaseForm.FormDeactivatedEventHandler(this.BankTerminalExtParamsForm_FormDeactivated);
-                this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.CashDeskBaseForm.FastKeyPressedEventHandler(this.BankTerminalExtParamsForm_FastKeyPressed);
-                this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.ChildBaseForm.ChildShowedEventHandler(this.BankTerminalExtParamsForm_ChildShowed);
-                this.FormActivated += new QuaneRen.MP2003.CashDesk.Globals.CashDeskBaseForm.FormActivatedEventHandler(this.BankTerminalExtParamsForm_FormActivated);
+                this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormDeactivatedEventHandler(this.BankTerminalExtParamsForm_FormDeactivated);
+                this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.BankTerminalExtParamsForm_FastKeyPressed);
+                this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.BankTerminalExtParamsForm_ChildShowed);
+                this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormActivatedEventHandler(this.BankTerminalExtParamsForm_FormActivated);
                 this.Controls.SetChildIndex(this.pnlParameters, 0);
                 ((System.ComponentModel.ISupportInitialize)(this.formIcon)).EndInit();
                 this.captionPanel.ResumeLayout(false);

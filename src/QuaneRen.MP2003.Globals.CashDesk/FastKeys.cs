@@ -56,6 +56,7 @@ namespace QuaneRen.MP2003.Globals.CashDesk
 		ChoiceInputUp,
 		ChooseFullArticle,
 		CleanInputField,
+		ClientWithdraw,
 		ClientWithdrawDown,
 		ClientWithdrawNo,
 		ClientWithdrawUp,

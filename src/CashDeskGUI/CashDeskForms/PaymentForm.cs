@@ -10,12 +10,10 @@ using QuaneRen.MP2003;
 using QuaneRen.MP2003.Globals;
 using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.MP2003.Globals.CashDesk.MessageService;
-using QuaneRen.MP2003.Globals.MarketService;
 using QuaneRen.MP2003.Globals.MessageService;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.MP2003.CashDesk.CashDeskSys;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.Globals;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI

@@ -237,11 +237,12 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 
 		public bool IsBankTerminalUserFormLoaded
 		{
-			get { return false; }
+			get { return DeviceManager.GetUniqueInstance().BankTerminals.Length > 0; }
 		}
 
 		public void ShowBankTerminalUserForm()
 		{
+			ShowChosenBankTerminalUserForm();
 		}
 		#endregion
 

@@ -6,14 +6,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
     using Globals.Forms;
     using QuaneRen.MP2003.Globals.CashDesk;
     using QuaneRen.Globals.DataGridStyles;
-    using QuaneRen.MP2003.CashDeskRemoteService;
     using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
-    using QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
-    using QuaneRen.MP2003.CashDesk.CashDeskSys.Discounts;
-    using QuaneRen.MP2003.CashDesk.CashDeskSys.Exceptions;
-    using QuaneRen.MP2003.CashDesk.CashDeskSys.Payments;
-    using QuaneRen.MP2003.CashDesk.CashDeskSys.PaymentTypes;
-    using QuaneRen.MP2003.CashDesk.CashDeskSys.ReceiptBase;
+    using static QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
     using QuaneRen.MP2003.CashDesk.Globals;
 
 

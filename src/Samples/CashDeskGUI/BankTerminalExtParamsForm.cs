@@ -4,13 +4,12 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using QuaneRen.Globals;
 using QuaneRen.MP2003.CashDesk.CashDeskSys;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
 using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.Devices.BankTerminals;
-using QuaneRen.MP2003.CashDesk.CashDeskGUI.Properties;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {
@@ -140,10 +139,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			resources.ApplyResources(this, "$this");
 			this.Controls.Add(this._pnlParameters);
 			this.Name = "BankTerminalExtParamsForm";
-			this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskSys.CashDeskBaseForm.FormDeactivatedEventHandler(this.BankTerminalExtParamsForm_FormDeactivated);
-			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskSys.CashDeskBaseForm.FastKeyPressedEventHandler(this.BankTerminalExtParamsForm_FastKeyPressed);
-			this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskSys.ChildBaseForm.ChildShowedEventHandler(this.BankTerminalExtParamsForm_ChildShowed);
-			this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskSys.CashDeskBaseForm.FormActivatedEventHandler(this.BankTerminalExtParamsForm_FormActivated);
+			this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormDeactivatedEventHandler(this.BankTerminalExtParamsForm_FormDeactivated);
+			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.BankTerminalExtParamsForm_FastKeyPressed);
+			this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.BankTerminalExtParamsForm_ChildShowed);
+			this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormActivatedEventHandler(this.BankTerminalExtParamsForm_FormActivated);
 			this.Controls.SetChildIndex(this._pnlParameters, 0);
 			((System.ComponentModel.ISupportInitialize)(this.formIcon)).EndInit();
 			this.captionPanel.ResumeLayout(false);

@@ -9,8 +9,7 @@ using QuaneRen.MP2003.CashDesk.Globals.Forms;
 using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.MP2003.CashDesk.CashDeskSys;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
-using QuaneRen.MP2003.CashDesk.CashDeskGUI.Properties;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {
@@ -116,10 +115,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
             this.Controls.Add(this.offlineNumber);
             this.Controls.Add(this.terminalStatusLabel);
             this.Name = "BankTerminalPaymentForm";
-            this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskSys.ChildBaseForm.ChildShowedEventHandler(this.BankTerminalPayment_ChildShowed);
-            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskSys.CashDeskBaseForm.FastKeyPressedEventHandler(this.BankTerminalPayment_FastKeyPressed);
-            this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskSys.CashDeskBaseForm.FormActivatedEventHandler(this.BankTerminalPayment_FormActivated);
-            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskSys.CashDeskBaseForm.FormDeactivatedEventHandler(this.BankTerminalPayment_FormDeactivated);
+            this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.BankTerminalPayment_ChildShowed);
+            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.BankTerminalPayment_FastKeyPressed);
+            this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormActivatedEventHandler(this.BankTerminalPayment_FormActivated);
+            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormDeactivatedEventHandler(this.BankTerminalPayment_FormDeactivated);
             this.Controls.SetChildIndex(this.captionPanel, 0);
             this.Controls.SetChildIndex(this.infoPanel, 0);
             this.Controls.SetChildIndex(this.bottomPanel, 0);

@@ -604,10 +604,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
             this.Controls.Add(this.currencyPanel1);
             this.Controls.Add(this.cancelButton);
             this.Name = "EnterMultyCurrencyPaymentForm";
-            this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildShowedEventHandler(this.Form_ChildShowed);
-            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FastKeyPressedEventHandler(this.Form_FastKeyPressed);
-            this.FormActivated += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FormActivatedEventHandler(this.Form_FormActivated);
-            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FormDeactivatedEventHandler(this.Form_FormDeactivated);
+            this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.Form_ChildShowed);
+            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.Form_FastKeyPressed);
+            this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormActivatedEventHandler(this.Form_FormActivated);
+            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormDeactivatedEventHandler(this.Form_FormDeactivated);
             this.Controls.SetChildIndex(this.bottomBoxPanel, 0);
             this.Controls.SetChildIndex(this.captionPanel, 0);
             this.Controls.SetChildIndex(this.infoPanel, 0);

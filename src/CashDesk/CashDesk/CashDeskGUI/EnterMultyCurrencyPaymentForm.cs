@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using QuaneRen.Devices.Printers;
 using QuaneRen.MP2003.CashDesk.CashDeskSys;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.Receipt;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.Receipt;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
 using Money = QuaneRen.Globals.Units.Money;
@@ -689,7 +689,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
                 //Если сумма к оплате больше нуля и внесено денег больше нуля.
                 if (sumBase > decimal.Zero && enterSumCurrency > decimal.Zero)
                 {
-                    if (sumBase < enterSumCurrency && (!IsCash || _receiptType != ReceiptType.FiscalReceipt))
+                    if (sumBase < enterSumCurrency && (!IsCash || _receiptType != ReceiptType.Sell))
                     {
                         domainService.ShowDomainMessage(MessageType.Error,
                                                         CashDeskSysStrings.GetString(1210));
@@ -767,7 +767,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
                 deviceManager_KeyBoardMessage;
         }
 
-        private void Form_FastKeyPressed(object sender, Globals.Forms.CashDeskBaseForm.FastKeyPressedEventArgs e)
+        private void Form_FastKeyPressed(object sender, CashDeskBaseForm.FastKeyPressedEventArgs e)
         {
             CashProfile profile = CashProfile.GetUniqueInstance();
 

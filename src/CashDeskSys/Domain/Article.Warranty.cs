@@ -1,0 +1,13 @@
+namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
+{
+	public partial class Article
+	{
+		/// <summary>
+		/// Гарантия на товар, месяцев (0 - без гарантийного талона)
+		/// </summary>
+		public int WarrantyMonths
+		{
+			get { return Attribute("warranty") == "" ? 0 : int.Parse(Attribute("warranty")); }
+		}
+	}
+}

@@ -1,0 +1,361 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Windows.Forms;
+using System.Xml;
+
+using QuaneRen.Devices.BankTerminals;
+using QuaneRen.Devices.Printers;
+using QuaneRen.Globals.Units;
+using QuaneRen.MP2003.CashDesk.CashDeskGUI;
+using QuaneRen.MP2003.Globals.CashDesk;
+
+namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
+{
+	/// <summary>
+	/// Оплата и закрытие чека: печать на фискальном принтере, журнал, следующий чек
+	/// </summary>
+	public partial class CashDeskDomainService
+	{
+		private const int LineWidth = 40;
+
+		/// <summary>
+		/// Оплатить чек выбранным видом оплаты; оплаченный полностью чек печатается и закрывается
+		/// </summary>
+		/// <param name="sum">внесённая сумма в базовой валюте</param>
+		/// <param name="enteredSums">внесено по валютам (null - в базовой валюте)</param>
+		/// <param name="deliverySums">сдача по валютам (null - в базовой валюте)</param>
+		public void PaymentReceipt(Receipt receipt, Money sum, Dictionary<int, decimal> enteredSums, Dictionary<int, decimal> deliverySums)
+		{
+			receipt.NeedPayment = false;
+			if (!receipt.IsOpen)
+				return;
+			CashDeskPaymentType type = receipt.CurrentPaymentType;
+			if (type != CashDeskPaymentType.Cash && sum > receipt.RestSum)
+			{
+				ShowDomainMessage(MessageType.Error, CashDeskSysStrings.GetString(1034));
+				return;
+			}
+			if (type == CashDeskPaymentType.Bonus && sum > receipt.RestBonusPayment)
+			{
+				ShowDomainMessage(MessageType.Error, CashDeskSysStrings.GetString(1035));
+				return;
+			}
+			if (sum > new Money(0))
+			{
+				Payment payment = new Payment(type, sum);
+				payment.CurrencySums = enteredSums;
+				payment.DeliverySums = deliverySums;
+				if (type == CashDeskPaymentType.Credit && !EnterSalesExtParameters(payment))
+					return;
+				if (type == CashDeskPaymentType.CreditCard)
+				{
+					StartBankTerminalPayment(receipt, payment);
+					return;
+				}
+				receipt.AddPayment(payment);
+			}
+			CloseReceiptIfPaid(receipt);
+			receipt.OnStatusChanged();
+		}
+
+		/// <summary>
+		/// Сведения о покупателе для оплаты в кредит
+		/// </summary>
+		private bool EnterSalesExtParameters(Payment payment)
+		{
+			SalesExtInfoParameter[] parameters = new SalesExtInfoParameter[]
+			{
+				new SalesExtInfoParameter(SalesExtKeys.ClientName, "Покупатель (ФИО)", SalesExtParameterDataType.Text, null),
+				new SalesExtInfoParameter(SalesExtKeys.DocumentType, "Документ", SalesExtParameterDataType.List,
+					new string[] { "Паспорт РФ", "Водительское удостоверение", "Заграничный паспорт" }),
+				new SalesExtInfoParameter(SalesExtKeys.DocumentNumber, "Серия и номер документа", SalesExtParameterDataType.Text, null),
+			};
+			ReceiptSalesExtParamsForm form = new ReceiptSalesExtParamsForm();
+			form.Title = "Оплата в кредит";
+			form.SalesExtParameters = parameters;
+			form.ChildShow(TopFormInfo);
+			if (!form.IsOk)
+				return false;
+			payment.SalesExtParameters = parameters;
+			return true;
+		}
+
+		/// <summary>
+		/// Напечатать и закрыть полностью оплаченный чек
+		/// </summary>
+		private void CloseReceiptIfPaid(Receipt receipt)
+		{
+			if (receipt.RestSum > new Money(0) || !receipt.IsOpen)
+				return;
+			int number;
+			receipt.IsPrinting = true;
+			try
+			{
+				number = Printer.Print(ReceiptTitle(receipt), ReceiptLines(receipt));
+			}
+			catch (Exception e)
+			{
+				receipt.PaymentQuestion = e.Message;
+				return;
+			}
+			finally
+			{
+				receipt.IsPrinting = false;
+			}
+			FinishReceipt(receipt, number);
+		}
+
+		/// <summary>
+		/// Ответ кассира на вопрос о ненапечатанном чеке
+		/// </summary>
+		public void ResetPaymentQuestion(Receipt receipt, PaymentQuestionAction action)
+		{
+			switch (action)
+			{
+				case PaymentQuestionAction.OkPayment:
+					FinishReceipt(receipt, Printer.DocumentNumber);
+					break;
+				case PaymentQuestionAction.RepeatPayment:
+					CloseReceiptIfPaid(receipt);
+					break;
+				default:
+					CancelPayments(receipt);
+					break;
+			}
+			receipt.OnStatusChanged();
+		}
+
+		/// <summary>
+		/// Чек напечатан: журнал, счётчики принтера, денежный ящик
+		/// </summary>
+		private void FinishReceipt(Receipt receipt, int number)
+		{
+			receipt.Close(number);
+			string kind = JournalKind(receipt);
+			Money cashChange = receipt.ChangeSum;
+			XmlElement document = Journal.NewDocument(kind);
+			document.SetAttribute("number", number.ToString());
+			document.SetAttribute("cashier", CurrentCashProfile.Cashier == null ? "0" : CurrentCashProfile.Cashier.CashierId.ToString());
+			document.SetAttribute("sum", receipt.ReceiptSum.DecimalAmount.ToString(CultureInfo.InvariantCulture));
+			document.SetAttribute("z", (Printer.ZReportNumber + 1).ToString());
+			if (receipt.ReceiptDiscount != null)
+				document.SetAttribute("card", receipt.ReceiptDiscount.Client.CardNumber);
+			foreach (Receipt.ReceiptItem item in receipt.ReceiptItems)
+			{
+				if (item.IsCancel)
+					continue;
+				XmlElement element = Journal.AddChild(document, "item");
+				element.SetAttribute("code", item.Article.ArticleCode);
+				element.SetAttribute("name", item.ArticleName);
+				element.SetAttribute("price", item.Price.DecimalAmount.ToString(CultureInfo.InvariantCulture));
+				element.SetAttribute("count", item.Count.Amount.ToString());
+				element.SetAttribute("type", item.Count.Type.ToString());
+				element.SetAttribute("sum", item.TotalCost.DecimalAmount.ToString(CultureInfo.InvariantCulture));
+			}
+			Printer.AddToCounter(kind, receipt.ReceiptSum.DecimalAmount);
+			bool cash = false;
+			Payment[] payments = receipt.Payments;
+			for (int i = payments.Length - 1; i >= 0; i--)
+			{
+				Money sum = payments[i].Sum;
+				if (payments[i].PaymentType == CashDeskPaymentType.Cash)
+				{
+					cash = true;
+					Money change = cashChange < sum ? cashChange : sum;
+					sum -= change;
+					cashChange -= change;
+				}
+				XmlElement element = Journal.AddChild(document, "payment");
+				element.SetAttribute("type", payments[i].PaymentType.ToString());
+				element.SetAttribute("sum", sum.DecimalAmount.ToString(CultureInfo.InvariantCulture));
+				if (payments[i].AuthCode != null)
+				{
+					element.SetAttribute("terminal", payments[i].BankTerminal.Id.ToString());
+					element.SetAttribute("auth", payments[i].AuthCode);
+				}
+				Printer.AddToCounter(kind + "." + payments[i].PaymentType, sum.DecimalAmount);
+			}
+			Journal.Add(document);
+			if (cash)
+				Drawer.Open();
+		}
+
+		private static string JournalKind(Receipt receipt)
+		{
+			switch (receipt.Type)
+			{
+				case Receipt.ReceiptType.Prepayment:
+					return "Avans";
+				default:
+					return receipt.Type.ToString();
+			}
+		}
+
+		private static string ReceiptTitle(Receipt receipt)
+		{
+			string title;
+			switch (receipt.Type)
+			{
+				case Receipt.ReceiptType.Refund:
+					title = "КАССОВЫЙ ЧЕК. ВОЗВРАТ ПРИХОДА";
+					break;
+				case Receipt.ReceiptType.Nulabel:
+					title = "ЧЕК АННУЛИРОВАНИЯ";
+					break;
+				case Receipt.ReceiptType.Prepayment:
+					title = "КАССОВЫЙ ЧЕК. АВАНС";
+					break;
+				default:
+					title = "КАССОВЫЙ ЧЕК. ПРИХОД";
+					break;
+			}
+			return receipt.IsPrintToQrLink ? title + " (ЭЛЕКТРОННЫЙ)" : title;
+		}
+
+		/// <summary>
+		/// Строки чека: позиции, итог, оплаты, сдача
+		/// </summary>
+		private List<string> ReceiptLines(Receipt receipt)
+		{
+			List<string> lines = new List<string>();
+			if (CurrentCashProfile.Cashier != null)
+				lines.Add("Кассир: " + CurrentCashProfile.Cashier.Name);
+			foreach (Receipt.ReceiptItem item in receipt.ReceiptItems)
+			{
+				if (item.IsCancel)
+					continue;
+				lines.Add(item.ArticleName);
+				lines.Add(Line("   " + item.Count + " x " + item.Price, "= " + item.TotalCost));
+			}
+			lines.Add(new string('-', LineWidth));
+			lines.Add(Line("ИТОГ", receipt.ReceiptSum.ToString()));
+			foreach (Payment payment in receipt.Payments)
+			{
+				lines.Add(Line(PaymentTypeName(payment.PaymentType), payment.Sum.ToString()));
+				if (payment.CurrencySums != null)
+					foreach (KeyValuePair<int, decimal> sum in payment.CurrencySums)
+						lines.Add(Line("   внесено " + CurrencyText(sum.Key), sum.Value.ToString(CultureInfo.CurrentCulture)));
+				if (payment.DeliverySums != null)
+					foreach (KeyValuePair<int, decimal> sum in payment.DeliverySums)
+						lines.Add(Line("   сдача " + CurrencyText(sum.Key), sum.Value.ToString(CultureInfo.CurrentCulture)));
+				if (payment.AuthCode != null)
+					lines.Add("   " + payment.BankTerminal.BankName + ", код авторизации " + payment.AuthCode);
+				if (payment.SalesExtParameters != null)
+					foreach (SalesExtInfoParameter parameter in payment.SalesExtParameters)
+						lines.Add("   " + parameter.Description + ": " + parameter.Value);
+			}
+			if (receipt.ChangeSum > new Money(0))
+				lines.Add(Line("СДАЧА", receipt.ChangeSum.ToString()));
+			if (receipt.ReceiptDiscount != null)
+				lines.Add(receipt.ReceiptDiscount.Name);
+			return lines;
+		}
+
+		private string CurrencyText(int currencyId)
+		{
+			PrinterCurrency currency = CurrentCashProfile.PrinterCurrency.Find(c => c.Id == currencyId);
+			return currency == null ? currencyId.ToString() : currency.Code + " (курс " + currency.Rate.ToString(CultureInfo.CurrentCulture) + ")";
+		}
+
+		/// <summary>
+		/// Название вида оплаты: из профиля (доп. виды оплаты) или по умолчанию
+		/// </summary>
+		public string PaymentTypeName(CashDeskPaymentType type)
+		{
+			switch (type)
+			{
+				case CashDeskPaymentType.Cash: return "Наличные";
+				case CashDeskPaymentType.CreditCard: return "Банковская карта";
+				case CashDeskPaymentType.Processing: return "Процессинг";
+				case CashDeskPaymentType.Credit: return "Кредит";
+				case CashDeskPaymentType.Bonus: return "Бонусы";
+				case CashDeskPaymentType.NoFiscalSum: return "Нефискальная оплата";
+			}
+			string name = CurrentCashProfile.Parameters.GetStringParameter(CashSPvg.CardName_Ext16PaymentType + (type - CashDeskPaymentType.Ext1));
+			return string.IsNullOrEmpty(name) ? type.ToString() : name;
+		}
+
+		private static string Line(string left, string right)
+		{
+			return left + new string(' ', Math.Max(1, LineWidth - left.Length - right.Length)) + right;
+		}
+
+		/// <summary>
+		/// Выход из окна оплаты: закрытый или отменённый чек продажи сменяется следующим
+		/// </summary>
+		public void PaymentExit()
+		{
+			Receipt receipt = Slots.CurrentReceipt;
+			if (receipt != null && (!receipt.IsOpen || receipt.WasCanceled))
+				Slots.CurrentReceipt = new Receipt(Receipt.ReceiptType.Sell);
+		}
+
+		/// <summary>
+		/// Гарантийный талон на товары чека с гарантией
+		/// </summary>
+		public void PrintReceiptWarrany(Receipt receipt, IntPtr ownerHandle)
+		{
+			List<string> lines = new List<string>();
+			if (receipt.Number > 0)
+				lines.Add("Чек N " + receipt.Number);
+			foreach (Receipt.ReceiptItem item in receipt.ReceiptItems)
+			{
+				if (item.IsCancel || item.Article.WarrantyMonths == 0)
+					continue;
+				lines.Add(item.ArticleName + ", " + item.Count + " " + item.UnitName);
+				lines.Add(string.Format("   гарантия {0} мес., до {1:dd.MM.yyyy}", item.Article.WarrantyMonths, DateTime.Today.AddMonths(item.Article.WarrantyMonths)));
+			}
+			PrintDocument(receipt, "ГАРАНТИЙНЫЙ ТАЛОН", lines);
+		}
+
+		/// <summary>
+		/// Напечатать нефискальный документ оплаты; ошибку принтера показывает окно оплаты
+		/// </summary>
+		private void PrintDocument(Receipt receipt, string title, IEnumerable<string> lines)
+		{
+			try
+			{
+				Printer.Print(title, lines);
+			}
+			catch (Exception e)
+			{
+				receipt.PrintErrorInfo = e.Message;
+				receipt.OnStatusChanged();
+			}
+		}
+
+		/// <summary>
+		/// Счета клиента дисконтной карты чека
+		/// </summary>
+		public void ShowClientAccountsInfo(Receipt receipt, Money enteredSum)
+		{
+			if (receipt.ReceiptDiscount == null)
+			{
+				ShowDomainMessage(MessageType.Error, CashDeskSysStrings.GetString(1036));
+				return;
+			}
+			AccountsInfoForm form = new AccountsInfoForm();
+			form.Client = receipt.ReceiptDiscount.Client;
+			form.AccountsInfo = receipt.ReceiptDiscount.Client.Accounts;
+			form.ChildShow(TopFormInfo);
+		}
+
+		/// <summary>
+		/// Напечатать счета клиента
+		/// </summary>
+		public void PrintAccountsInfo(AccountInfo[] accounts, Client client)
+		{
+			List<string> lines = new List<string>();
+			lines.Add("Клиент: " + client.ClientName + ", карта " + client.CardNumber);
+			Money sum = new Money(0);
+			foreach (AccountInfo account in accounts)
+			{
+				lines.Add(Line(account.AccountName, account.AccountSumma.ToString()));
+				sum += account.AccountSumma;
+			}
+			lines.Add(Line("ИТОГО", sum.ToString()));
+			Printer.Print("СЧЕТА КЛИЕНТА", lines);
+		}
+	}
+}

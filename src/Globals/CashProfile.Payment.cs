@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Xml;
+
+using QuaneRen.Devices.Printers;
+using QuaneRen.MP2003.Globals.CashDesk;
+
+namespace QuaneRen.MP2003.CashDesk.Globals
+{
+	/// <summary>
+	/// Валюты оплаты и параметры окна оплаты
+	/// </summary>
+	public partial class CashProfile
+	{
+		public partial class CashParameters
+		{
+			/// <summary>
+			/// Строковый параметр (не заданный - null)
+			/// </summary>
+			public string GetStringParameter(CashSPvg parameter)
+			{
+				return Value(parameter.ToString());
+			}
+
+			/// <summary>
+			/// Картинка из каталога data, имя файла которой задано параметром (не заданная - null)
+			/// </summary>
+			public Image GetImageParameter(CashBPvg parameter)
+			{
+				string file = Value(parameter.ToString());
+				return string.IsNullOrEmpty(file) ? null : Image.FromFile(Path.Combine(GetUniqueInstance().DataDirectory, file));
+			}
+
+			/// <summary>
+			/// Маска строки остатка бонусов в окне оплаты (не заданная - null)
+			/// </summary>
+			public string RestBonusPaymentFormMask
+			{
+				get { return Value("RestBonusPaymentFormMask"); }
+			}
+		}
+
+		private List<PrinterCurrency> printerCurrency;
+
+		/// <summary>
+		/// Валюты оплаты (data/Currencies.xml)
+		/// </summary>
+		public List<PrinterCurrency> PrinterCurrency
+		{
+			get
+			{
+				if (printerCurrency == null)
+				{
+					printerCurrency = new List<PrinterCurrency>();
+					foreach (XmlElement currency in LoadData("Currencies.xml").SelectNodes("currency"))
+					{
+						printerCurrency.Add(new PrinterCurrency
+						{
+							Id = int.Parse(currency.GetAttribute("id")),
+							Code = currency.GetAttribute("code"),
+							Name = currency.GetAttribute("name"),
+							Rate = decimal.Parse(currency.GetAttribute("rate"), CultureInfo.InvariantCulture),
+							MinBanknote = decimal.Parse(currency.GetAttribute("minBanknote"), CultureInfo.InvariantCulture),
+							DecimalPlace = int.Parse(currency.GetAttribute("decimalPlace")),
+						});
+					}
+				}
+				return printerCurrency;
+			}
+		}
+	}
+}
