@@ -11,13 +11,7 @@ using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
 using QuaneRen.MP2003.Globals;
 using QuaneRen.MP2003.CashDesk.CashDeskSys;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.EventConsts;
-using QuaneRen.MP2003.CashDesk.Globals.Log4NetLogger;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.Utility;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
-using QuaneRen.Globals.ColorSetting;
 using QuaneRen.Globals.DataGridStyles;
-using QuaneRen.MP2003.Globals.Exceptions;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {
@@ -440,8 +434,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.ordersDataGrid);
             this.Name = "ChooseArticleForm";
-            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.CashDeskBaseForm.FastKeyPressedEventHandler(this.MyOrdersForm_FastKeyPressed);
-            this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildShowedEventHandler(this.MyOrdersForm_ChildShowed);
+            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.MyOrdersForm_FastKeyPressed);
+            this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.MyOrdersForm_ChildShowed);
             this.Activated += new System.EventHandler(this.MyOrdersForm_Activated);
             this.Shown += new System.EventHandler(this.MyOrdersForm_Shown);
             this.Controls.SetChildIndex(this.ordersDataGrid, 0);

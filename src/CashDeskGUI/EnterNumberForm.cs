@@ -3,14 +3,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using QuaneRen.MP2003.CashDesk.CashDeskSys;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.Utility;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
 using QuaneRen.MP2003.Globals;
 using QuaneRen.MP2003.Globals.CashDesk;
-using QuaneRen.MP2003.Globals.Consts;
-using QuaneRen.MP2003.Globals.Exceptions;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {
@@ -132,10 +129,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
             this.Controls.Add(this.virtualKeyboard);
             this.Controls.Add(this.numberLabel);
             this.Name = "EnterNumberForm";
-            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.Globals.CashDeskBaseForm.FormDeactivatedEventHandler(this.QuantityKeyboardForm_FormDeactivated);
-            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.CashDeskBaseForm.FastKeyPressedEventHandler(this.QuantityKeyboardForm_FastKeyPressed);
-            this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildShowedEventHandler(this.QuantityKeyboardForm_ChildShowed);
-            this.FormActivated += new QuaneRen.MP2003.CashDesk.Globals.CashDeskBaseForm.FormActivatedEventHandler(this.QuantityKeyboardForm_FormActivated);
+            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormDeactivatedEventHandler(this.QuantityKeyboardForm_FormDeactivated);
+            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.QuantityKeyboardForm_FastKeyPressed);
+            this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.QuantityKeyboardForm_ChildShowed);
+            this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormActivatedEventHandler(this.QuantityKeyboardForm_FormActivated);
             this.Controls.SetChildIndex(this.numberLabel, 0);
             this.Controls.SetChildIndex(this.virtualKeyboard, 0);
             this.Controls.SetChildIndex(this.okButton, 0);

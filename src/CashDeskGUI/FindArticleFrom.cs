@@ -131,11 +131,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI {
             this.Controls.Add(this.artNameLabel);
             this.Controls.Add(this.articleGrid);
             this.Name = "FindArticleForm";
-            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FormDeactivatedEventHandler(this.FindArticleForm_FormDeactivated);
-            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FastKeyPressedEventHandler(this.FindArticleForm_FastKeyPressed);
-            this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildShowedEventHandler(this.FindArticleForm_ChildShowed);
-            this.FormActivated += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FormActivatedEventHandler(this.FindArticleForm_FormActivated);
-            this.ChildHided += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildHideEventHandler(this.FindArticleForm_ChildHided);
+            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormDeactivatedEventHandler(this.FindArticleForm_FormDeactivated);
+            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.FindArticleForm_FastKeyPressed);
+            this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.FindArticleForm_ChildShowed);
+            this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormActivatedEventHandler(this.FindArticleForm_FormActivated);
+            this.ChildHided += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildHideEventHandler(this.FindArticleForm_ChildHided);
             this.Controls.SetChildIndex(this.articleGrid, 0);
             this.Controls.SetChildIndex(this.artNameLabel, 0);
             this.Controls.SetChildIndex(this.label1, 0);

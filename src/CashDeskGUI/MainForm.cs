@@ -32,6 +32,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			topButtonPanel.Controls.Add(cashierLabel);
 			Controls.Add(entryPanel);
 			entryPanel.BringToFront();
+			AddEntry("Продажа", FastKeys.ShowReceiptBody, ShowReceiptBody);
 			AddEntry("Расширенное меню", FastKeys.ShowExtendedMenu, ShowExtendedMenu);
 			AddEntry("Выдача наличных по карте", FastKeys.ClientWithdraw, delegate { domainService.ClientWithdraw(); });
 			FastKeyPressed += MainForm_FastKeyPressed;
@@ -71,6 +72,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			if (extendedMenuForm == null)
 				extendedMenuForm = new ExtendedMenuForm();
 			extendedMenuForm.ChildShow(ChildInfo);
+		}
+
+		private void ShowReceiptBody(object sender, EventArgs e)
+		{
+			domainService.EnterReceiptBody();
 		}
 
 		private void MainForm_FastKeyPressed(object sender, FastKeyPressedEventArgs e)

@@ -178,7 +178,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys
 			switch (deviceType)
 			{
 				case DeviceType.KeyBoard:
-					return new Delegate[] { AutorizationMessage, KeyBoardMessage, SumEnterMessage, ArticleMessage };
+					return new Delegate[] { AutorizationMessage, KeyBoardMessage, SumEnterMessage, ScaleMessage, ArticleMessage };
 				case DeviceType.CardReader:
 					return new Delegate[] { DiscountMessage, AutorizationMessage, KeyBoardMessage };
 				default:

@@ -265,5 +265,6 @@ namespace QuaneRen.MP2003.Globals.CashDesk
 		orderListCancel,
 		orderListOK,
 		ShowExtendedMenu,
+		ShowReceiptBody,
 	}
 }

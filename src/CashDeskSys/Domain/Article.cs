@@ -13,7 +13,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// <summary>
 		/// Упаковка товара: своё количество единиц, цена и штрихкод
 		/// </summary>
-		public class Package
+		public partial class Package
 		{
 			private readonly XmlElement data;
 

@@ -6,7 +6,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 	/// <summary>
 	/// Справочник товаров и групп (data/Articles.xml)
 	/// </summary>
-	public class ArticleCatalogue
+	public partial class ArticleCatalogue
 	{
 		private readonly List<Article> articles = new List<Article>();
 		private readonly XmlElement data;

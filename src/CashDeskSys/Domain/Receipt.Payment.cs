@@ -24,11 +24,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		public bool IsPaymentMode { get; set; }
 
 		/// <summary>
-		/// Чек не закрыт (не напечатан)
+		/// Чек открыт позицией и не закрыт (не напечатан)
 		/// </summary>
 		public bool IsOpen
 		{
-			get { return !isClosed; }
+			get { return IsOpened && !isClosed; }
 		}
 
 		/// <summary>
@@ -46,6 +46,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		{
 			Number = number;
 			isClosed = true;
+			IsPaymentMode = false;
 		}
 
 		/// <summary>

@@ -26,7 +26,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			public int ArticleCode { get { return int.Parse(article.ArticleCode); } }
 			public string ArticleName { get { return article.ArticleName; } }
 			public string BarCode { get { return article.BarCode; } }
-			public string UnitName { get { return article.UnitName; } }
+			public string UnitName { get { return CurrentPackage.PackName; } }
 
 			/// <summary>
 			/// Цена за единицу

@@ -30,11 +30,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Чек текущего слота (null - в слоте нет чека)
+		/// Чек текущего слота (в пустом слоте заводится новый чек продажи; null - убрать чек из слота)
 		/// </summary>
 		public Receipt CurrentReceipt
 		{
-			get { return receipts[currentSlotNumber]; }
+			get { return receipts[currentSlotNumber] ?? (receipts[currentSlotNumber] = new Receipt(Receipt.ReceiptType.Sell)); }
 			set { receipts[currentSlotNumber] = value; }
 		}
 
@@ -54,7 +54,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Есть ли чек в каждом слоте
+		/// Есть ли открытый чек в каждом слоте
 		/// </summary>
 		public bool[] OpenReceiptsInfo
 		{
@@ -62,7 +62,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			{
 				bool[] info = new bool[receipts.Length];
 				for (int i = 0; i < receipts.Length; i++)
-					info[i] = receipts[i] != null;
+					info[i] = receipts[i] != null && receipts[i].IsOpen;
 				return info;
 			}
 		}

@@ -439,11 +439,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
             this.Controls.Add(this.label1);
             this.Controls.Add(this.artCodeLabel);
             this.Name = "ReceiptBodyForm";
-            this.ChildHided += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildHideEventHandler(this.ChekBody_ChildHided);
-            this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildShowedEventHandler(this.ChekBody_ChildShowed);
-            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FastKeyPressedEventHandler(this.ChekBody_FastKeyPressed);
-            this.FormActivated += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FormActivatedEventHandler(this.ReceiptBodyForm_FormActivated);
-            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FormDeactivatedEventHandler(this.ReceiptBodyForm_FormDeactivated);
+            this.ChildHided += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildHideEventHandler(this.ChekBody_ChildHided);
+            this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.ChekBody_ChildShowed);
+            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.ChekBody_FastKeyPressed);
+            this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormActivatedEventHandler(this.ReceiptBodyForm_FormActivated);
+            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormDeactivatedEventHandler(this.ReceiptBodyForm_FormDeactivated);
             this.Activated += new System.EventHandler(this.ReceiptBodyForm_Activated);
             this.Shown += new System.EventHandler(this.ReceiptBodyForm_Shown);
             this.Controls.SetChildIndex(this.artCodeLabel, 0);
@@ -717,9 +717,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
             {
                 if (!receiptItem.IsCancel)
                 {
-                    if (receiptItem.Count.Type == QuaneRen.Globals.Units.Quantity.QuantityTypes.Weight)
+                    if (receiptItem.Count.Type != QuaneRen.Globals.Units.Quantity.QuantityTypes.Weight)
                     {
-                        count += receiptItem.Count.Amount;
+                        count += (int)receiptItem.Count.Amount;
                     }
                     else
                     {

@@ -6,12 +6,8 @@ using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.Receipt;
-using QuaneRen.MP2003.CashDesk.DriverGlobals.COMClient;
-using QuaneRen.MP2003.CashDesk.DriverGlobals.COMClient.Features;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager.StateDevice;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
-using QuaneRen.MP2003.CashDesk.MP2005Globals;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.Receipt;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI {
     public partial class CancelReceiptForm : DialogBoxBaseForm {
@@ -354,11 +350,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI {
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.ReceiptBodyPanel);
             this.Name = "CancelReceiptForm";
-            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FormDeactivatedEventHandler(this.CancelReceiptForm_FormDeactivated);
-            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FastKeyPressedEventHandler(this.CancelReceiptForm_FastKeyPressed);
-            this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildShowedEventHandler(this.CancelReceiptForm_ChildShowed);
-            this.FormActivated += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FormActivatedEventHandler(this.CancelReceiptForm_FormActivated);
-            this.ChildHided += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildHideEventHandler(this.CancelReceiptForm_ChildHided);
+            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormDeactivatedEventHandler(this.CancelReceiptForm_FormDeactivated);
+            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.CancelReceiptForm_FastKeyPressed);
+            this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.CancelReceiptForm_ChildShowed);
+            this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormActivatedEventHandler(this.CancelReceiptForm_FormActivated);
+            this.ChildHided += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildHideEventHandler(this.CancelReceiptForm_ChildHided);
             this.Controls.SetChildIndex(this.ReceiptBodyPanel, 0);
             this.Controls.SetChildIndex(this.panel1, 0);
             this.Controls.SetChildIndex(this.panel2, 0);

@@ -8,10 +8,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 	using QuaneRen.Globals.DataGridStyles;
 	using QuaneRen.MP2003.Globals.CashDesk;
 	using QuaneRen.MP2003.CashDesk.Globals.Forms;
-	using QuaneRen.MP2003.CashDesk.Windows;
 	using QuaneRen.MP2003.CashDesk.Globals;
 	using QuaneRen.MP2003.CashDesk.CashDeskSys;
-	using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.Receipt;
+	using static QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.Receipt;
 	using domain = QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 
 	public class CancelReceiptItemForm : ChildBaseForm 
@@ -393,10 +392,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			this.Controls.Add(this.artCodeLabel);
 			this.Controls.Add(this.receiptBodyGrid);
 			this.Name = "CancelReceiptItemForm";
-			this.FormDeactivated += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FormDeactivatedEventHandler(this.CancelReceiptItemForm_FormDeactivated);
-			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FastKeyPressedEventHandler(this.CancelReceiptItemForm_FastKeyPressed);
-			this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildShowedEventHandler(this.CancelReceiptItemForm_ChildShowed);
-			this.FormActivated += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FormActivatedEventHandler(this.CancelReceiptItemForm_FormActivated);
+			this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormDeactivatedEventHandler(this.CancelReceiptItemForm_FormDeactivated);
+			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.CancelReceiptItemForm_FastKeyPressed);
+			this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.CancelReceiptItemForm_ChildShowed);
+			this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormActivatedEventHandler(this.CancelReceiptItemForm_FormActivated);
 			this.Controls.SetChildIndex(this.captionPanel, 0);
 			this.Controls.SetChildIndex(this.infoPanel, 0);
 			this.Controls.SetChildIndex(this.bottomPanel, 0);

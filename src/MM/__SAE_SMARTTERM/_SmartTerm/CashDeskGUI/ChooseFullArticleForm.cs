@@ -4,16 +4,11 @@ using System.Windows.Forms;
 
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 using QuaneRen.MP2003.CashDesk.Globals;
-using QuaneRen.MP2003.CashDesk.Globals.CashProfile;
+using static QuaneRen.MP2003.CashDesk.Globals.CashProfile;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
-using QuaneRen.MP2003.CashDesk.Globals.Utils;
 using QuaneRen.MP2003.Globals.CashDesk;
 
-using X = global::QuaneRen.MP2003.Resources.CashDesk.SmartTerminalResources;
 using QuaneRen.Globals.Units;
-using QuaneRen.MP2003.CashDesk.Globals.CashProfile.Exceptions;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.PaymentSys;
-using QuaneRen.MP2003.CashDesk.Pay;
 using QuaneRen.MP2003.Globals;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI

@@ -1,0 +1,17 @@
+// Stand-in for the QuaneRen device library: an outside system the sale screen can load a receipt from
+// (none is configured, so the sale screen hides its load button).
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace QuaneRen.Devices.ExtReceiptSystem
+{
+	public interface IExtReceiptSystem : IChoiceItem
+	{
+		Guid SystemGuid { get; }
+		Image Image { get; }
+		List<ExtReceiptSystemParameter> GetLoadParametrs();
+		void CheckParametrs(List<ExtReceiptSystemParameter> parameters);
+		ExtReceiptInfo LoadReceipt(List<ExtReceiptSystemParameter> parameters);
+	}
+}
