@@ -289,6 +289,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			Receipt receipt = Slots.CurrentReceipt;
 			if (receipt != null && (!receipt.IsOpen || receipt.WasCanceled))
 				Slots.CurrentReceipt = new Receipt(Receipt.ReceiptType.Sell);
+			RefreshReceiptBody();
 		}
 
 		/// <summary>
