@@ -178,11 +178,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys
 			switch (deviceType)
 			{
 				case DeviceType.KeyBoard:
-					return new Delegate[] { AutorizationMessage, KeyBoardMessage, SumEnterMessage, ArticleMessage };
+					return new Delegate[] { AutorizationMessage, KeyBoardMessage, SumEnterMessage, ArticleMessage, ClientInfoMessage };
 				case DeviceType.CardReader:
 					return new Delegate[] { DiscountMessage, AutorizationMessage, KeyBoardMessage };
 				default:
-					return new Delegate[] { ArticleMessage, AutorizationMessage, KeyBoardMessage };
+					return new Delegate[] { ArticleMessage, AutorizationMessage, KeyBoardMessage, ClientInfoMessage };
 			}
 		}
 	}
