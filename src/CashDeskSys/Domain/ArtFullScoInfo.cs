@@ -12,9 +12,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Название товара с названием упаковки
+		/// Название товара с названием упаковки (упаковка самого товара не называется)
 		/// </summary>
-		public string ArticleName { get { return ArtName + " " + Package.PackName; } }
+		public string ArticleName { get { return IsArticleItself ? ArtName : ArtName + ", " + Package.PackName; } }
 
 		/// <summary>
 		/// Картинка товара (в справочнике картинок нет)

@@ -26,5 +26,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		public Money Price { get { return package.Price; } }
 		protected Article.Package Package { get { return package; } }
+
+		/// <summary>
+		/// Упаковка - сам товар (основная единица)
+		/// </summary>
+		protected bool IsArticleItself { get { return package.PackId.ToString() == article.ArticleCode; } }
 	}
 }

@@ -68,8 +68,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		public Article ChooseArticle(Article[] articles)
 		{
 			ChooseArticleForm form = new ChooseArticleForm();
-			// список - после подготовки таблицы при показе формы: Mono не показывает строки таблицы, колонки которой пересоздали
-			form.ChildShowed += delegate { form.Articles = articles; };
+			form.Articles = articles;
 			form.ChildShow(TopFormInfo);
 			return form.Article;
 		}
