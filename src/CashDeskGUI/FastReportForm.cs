@@ -3,13 +3,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using QuaneRen.Globals;
-using QuaneRen.MP2003.DALGlobals;
 using QuaneRen.MP2003.Globals;
 using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.CashDeskDomainService;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.CashDeskDomainService;
 using QuaneRen.MP2003.CashDesk.Globals;
-using QuaneRen.MP2003.CashDesk.Globals.Const;
 using QuaneRen.MP2003.CashDesk.Globals.Exceptions;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
 
@@ -109,8 +107,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			base.Controls.Add(axTfrxPreviewX1);
 			this.Name = "FastReportForm";
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FastKeyPressedEventHandler(this.FastReportForm_FastKeyPressed);
-			this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildShowedEventHandler(this.FastReportForm_ChildShowed);
+			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.FastReportForm_FastKeyPressed);
+			this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.FastReportForm_ChildShowed);
 			this.Controls.SetChildIndex(axTfrxPreviewX1, 0);
 			((System.ComponentModel.ISupportInitialize)(this.formIcon)).EndInit();
 			this.captionPanel.ResumeLayout(false);

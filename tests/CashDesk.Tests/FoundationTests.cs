@@ -46,7 +46,7 @@ namespace CashDesk.Tests
 		[Fact]
 		public void MissingRightAsksForASupervisorCard()
 		{
-			string refused = null, shown = null;
+			string refused = null;
 			Ui.Sta(() => Ui.Run(
 				Ui.On<CashierLoginForm>("1111\r"),
 				Ui.On<MainForm>("{F10}"),
@@ -55,10 +55,9 @@ namespace CashDesk.Tests
 				Ui.On<RisePermissionsForm>(";1111?"),
 				Ui.On<MessageForm>(f => { refused = Text(f); Ui.Type("\r"); }),
 				Ui.On<RisePermissionsForm>(";9999?"),
-				Ui.On<MessageForm>(f => { shown = Text(f); Ui.Type("\r"); }),
+				Ui.On<AdministrationForm>("\u001b"),
 				Ui.On<ExtendedMenuForm>("\u001b")));
 			Assert.Equal("Нет права на это действие", refused);
-			Assert.Equal("Меню администратора недоступно", shown);
 		}
 	}
 }

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using QuaneRen.Globals;
-using QuaneRen.MP2005.Globals;
 
 using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.MP2003.CashDesk.Globals;
@@ -224,7 +223,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			}
 			if(e.Key == prof.CashFastKeys[FastKeys.buttonAdministrationExit].Key)
 			{
-				Exit();
+				RootForm.Close();
 				e.IsCommit = true;
 				return;
 			}
@@ -250,7 +249,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 
 		private void exitButton_Click(object sender, System.EventArgs e)
 		{
-			Exit();
+			RootForm.Close();
 		}
 
 		private void dataSyncButton_Click(object sender, System.EventArgs e)

@@ -217,7 +217,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		{
 			if (!CheckPermission(CashierPermissions.AdminMenu))
 				return;
-			ShowDomainMessage(MessageType.Information, "Меню администратора недоступно");
+			new AdministrationForm().ChildShow(TopFormInfo);
 		}
 
 		public void EnterCashierMenu()
@@ -227,12 +227,14 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 
 		public void EnterPrinterMenu()
 		{
-			ShowDomainMessage(MessageType.Information, "Меню принтера недоступно");
+			ExtReportParamForm form = new ExtReportParamForm();
+			form.ReportType = ReportType.SPI;
+			form.ChildShow(TopFormInfo);
 		}
 
 		public void EnterReportMenu()
 		{
-			ShowDomainMessage(MessageType.Information, "Меню отчётов недоступно");
+			new ReportForm().ChildShow(TopFormInfo);
 		}
 
 		public bool IsBankTerminalUserFormLoaded

@@ -1,6 +1,5 @@
 using QuaneRen.MP2003.CashDesk.CashDeskSys;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.Receipt;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.Registers;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.Receipt;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {
