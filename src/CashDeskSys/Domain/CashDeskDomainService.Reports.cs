@@ -69,8 +69,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			public int SessId { get; private set; }
 		}
 
-		private static readonly string[] counterKinds = { "Sell", "Refund", "Nulabel", "Avans", "CashIn", "CashOut" };
-		private static readonly string[] counterNames = { "Продажи", "Возвраты", "Аннулирования", "Авансы", "Внесения", "Выплаты" };
+		private static readonly string[] counterKinds = { "Sell", "Refund", "Nulabel", "Avans", "CashIn", "CashOut", "Withdraw" };
+		private static readonly string[] counterNames = { "Продажи", "Возвраты", "Аннулирования", "Авансы", "Внесения", "Выплаты", "Выдачи наличных" };
 
 		private ChooseExtReportForm extReportForm;
 		private ExtReport extReport;
