@@ -22,6 +22,7 @@ namespace AxFastReport
 			ReadOnly = true;
 			ScrollBars = ScrollBars.Both;
 			WordWrap = false;
+			TabStop = false;
 			Font = new Font(FontFamily.GenericMonospace, 11F);
 		}
 
