@@ -106,7 +106,7 @@ namespace QuaneRen.MP2003.CashDesk.Globals
 		/// <summary>
 		/// Параметры кассы
 		/// </summary>
-		public class CashParameters
+		public partial class CashParameters
 		{
 			private readonly Dictionary<string, string> values = new Dictionary<string, string>();
 
