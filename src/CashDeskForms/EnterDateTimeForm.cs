@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
 using QuaneRen.MP2003.CashDesk.CashDeskSys;
-using QuaneRen.MP2003.CashDesk.CashDeskRemoteService;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.MP2003.Globals.CashDesk;
 

@@ -33,6 +33,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			Controls.Add(entryPanel);
 			entryPanel.BringToFront();
 			AddEntry("Расширенное меню", FastKeys.ShowExtendedMenu, ShowExtendedMenu);
+			AddEntry("Курсы валют", FastKeys.ShowExchangeRates, delegate { domainService.EnterExchangeRates(); });
 			FastKeyPressed += MainForm_FastKeyPressed;
 			Shown += MainForm_Shown;
 		}

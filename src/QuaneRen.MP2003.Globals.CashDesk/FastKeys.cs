@@ -264,5 +264,6 @@ namespace QuaneRen.MP2003.Globals.CashDesk
 		orderListCancel,
 		orderListOK,
 		ShowExtendedMenu,
+		ShowExchangeRates,
 	}
 }

@@ -8,7 +8,6 @@ using QuaneRen.MP2003.CashDesk.CashDeskSys;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 using QuaneRen.Globals.Units;
 using QuaneRen.Globals.DataGridStyles;
-using QuaneRen.MP2003.Globals.CashDesk.GuiServices;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {

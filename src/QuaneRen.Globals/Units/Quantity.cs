@@ -35,6 +35,13 @@ namespace QuaneRen.Globals.Units
 		private readonly QuantityTypes type;
 		private readonly PartialTypes partialType;
 
+		/// <summary>
+		/// Количество в штуках
+		/// </summary>
+		public Quantity(long amount) : this(amount, QuantityTypes.Pieces, PartialTypes.Никакой)
+		{
+		}
+
 		public Quantity(long amount, QuantityTypes type, PartialTypes partialType)
 		{
 			this.amount = amount;

@@ -8,29 +8,14 @@ using System.Resources;
 
 using QuaneRen.Globals;
 using QuaneRen.Globals.DataGridStyles;
-using QuaneRen.Entities;
-using QuaneRen.Entities.DataSets;
 using QuaneRen.Devices;
 using QuaneRen.Devices.Printers;
-using QuaneRen.Devices.HardwareProfiles;
-using QuaneRen.Devices.HardwareProfiles.CynergycoHardwareProfiles;
-using QuaneRen.MP2003.Entities;
 using QuaneRen.MP2003.Globals;
 using QuaneRen.MP2003.Globals.CashDesk;
-using QuaneRen.MP2003.Globals.MP2005;
-using QuaneRen.MP2003.RemoteServices.CashDesk;
-using QuaneRen.MP2003.RemoteServices.CashDesk.Entities;
-using QuaneRen.MP2003.RemoteServices.MP2005;
-using QuaneRen.MP2003.RemoteServices.MP2005.Entities;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
 using QuaneRen.MP2003.CashDesk.CashDeskSys;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.Globals;
-using QuaneRen.MP2003.Globals.DataGridStyles;
-using AxAXContainer;
-using QuaneRen.Globals.XmlSchema;
-using QuaneRen.Globals.Utils;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {
