@@ -106,7 +106,7 @@ namespace QuaneRen.MP2003.CashDesk.Globals
 					printerCurrency = new List<PrinterCurrency>();
 					foreach (CurrencyInfo currency in Currencies)
 						if (currency.IsPrinterCurrency)
-							printerCurrency.Add(new PrinterCurrency { Id = currency.Id, Code = currency.Abbreviature,
+							printerCurrency.Add(new PrinterCurrency { Id = currency.Id, Code = currency.Abbreviature, Name = currency.Name,
 								Rate = currency.Rate, MinBanknote = currency.MinBanknote, DecimalPlace = currency.DecimalPlace });
 				}
 				return printerCurrency;

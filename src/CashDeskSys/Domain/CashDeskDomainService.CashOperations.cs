@@ -182,14 +182,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			int id = currency == "" ? CurrentCashProfile.CurrencyId : int.Parse(currency);
 			return id == currencyId ? decimal.Parse(element.GetAttribute("sum"), CultureInfo.InvariantCulture) : 0;
 		}
-
-		/// <summary>
-		/// Открыть денежный ящик
-		/// </summary>
-		public void OpenCashBox()
-		{
-			Drawer.Open();
-		}
 		#endregion
 
 		#region Exchange rates
@@ -245,20 +237,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		#endregion
 
 		#region Virtual keyboards
-		/// <summary>
-		/// Экранная клавиатура суммы (экранной клавиатуры нет: суммы набираются на клавиатуре кассы)
-		/// </summary>
-		public void VirtualMoneyKeyboard(Money value)
-		{
-		}
-
-		/// <summary>
-		/// Экранная клавиатура суммы в валюте (экранной клавиатуры нет: суммы набираются на клавиатуре кассы)
-		/// </summary>
-		public void VirtualDecimalKeyboard(decimal value, decimal minMoney, int decimalPlace)
-		{
-		}
-
 		/// <summary>
 		/// Экранная клавиатура числа (экранной клавиатуры нет: числа набираются на клавиатуре кассы)
 		/// </summary>

@@ -1,7 +1,7 @@
 namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 {
 	/// <summary>
-	/// Вид справочного текста (причины операций)
+	/// Класс справочного текста (причины операций)
 	/// </summary>
 	public enum TxtBinCls
 	{
