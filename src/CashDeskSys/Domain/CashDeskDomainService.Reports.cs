@@ -165,13 +165,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			IPrinterUserReports reports = new TextPrinterUserReportsForm();
 			reports.GetForm().ChildShow(TopFormInfo);
 		}
-
-		/// <summary>
-		/// Экранная цифровая клавиатура
-		/// </summary>
-		public void VirtualNumberKeyboard(int value)
-		{
-		}
 		#endregion
 
 		#region Reports

@@ -7,5 +7,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 	{
 		None,
 		RefundReason,
+		CashIOReason,
 	}
 }
