@@ -34,6 +34,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			entryPanel.BringToFront();
 			AddEntry("Продажа", FastKeys.ShowReceiptBody, ShowReceiptBody);
 			AddEntry("Расширенное меню", FastKeys.ShowExtendedMenu, ShowExtendedMenu);
+			AddEntry("Курсы валют", FastKeys.ShowExchangeRates, delegate { domainService.EnterExchangeRates(); });
 			AddEntry("Выдача наличных по карте", FastKeys.ClientWithdraw, delegate { domainService.ClientWithdraw(); });
 			FastKeyPressed += MainForm_FastKeyPressed;
 			Shown += MainForm_Shown;

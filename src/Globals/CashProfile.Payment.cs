@@ -41,34 +41,5 @@ namespace QuaneRen.MP2003.CashDesk.Globals
 				get { return Value("RestBonusPaymentFormMask"); }
 			}
 		}
-
-		private List<PrinterCurrency> printerCurrency;
-
-		/// <summary>
-		/// Валюты оплаты (data/Currencies.xml)
-		/// </summary>
-		public List<PrinterCurrency> PrinterCurrency
-		{
-			get
-			{
-				if (printerCurrency == null)
-				{
-					printerCurrency = new List<PrinterCurrency>();
-					foreach (XmlElement currency in LoadData("Currencies.xml").SelectNodes("currency"))
-					{
-						printerCurrency.Add(new PrinterCurrency
-						{
-							Id = int.Parse(currency.GetAttribute("id")),
-							Code = currency.GetAttribute("code"),
-							Name = currency.GetAttribute("name"),
-							Rate = decimal.Parse(currency.GetAttribute("rate"), CultureInfo.InvariantCulture),
-							MinBanknote = decimal.Parse(currency.GetAttribute("minBanknote"), CultureInfo.InvariantCulture),
-							DecimalPlace = int.Parse(currency.GetAttribute("decimalPlace")),
-						});
-					}
-				}
-				return printerCurrency;
-			}
-		}
 	}
 }

@@ -32,30 +32,5 @@ namespace QuaneRen.MP2003.CashDesk.Globals
 			}
 		}
 
-		/// <summary>
-		/// Подсистемы кассы: устройства по виду подсистемы
-		/// </summary>
-		public class SubsystemCollection
-		{
-			private readonly CashProfile profile;
-
-			public SubsystemCollection(CashProfile profile)
-			{
-				this.profile = profile;
-			}
-
-			/// <summary>
-			/// Устройства подсистемы (устройства ввода - клавиатура и подключённые как клавиатура)
-			/// </summary>
-			public List<Device> GetDevices(string subsystem)
-			{
-				return subsystem == QuaneRen.MP2003.Globals.CashDesk.Const.Subsystems.InputDevices ? profile.Devices : new List<Device>();
-			}
-		}
-
-		public SubsystemCollection Subsystems
-		{
-			get { return new SubsystemCollection(this); }
-		}
 	}
 }

@@ -266,5 +266,6 @@ namespace QuaneRen.MP2003.Globals.CashDesk
 		orderListOK,
 		ShowExtendedMenu,
 		ShowReceiptBody,
+		ShowExchangeRates,
 	}
 }

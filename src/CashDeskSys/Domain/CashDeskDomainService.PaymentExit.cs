@@ -65,13 +65,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Экран выдачи (внесения) наличных закрыт
-		/// </summary>
-		public void CashIOEnded()
-		{
-		}
-
-		/// <summary>
 		/// Экранная клавиатура для ввода суммы
 		/// </summary>
 		public void VirtualMoneyKeyboard(Money current)
