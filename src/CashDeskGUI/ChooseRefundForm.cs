@@ -91,8 +91,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
             resources.ApplyResources(this, "$this");
             this.Controls.Add(this.receiptGrid);
             this.Name = "ChooseRefundForm";
-            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.CashDeskBaseForm.FastKeyPressedEventHandler(this.ChooseRefundForm_FastKeyPressed);
-            this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.ChildBaseForm.ChildShowedEventHandler(this.ChooseRefundForm_ChildShowed);
+            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.ChooseRefundForm_FastKeyPressed);
+            this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.ChooseRefundForm_ChildShowed);
             this.Controls.SetChildIndex(this.receiptGrid, 0);
             ((System.ComponentModel.ISupportInitialize)(this.formIcon)).EndInit();
             this.captionPanel.ResumeLayout(false);
@@ -257,7 +257,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
         /// Обработчик вообытия FastKeyPressed
         /// </summary>
         private void ChooseRefundForm_FastKeyPressed(
-            object sender, QuaneRen.MP2003.CashDesk.Globals.CashDeskBaseForm.FastKeyPressedEventArgs e)
+            object sender, QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventArgs e)
         {
             CashProfile prf = CashProfile.GetUniqueInstance();
 

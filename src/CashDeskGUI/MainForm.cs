@@ -36,6 +36,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			AddEntry("Расширенное меню", FastKeys.ShowExtendedMenu, ShowExtendedMenu);
 			AddEntry("Курсы валют", FastKeys.ShowExchangeRates, delegate { domainService.EnterExchangeRates(); });
 			AddEntry("Выдача наличных по карте", FastKeys.ClientWithdraw, delegate { domainService.ClientWithdraw(); });
+			AddEntry("Возврат", FastKeys.FindRefundReceipt, delegate { domainService.FindRefundReceipt(); });
 			FastKeyPressed += MainForm_FastKeyPressed;
 			Shown += MainForm_Shown;
 		}

@@ -41,14 +41,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Завершить чек возврата
-		/// </summary>
-		public void ExitRefundReceipt()
-		{
-			Market.RefundReceipt = null;
-		}
-
-		/// <summary>
 		/// Завершить чек аннулирования
 		/// </summary>
 		public void ExitNulabelReceipt()

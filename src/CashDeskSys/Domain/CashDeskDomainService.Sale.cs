@@ -51,14 +51,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			if (receiptBodyForm != null && receiptBodyForm.Visible)
 				receiptBodyForm.RefreshFormData();
 		}
-
-		/// <summary>
-		/// Выйти из чека возврата (экран возврата - в своей задаче): чек возврата убирается
-		/// </summary>
-		public void ExitRefundReceiptBody()
-		{
-			market.RefundReceipt = null;
-		}
 		#endregion
 
 		#region Receipt items

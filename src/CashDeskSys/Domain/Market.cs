@@ -8,7 +8,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// <summary>
 		/// Чек возврата (null - возврата нет)
 		/// </summary>
-		public Receipt RefundReceipt { get; set; }
+		public RefundReceipt RefundReceipt { get; set; }
 
 		/// <summary>
 		/// Чек аннулирования (null - аннулирования нет)

@@ -4,17 +4,13 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using QuaneRen.Devices;
-using QuaneRen.Devices.Domain;
 using QuaneRen.Globals;
-using QuaneRen.MP2003.Entities;
 using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.MP2003.CashDesk.CashDeskSys;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
 using QuaneRen.MP2003.CashDesk.Globals.Exceptions;
-using QuaneRen.MP2003.CashDesk.Globals.Gui;
-using QuaneRen.MP2003.CashDesk.CashDeskDevices;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
