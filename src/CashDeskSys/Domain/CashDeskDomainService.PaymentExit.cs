@@ -32,7 +32,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			foreach (Form form in Application.OpenForms)
 			{
 				ExtendedMenuForm menu = form as ExtendedMenuForm;
-				if (menu != null && menu.IsShowed)
+				if (menu != null && menu.IsShowed && menu.Owner == MainForm)
 				{
 					menu.ChildHide();
 					return;

@@ -193,8 +193,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			if (chooseRefundForm != null && chooseRefundForm.IsShowed)
 				chooseRefundForm.ChildHide();
 			market.RefundReceipt = receipt;
-			if (refundBodyForm == null || refundBodyForm.IsDisposed)
-				refundBodyForm = new RefundBodyForm();
+			// экран возврата - новый для каждого чека: скрытый прежний не встаёт поверх нового экрана поиска
+			if (refundBodyForm != null)
+				refundBodyForm.Dispose();
+			refundBodyForm = new RefundBodyForm();
 			refundBodyForm.ChildShow(TopFormInfo);
 		}
 
