@@ -9,7 +9,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 	/// <summary>
 	/// Клиент по дисконтной карте (data/Clients.xml)
 	/// </summary>
-	public class Client
+	public partial class Client
 	{
 		private readonly XmlElement data;
 

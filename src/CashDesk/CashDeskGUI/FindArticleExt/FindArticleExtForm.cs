@@ -4,7 +4,6 @@ namespace QuaneRen.MP2003.CashDesk
 	using System.Drawing;
 	using System.ComponentModel;
 	using System.Windows.Forms;
-	using QuaneRen.MP2003.CashDesk.Remote.Entity;
 	using QuaneRen.MP2003.CashDesk.CashDeskGUI;
 	using QuaneRen.MP2003.CashDesk.Globals;
 	using QuaneRen.MP2003.Globals.CashDesk;
