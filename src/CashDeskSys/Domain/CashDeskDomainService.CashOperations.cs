@@ -235,14 +235,5 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			return form.IsOk ? form.Time : (DateTime?)null;
 		}
 		#endregion
-
-		#region Virtual keyboards
-		/// <summary>
-		/// Экранная клавиатура числа (экранной клавиатуры нет: числа набираются на клавиатуре кассы)
-		/// </summary>
-		public void VirtualNumberKeyboard(int value)
-		{
-		}
-		#endregion
 	}
 }
