@@ -107,7 +107,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			resources.ApplyResources(this, "$this");
 			this.Controls.Add(this.terminalDataGrid);
 			this.Name = "ChoiceExtReceiptSystemForm";
-			this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskSys.ChildBaseForm.ChildShowedEventHandler(this.ChoiceExtReceipSystemForm_ChildShowed);
+			this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.ChoiceExtReceipSystemForm_ChildShowed);
 			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.ChoiceExtReceipSystemForm_FastKeyPressed);
 			this.Controls.SetChildIndex(this.bottomBoxPanel, 0);
 			this.Controls.SetChildIndex(this.captionPanel, 0);

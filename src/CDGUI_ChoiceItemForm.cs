@@ -5,9 +5,7 @@ using QuaneRen.MP2003.CashDesk.CashDeskSys;
 using QuaneRen.MP2003.CashDesk.Globals;
 using CashDataGrid = QuaneRen.MP2003.CashDesk.Globals.Forms.CashDataGrid;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
-using QuaneRen.MP2003.CashDesk.Drivers.KKM;
 using QuaneRen.MP2003.Globals.CashDesk;
-using QuaneRen.MP2003.Kkm.Drivers.Kkm;
 using QuaneRen.Devices;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI

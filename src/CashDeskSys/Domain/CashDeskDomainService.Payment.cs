@@ -151,7 +151,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				element.SetAttribute("price", item.Price.DecimalAmount.ToString(CultureInfo.InvariantCulture));
 				element.SetAttribute("count", item.Count.Amount.ToString());
 				element.SetAttribute("type", item.Count.Type.ToString());
-				element.SetAttribute("sum", item.TotalCost.DecimalAmount.ToString(CultureInfo.InvariantCulture));
+				element.SetAttribute("sum", item.Cost.DecimalAmount.ToString(CultureInfo.InvariantCulture));
 			}
 			Printer.AddToCounter(kind, receipt.ReceiptSum.DecimalAmount);
 			bool cash = false;
@@ -227,6 +227,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 					continue;
 				lines.Add(item.ArticleName);
 				lines.Add(Line("   " + item.Count + " x " + item.Price, "= " + item.TotalCost));
+				lines.AddRange(ReceiptItemLines(item));
 			}
 			lines.Add(new string('-', LineWidth));
 			lines.Add(Line("ИТОГ", receipt.ReceiptSum.ToString()));

@@ -21,7 +21,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		private ReceiptBodyForm receiptBodyForm;
 		private FindArtDataSet findArt;
 		private GrpInfo currentChooseArtGroup;
-		private readonly List<IExtReceiptSystem> extReceiptSystems = new List<IExtReceiptSystem>();
 
 		#region Sale screen
 		/// <summary>
@@ -341,60 +340,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 		#endregion
 
-		#region Not available at this cash desk: outside receipt systems, postponed receipts, discounts, tariffication
-		/// <summary>
-		/// Внешние системы, из которых загружаются чеки (не подключены)
-		/// </summary>
-		public List<IExtReceiptSystem> ExtReceiptSystems
-		{
-			get { return extReceiptSystems; }
-		}
-
-		/// <summary>
-		/// Выбор из списка (экран выбора внешней системы не подключён: первая из списка)
-		/// </summary>
-		public IChoiceItem GetSelectedItem(IChoiceItem[] items, string caption)
-		{
-			return items.Length > 0 ? items[0] : null;
-		}
-
-		/// <summary>
-		/// Действие домена; возвращает результат первым элементом массива
-		/// (экран параметров внешней системы не подключён: параметры не введены)
-		/// </summary>
-		public object RunDomainAction(DomainActions action, object data)
-		{
-			return new object[] { false };
-		}
-
-		/// <summary>
-		/// Ключ данных отложенного чека в ReceiptEnvironment
-		/// </summary>
-		public Guid PostEndReceiptOriginalDataKey
-		{
-			get { return new Guid("6f1c2a0e-3b1d-4c8e-9a55-2d7e0b1f4a10"); }
-		}
-
-		public void ChoosePostponedReceipt()
-		{
-			ShowDomainMessage(MessageType.Information, "Отложенные чеки недоступны");
-		}
-
-		public void SavePostponedReceipt()
-		{
-			ShowDomainMessage(MessageType.Information, "Отложенные чеки недоступны");
-		}
-
-		public void CancelPostponedReceipt()
-		{
-			ShowDomainMessage(MessageType.Information, "Отложенные чеки недоступны");
-		}
-
-		public void ManualDiscountEnter()
-		{
-			ShowDomainMessage(MessageType.Information, "Ручная скидка недоступна");
-		}
-
+		#region Not available at this cash desk: tariffication, warranty
 		public void ManualTarifficationStart(Receipt.ReceiptItem item)
 		{
 			ShowDomainMessage(MessageType.Information, "Тарификация недоступна");

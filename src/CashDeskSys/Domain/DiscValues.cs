@@ -3,7 +3,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 	/// <summary>
 	/// Скидка: название скидки, бонусной программы или акции
 	/// </summary>
-	public class DiscValues
+	public partial class DiscValues
 	{
 		private readonly string discName;
 		private readonly string bonusName;

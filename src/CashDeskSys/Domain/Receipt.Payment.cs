@@ -202,7 +202,13 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		public Money TotalDiscount
 		{
-			get { return new Money(0); }
+			get
+			{
+				Money sum = new Money(0);
+				foreach (ReceiptItem item in ReceiptItemsWithoutCancel)
+					sum += item.TotalDiscountSum;
+				return sum;
+			}
 		}
 
 		/// <summary>

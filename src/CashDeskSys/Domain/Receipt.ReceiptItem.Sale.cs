@@ -92,14 +92,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			/// </summary>
 			public Money Cost { get { return TotalCost - TotalDiscountSum; } }
 
-			#region Not used at this cash desk: discounts, marking, tariffication, serial numbers
-			public Money TotalDiscountSum { get { return new Money(0); } }
-			public Money ManualDiscount { get { return null; } }
-
-			public void CancelManualDiscount()
-			{
-			}
-
+			#region Not used at this cash desk: marking, tariffication, serial numbers
 			public Money PriceAdditionalCurrency { get { return new Money(0); } }
 
 			/// <summary>

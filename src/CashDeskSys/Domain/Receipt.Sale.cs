@@ -124,6 +124,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				count = new Quantity(qty.HasValue ? (long)qty.Value : 1, Quantity.QuantityTypes.Pieces, Quantity.PartialTypes.Никакой);
 			ReceiptItem item = new ReceiptItem(this, article, article.Price == null ? new Money(0) : chosen.Unit.Price, count);
 			item.SetPackage(chosen.Unit);
+			if (article.IsOnline && !Domain.EnterOnlineArticleParameters(item))
+				return false;
 			items.Add(item);
 			IsOpened = true;
 			CurrentReceiptItem = item;

@@ -59,7 +59,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Сумма чека: стоимость неотменённых позиций
+		/// Сумма чека: стоимость неотменённых позиций с учётом скидок
 		/// </summary>
 		public Money ReceiptSum
 		{
@@ -68,7 +68,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				Money sum = new Money(0);
 				foreach (ReceiptItem item in items)
 					if (!item.IsCancel)
-						sum += item.TotalCost;
+						sum += item.Cost;
 				return sum;
 			}
 		}

@@ -42,6 +42,14 @@ namespace QuaneRen.Globals.Units
 		{
 		}
 
+		/// <summary>
+		/// Количество count в единицах (штуки или килограммы)
+		/// </summary>
+		public Quantity(decimal count, QuantityTypes type)
+			: this((long)(type == QuantityTypes.Pieces || type == QuantityTypes.PackCount ? count : count * 1000), type, PartialTypes.Никакой)
+		{
+		}
+
 		public Quantity(long amount, QuantityTypes type, PartialTypes partialType)
 		{
 			this.amount = amount;

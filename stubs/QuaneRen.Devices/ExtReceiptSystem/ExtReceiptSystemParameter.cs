@@ -8,5 +8,17 @@ namespace QuaneRen.Devices.ExtReceiptSystem
 		public bool NeedFill { get; set; }
 		public Guid ReceiptEnvironmentKey { get; set; }
 		public object ReceiptEnvironmentValue { get; set; }
+		/// <summary>
+		/// Название параметра для кассира
+		/// </summary>
+		public string Description { get; set; }
+		/// <summary>
+		/// Значение скрывается при вводе
+		/// </summary>
+		public bool IsPassword { get; set; }
+		/// <summary>
+		/// Введённое значение
+		/// </summary>
+		public string Value { get; set; }
 	}
 }

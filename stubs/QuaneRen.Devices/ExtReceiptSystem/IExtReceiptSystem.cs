@@ -1,5 +1,5 @@
 // Stand-in for the QuaneRen device library: an outside system the sale screen can load a receipt from
-// (none is configured, so the sale screen hides its load button).
+// (the stand-in FileExtReceiptSystem reads its receipts from data/ExtReceiptSystems.xml).
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,5 +1,6 @@
 // Stand-in for the fiscal printer (KKM): prints every document as text lines to printer.txt in its
-// folder and keeps the fiscal counters (by name) and the Z report number in printer-state.xml.
+// folder and keeps the fiscal counters (by name) and the Z report number in printer-state.xml;
+// the lines shown on its display are kept in DisplayLines.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -112,6 +113,18 @@ namespace QuaneRen.Devices.Printers
 			}
 			state.AppendChild(root);
 			state.Save(stateFile);
+		}
+
+		private readonly Dictionary<DisplayLineType, string> displayLines = new Dictionary<DisplayLineType, string>();
+
+		/// <summary>
+		/// Строки, показанные на дисплее принтера
+		/// </summary>
+		public IDictionary<DisplayLineType, string> DisplayLines { get { return displayLines; } }
+
+		public void ShowDisplayLine(string text, DisplayLineType line)
+		{
+			displayLines[line] = text;
 		}
 	}
 }

@@ -13,7 +13,7 @@ using QuaneRen.MP2003.Globals.CashDesk;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {
-	public class ManualDiscoutForm : QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm
+	public class ManualDiscoutForm : QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm
 	{
 		#region Designer fields.
 
@@ -104,8 +104,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			resources.ApplyResources(this, "$this");
 			this.Controls.Add(this.discountDataGrid);
 			this.Name = "ManualDiscoutForm";
-			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.CashDeskBaseForm.FastKeyPressedEventHandler(this.ManualDiscoutForm_FastKeyPressed);
-			this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildShowedEventHandler(this.ManualDiscoutForm_ChildShowed);
+			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.ManualDiscoutForm_FastKeyPressed);
+			this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.ManualDiscoutForm_ChildShowed);
 			this.Controls.SetChildIndex(this.discountDataGrid, 0);
 			((System.ComponentModel.ISupportInitialize)(this.formIcon)).EndInit();
 			this.captionPanel.ResumeLayout(false);

@@ -11,7 +11,7 @@ using QuaneRen.MP2003.Globals.CashDesk.Domain;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {

@@ -6,7 +6,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 
     using QuaneRen.MP2003.CashDesk.Globals;
     using QuaneRen.MP2003.CashDesk.Globals.Forms;
-    using QuaneRen.MP2003.CashDesk.Globals.Printing;
     using QuaneRen.MP2003.CashDesk.Globals.OnlineArticleServices;
     using QuaneRen.MP2003.CashDesk.CashDeskSys;
     using QuaneRen.MP2003.Globals.CashDesk;    

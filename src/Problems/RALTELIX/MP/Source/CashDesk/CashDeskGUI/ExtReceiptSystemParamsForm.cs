@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
 using QuaneRen.MP2003.CashDesk.Globals;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
 using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.Devices.ExtReceiptSystem;
 
