@@ -142,7 +142,7 @@ namespace CashDesk.Tests
 		/// <summary>
 		/// Type the keys once the screen is ready for them (outside the timer's tick), then go on
 		/// </summary>
-		private static void Later(Form form, Func<bool> ready, string keys, Action then)
+		internal static void Later(Form form, Func<bool> ready, string keys, Action then)
 		{
 			Timer timer = new Timer { Interval = 50 };
 			waiting.Add(timer);

@@ -107,7 +107,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				lines.Add(Line("   " + item.ManualDiscount.DiscName, "-" + item.TotalDiscountSum));
 			if (item.OnlineParameters != null)
 				foreach (OnlineArticleTransactionParameter parameter in item.OnlineParameters)
-					lines.Add("   " + parameter.Description + ": " + OnlineParameterText(parameter.Value));
+				{
+					string value = OnlineParameterText(parameter.Value);
+					lines.Add("   " + parameter.Description + (value == "" ? "" : ": " + value));
+				}
 			return lines;
 		}
 	}
