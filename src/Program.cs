@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 
 using QuaneRen.MP2003.CashDesk.CashDeskGUI;
@@ -17,6 +19,10 @@ namespace QuaneRen.MP2003.CashDesk
 		public static void Main()
 		{
 			Application.EnableVisualStyles();
+			CultureInfo culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+			culture.NumberFormat.CurrencySymbol = "р.";
+			culture.NumberFormat.CurrencyPositivePattern = 3;
+			Thread.CurrentThread.CurrentCulture = culture;
 			CashProfile.GetUniqueInstance();
 			DeviceManager.GetUniqueInstance();
 			CashDeskDomainService.GetUniqueInstance();

@@ -18,14 +18,17 @@ namespace QuaneRen.MP2003.CashDesk.Globals.Forms
 		protected ResourceManager sysMgr = strings;
 
 		/// <summary>
-		/// Скрытие модального окна снова разрешает окно-владельца: Mono этого не делает,
-		/// если диалог закрыт скрытием (ChildHide)
+		/// Скрытие окна возвращает окну-владельцу доступность (модальное окно) и фокус ввода:
+		/// Mono не делает ни того, ни другого, если окно закрыто скрытием (ChildHide)
 		/// </summary>
 		protected override void SetVisibleCore(bool value)
 		{
-			if (!value && Modal && Owner != null)
-				Owner.Enabled = true;
+			Form owner = Owner;
+			if (!value && Modal && owner != null)
+				owner.Enabled = true;
 			base.SetVisibleCore(value);
+			if (!value && owner != null && owner.Visible)
+				owner.Focus();
 		}
 
 		/// <summary>

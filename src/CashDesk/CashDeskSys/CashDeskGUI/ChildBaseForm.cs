@@ -215,7 +215,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 
             if (this.OwnerForm != null)
             {
-                OwnerForm.Focus();
                 OwnerForm.ChildForm = null;
                 OwnerForm.RemoveOwnedForm(this);
                 this.OwnerForm = null;
