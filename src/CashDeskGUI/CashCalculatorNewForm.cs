@@ -118,6 +118,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			panel.MultiplicationFactor = multiplicationFactor;
 			panel.CaptionWidth = 80;
 			panel.Location = new Point(x, y);
+			panel.AddString("", true);
+			panel.IsSelected = false;
 			panel.ChangeQuantityValue += delegate { CalculateSum(); };
 			panel.SelectPanelMouseDown += delegate { SelectPanel(panel); };
 			Controls.Add(panel);

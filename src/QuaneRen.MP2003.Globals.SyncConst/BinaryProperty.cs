@@ -8,6 +8,7 @@ namespace QuaneRen.MP2003.Globals.SyncConst
 		public enum PropertyKey
 		{
 			PackImage,
+			ArticlePicture,
 		}
 	}
 }

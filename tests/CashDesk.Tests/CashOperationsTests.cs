@@ -1,17 +1,175 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 
+using QuaneRen.Devices.Printers;
 using QuaneRen.MP2003.CashDesk;
 using QuaneRen.MP2003.CashDesk.CashDeskGUI;
+using QuaneRen.MP2003.CashDesk.CashDeskSys;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 using Xunit;
 
 namespace CashDesk.Tests
 {
+	/// <summary>
+	/// The cashier menu (issue 9): each test logs in, opens F10, 1 and plays the cashier's keys.
+	/// </summary>
 	public class CashOperationsTests
 	{
-		private static CashDeskDomainService Domain
+		private static CashDeskDomainService Domain { get { return CashDeskDomainService.GetUniqueInstance(); } }
+		private static readonly Ui.Step[] Menu = {
+			Ui.On<CashierLoginForm>("1111\r"), Ui.On<MainForm>("{F10}"), Ui.On<ExtendedMenuForm>("1") };
+
+		public CashOperationsTests()
 		{
-			get { return CashDeskDomainService.GetUniqueInstance(); }
+			foreach (Type type in new[] { typeof(CashDeskDomainService), typeof(DeviceManager) })
+				type.GetField("uniqueInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			foreach (string file in new[] { "journal.xml", "printer.txt", "printer-state.xml", "cashdrawer.txt" })
+				File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file));
+		}
+
+		private static void FromMenu(params Ui.Step[] steps)
+		{
+			List<Ui.Step> all = new List<Ui.Step>(Menu);
+			all.AddRange(steps);
+			Ui.Sta(() => Ui.Run(all.ToArray()));
+		}
+
+		/// <summary>
+		/// Runs the steps with the printer taking the base currency only (the one-currency cash in/out screen)
+		/// </summary>
+		private static void OneCurrency(params Ui.Step[] steps)
+		{
+			List<PrinterCurrency> currencies = new List<PrinterCurrency>(Ui.Profile.PrinterCurrency);
+			Ui.Profile.PrinterCurrency.RemoveAll(c => c.Id != Ui.Profile.CurrencyId);
+			try { FromMenu(steps); }
+			finally
+			{
+				Ui.Profile.PrinterCurrency.Clear();
+				Ui.Profile.PrinterCurrency.AddRange(currencies);
+			}
+		}
+
+		private static string Text(Form form, string control)
+		{
+			return form.Controls.Find(control, true)[0].Text;
+		}
+
+		private static string Printed
+		{
+			get { return File.ReadAllText(Domain.Printer.OutputFile).Replace("\r", ""); }
+		}
+
+		[Fact]
+		public void CashInAndCashOutChangeTheDrawerSumAndArePrinted()
+		{
+			OneCurrency(
+				Ui.On<CashierForm>("{F5}"),
+				Ui.On<CashIOForm>("500\r{F2}"),
+				Ui.On<CashierForm>("{F5}"),
+				Ui.On<CashIOForm>("{Down}200\r{F3}"),
+				Ui.On<CashierForm>(f => { }));
+			Assert.Equal("300.00", Domain.SumInCashBox.ToString());
+			Assert.Equal("Инкассация", Domain.Journal.Documents("CashOut")[0].GetAttribute("reason"));
+			Assert.Contains("ИЗЪЯТИЕ  N 2", Printed);
+			Assert.Contains("Сумма: 200.00 RUB\nВ денежном ящике: 300.00 RUB", Printed);
+			Assert.Equal(2, File.ReadAllLines(Domain.Drawer.LogFile).Length);
+		}
+
+		[Fact]
+		public void CashOutPastTheDrawerSumIsRefusedAndAnEmptyAmountDoesNothing()
+		{
+			string refused = null;
+			OneCurrency(
+				Ui.On<CashierForm>("{F5}"),
+				// an empty amount is not taken: the screen stays
+				Ui.On<CashIOForm>("{F3}"),
+				Ui.On<CashIOForm>("100\r{F3}"),
+				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
+				Ui.On<CashIOForm>("\u001b"),
+				Ui.On<CashierForm>(f => { }));
+			Assert.Equal("Сумма изъятия 100.00 RUB больше суммы в денежном ящике 0.00 RUB", refused);
+			Assert.Empty(Domain.Journal.Documents(null));
+		}
+
+		[Fact]
+		public void SeveralCurrenciesAreKeptApart()
+		{
+			string refused = null;
+			FromMenu(
+				Ui.On<CashierForm>("{F5}"),
+				// rows: RUB, USD, EUR; Down goes to the next currency
+				Ui.On<CashIOFormMultyCurrency>("100\r{Down}20\r{F2}"),
+				Ui.On<CashierForm>("{F5}"),
+				Ui.On<CashIOFormMultyCurrency>("{Down}50\r{F3}"),
+				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
+				Ui.On<CashIOFormMultyCurrency>("\u001b"),
+				Ui.On<CashierForm>(f => { }));
+			Assert.Equal(100m, Domain.GetSumInCashBox(643));
+			Assert.Equal(20m, Domain.GetSumInCashBox(840));
+			Assert.Equal("Сумма изъятия 50.00 USD больше суммы в денежном ящике 20.00 USD", refused);
+			Assert.Equal("840", Domain.Journal.Documents("CashIn")[1].GetAttribute("currency"));
+		}
+
+		[Fact]
+		public void TheDrawerOpensFromTheMenu()
+		{
+			FromMenu(Ui.On<CashierForm>("{F6}"), Ui.On<CashierForm>(f => { }));
+			Assert.EndsWith("открыт", File.ReadAllText(Domain.Drawer.LogFile).Trim());
+		}
+
+		[Fact]
+		public void CalculatorTotalsTheCountsAndClearAsksFirst()
+		{
+			string total = null, kept = null, cleared = null;
+			FromMenu(
+				Ui.On<CashierForm>("{F8}"),
+				// 2 x 5000, 3 x 2000, then the coins column: 15 x 10 rub
+				Ui.On<CashCalculatorNewForm>("2{Down}3{Right}{Up}15"),
+				Ui.On<CashCalculatorNewForm>(f => { total = Text(f, "sumLabel"); Ui.Type("{Delete}"); }),
+				Ui.On<MessageForm>("\u001b"),
+				Ui.On<CashCalculatorNewForm>(f => { kept = Text(f, "sumLabel"); Ui.Type("{Delete}"); }),
+				Ui.On<MessageForm>("\r"),
+				Ui.On<CashCalculatorNewForm>(f => { cleared = Text(f, "sumLabel"); Ui.Type("\u001b"); }),
+				Ui.On<CashierForm>(f => { }));
+			Assert.Equal("16150.00 руб.", total);
+			Assert.Equal(total, kept);
+			Assert.Equal("0.00 руб.", cleared);
+		}
+
+		[Fact]
+		public void ReceiptCopyIsPrintedFromTheMenu()
+		{
+			System.Xml.XmlElement sell = Domain.Journal.NewDocument("Sell");
+			sell.SetAttribute("number", "7");
+			sell.SetAttribute("sum", "4500");
+			Domain.Journal.Add(sell);
+			string offered = null;
+			FromMenu(
+				Ui.On<CashierForm>("{F9}"),
+				Ui.On<EnterNumberForm>(f => { offered = Text(f, "numberLabel"); Ui.Type("\r"); }),
+				Ui.On<CashierForm>(f => { }));
+			Assert.Equal("7", offered);
+			Assert.Contains("КОПИЯ ЧЕКА", Printed);
+			Assert.Contains("Продажа N 7", Printed);
+		}
+
+		[Fact]
+		public void LookupShowsTheArticleAndTheCardAndRefusesAnUnknownCode()
+		{
+			string article = null, package = null, unknown = null, client = null;
+			FromMenu(
+				Ui.On<CashierForm>("{F7}"),
+				Ui.On<FindArticleExtForm>(f => { Ui.Type("1002\r"); article = Text(f, "lblArtName"); Ui.Type("{F6}"); package = Text(f, "lblArtUnitName"); }),
+				Ui.On<FindArticleExtForm>(f => { Ui.Type("777\r"); unknown = Text(f, "lblArtError"); Ui.Type("{F8};2000001?"); client = Text(f, "lblClientName"); }),
+				Ui.On<FindArticleExtForm>("{F8}"),
+				Ui.On<CashierForm>(f => { }));
+			Assert.Equal("Товар: Молоко 1 л", article);
+			Assert.Equal("Упаковка 6 шт", package);
+			Assert.Equal("Товар с кодом 777 не найден", unknown);
+			Assert.Equal("Клиент: Смирнов Павел", client);
 		}
 
 		[Fact]

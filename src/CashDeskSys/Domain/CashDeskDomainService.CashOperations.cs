@@ -18,6 +18,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 	{
 		private ChildBaseForm cashIOForm;
 		private EnterExchangeRatesForm exchangeRatesForm;
+		private FindArticleExtForm findArticleExtForm;
 
 		#region Cash in and cash out
 		/// <summary>
@@ -222,6 +223,63 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 		#endregion
 
+		#region Extended article lookup
+		/// <summary>
+		/// Экран поиска товара и дисконтной карты
+		/// </summary>
+		public void ShowFindArticleExt()
+		{
+			findArticleExtForm = new FindArticleExtForm();
+			findArticleExtForm.ChildShow(TopFormInfo);
+		}
+
+		/// <summary>
+		/// Закрыть экран поиска товара и дисконтной карты
+		/// </summary>
+		public void HideFindArticleExt()
+		{
+			FindArticleExtForm form = findArticleExtForm;
+			findArticleExtForm = null;
+			if (form == null)
+				return;
+			form.ChildHide();
+			MainForm.BeginInvoke((MethodInvoker)form.Dispose);
+		}
+
+		/// <summary>
+		/// Товар по коду или штрихкоду; нет такого - исключение с текстом для кассира
+		/// </summary>
+		public Article FindArtExt(string code)
+		{
+			Article article = Catalogue.Find(code);
+			if (article == null)
+				throw new Exception(string.Format("Товар с кодом {0} не найден", code));
+			return article;
+		}
+
+		/// <summary>
+		/// Клиент по номеру дисконтной карты (data/Clients.xml); нет такой карты - исключение с текстом для кассира
+		/// </summary>
+		public Client FindDiscountExt(string card)
+		{
+			foreach (XmlElement client in CurrentCashProfile.LoadData("Clients.xml").SelectNodes("client"))
+				if (client.GetAttribute("card") == card)
+					return new Client(client);
+			throw new Exception(string.Format("Карта {0} не найдена", card));
+		}
+
+		/// <summary>
+		/// Название купона по номеру (data/Coupons.xml); null - нет такого купона
+		/// </summary>
+		public string FindCouponExt(string number)
+		{
+			foreach (XmlElement coupon in CurrentCashProfile.LoadData("Coupons.xml").SelectNodes("coupon"))
+				if (coupon.GetAttribute("number") == number)
+					return coupon.GetAttribute("name");
+			return null;
+		}
+		#endregion
+
 		#region Date and time
 		/// <summary>
 		/// Спросить у кассира дату и время; null - кассир отказался (Esc)
@@ -233,6 +291,17 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			form.Time = time;
 			form.ChildShow(TopFormInfo);
 			return form.IsOk ? form.Time : (DateTime?)null;
+		}
+		#endregion
+
+		#region Refund
+		/// <summary>
+		/// Поиск чека для возврата. Кнопка возврата в меню кассира скрыта; поиск чека для возврата
+		/// приходит с задачей возврата, до неё - сообщение
+		/// </summary>
+		public void FindRefundReceipt()
+		{
+			ShowDomainMessage(MessageType.Information, "Возврат чека недоступен");
 		}
 		#endregion
 	}

@@ -222,7 +222,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 
 		public void EnterCashierMenu()
 		{
-			ShowDomainMessage(MessageType.Information, "Меню кассира недоступно");
+			new CashierForm().ChildShow(TopFormInfo);
 		}
 
 		public void EnterPrinterMenu()

@@ -226,7 +226,7 @@ namespace QuaneRen.MP2003.CashDesk
 				currentArticle = value;
 				if (currentArticle != null)
 				{
-					packageSource.DataSource = currentArticle.Packages;
+					packageSource.DataSource = currentArticle.Units;
 					packages.DisplayMember = "PackName";
 					packages.ValueMember = "PackId";
 					packages.SelectedValue = currentArticle.Pack.PackId;
