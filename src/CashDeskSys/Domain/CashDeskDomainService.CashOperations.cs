@@ -12,7 +12,7 @@ using QuaneRen.MP2003.Globals.CashDesk;
 namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 {
 	/// <summary>
-	/// Операции кассира с наличными: внесение, изъятие, денежный ящик, курсы валют
+	/// Меню кассира: внесение и изъятие наличных, курсы валют, поиск товара и дисконтной карты, ввод даты и времени
 	/// </summary>
 	public partial class CashDeskDomainService
 	{
