@@ -335,6 +335,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// <summary>
 		/// Экранная клавиатура для числа, количества
 		/// </summary>
+		public void VirtualNumberKeyboard(int number)
+		{
+			VirtualKeyboard(false);
+		}
+
 		public void VirtualQuantityKeyboard(Quantity quantity)
 		{
 			VirtualKeyboard(false);
