@@ -12,12 +12,13 @@ using QuaneRen.MP2003.Globals.CashDesk;
 namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 {
 	/// <summary>
-	/// Операции кассира с наличными: внесение, изъятие, денежный ящик, курсы валют
+	/// Меню кассира: внесение и изъятие наличных, курсы валют, поиск товара и дисконтной карты, ввод даты и времени
 	/// </summary>
 	public partial class CashDeskDomainService
 	{
 		private ChildBaseForm cashIOForm;
 		private EnterExchangeRatesForm exchangeRatesForm;
+		private FindArticleExtForm findArticleExtForm;
 
 		#region Cash in and cash out
 		/// <summary>
@@ -222,6 +223,63 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 		#endregion
 
+		#region Extended article lookup
+		/// <summary>
+		/// Экран поиска товара и дисконтной карты
+		/// </summary>
+		public void ShowFindArticleExt()
+		{
+			findArticleExtForm = new FindArticleExtForm();
+			findArticleExtForm.ChildShow(TopFormInfo);
+		}
+
+		/// <summary>
+		/// Закрыть экран поиска товара и дисконтной карты
+		/// </summary>
+		public void HideFindArticleExt()
+		{
+			FindArticleExtForm form = findArticleExtForm;
+			findArticleExtForm = null;
+			if (form == null)
+				return;
+			form.ChildHide();
+			MainForm.BeginInvoke((MethodInvoker)form.Dispose);
+		}
+
+		/// <summary>
+		/// Товар по коду или штрихкоду; нет такого - исключение с текстом для кассира
+		/// </summary>
+		public Article FindArtExt(string code)
+		{
+			Article article = Catalogue.Find(code);
+			if (article == null)
+				throw new Exception(string.Format("Товар с кодом {0} не найден", code));
+			return article;
+		}
+
+		/// <summary>
+		/// Клиент по номеру дисконтной карты (data/Clients.xml); нет такой карты - исключение с текстом для кассира
+		/// </summary>
+		public Client FindDiscountExt(string card)
+		{
+			foreach (XmlElement client in CurrentCashProfile.LoadData("Clients.xml").SelectNodes("client"))
+				if (client.GetAttribute("card") == card)
+					return new Client(client);
+			throw new Exception(string.Format("Карта {0} не найдена", card));
+		}
+
+		/// <summary>
+		/// Название купона по номеру (data/Coupons.xml); null - нет такого купона
+		/// </summary>
+		public string FindCouponExt(string number)
+		{
+			foreach (XmlElement coupon in CurrentCashProfile.LoadData("Coupons.xml").SelectNodes("coupon"))
+				if (coupon.GetAttribute("number") == number)
+					return coupon.GetAttribute("name");
+			return null;
+		}
+		#endregion
+
 		#region Date and time
 		/// <summary>
 		/// Спросить у кассира дату и время; null - кассир отказался (Esc)
@@ -236,12 +294,14 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 		#endregion
 
-		#region Virtual keyboards
+		#region Refund
 		/// <summary>
-		/// Экранная клавиатура числа (экранной клавиатуры нет: числа набираются на клавиатуре кассы)
+		/// Поиск чека для возврата. Кнопка возврата в меню кассира скрыта; поиск чека для возврата
+		/// приходит с задачей возврата, до неё - сообщение
 		/// </summary>
-		public void VirtualNumberKeyboard(int value)
+		public void FindRefundReceipt()
 		{
+			ShowDomainMessage(MessageType.Information, "Возврат чека недоступен");
 		}
 		#endregion
 	}
