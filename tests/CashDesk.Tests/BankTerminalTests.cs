@@ -6,63 +6,101 @@ using System.Xml;
 using QuaneRen.Devices.BankTerminals;
 using QuaneRen.MP2003.CashDesk.CashDeskGUI;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
+using QuaneRen.MP2003.Globals.CashDesk;
 using Xunit;
 
 namespace CashDesk.Tests
 {
-	public class BankTerminalTests
+	/// <summary>
+	/// Bank terminals (issue 5)
+	/// </summary>
+	public class BankTerminalTests : PaymentScreens
 	{
-		/// <summary>
-		/// Что дописано в файл рядом с программой после действия
-		/// </summary>
-		public static string Printed(string file, Action action)
+		private static string Terminal(int id)
 		{
-			string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file);
-			long before = File.Exists(path) ? new FileInfo(path).Length : 0;
-			action();
-			byte[] all = File.ReadAllBytes(path);
-			return System.Text.Encoding.UTF8.GetString(all, (int)before, all.Length - (int)before);
+			string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bankterminal-" + id + ".txt");
+			return File.Exists(file) ? File.ReadAllText(file) : "";
 		}
 
-		public static XmlElement LastDocument()
+		[Fact]
+		public void TheTerminalsExtraParametersReachTheTransactionAndEscCancelsIt()
 		{
-			return CashDeskDomainService.GetUniqueInstance().Journal.Documents(null).Last();
+			string left = null;
+			Ui.Sta(() => Ui.Run(Login, Sale, Sell("1001"),
+				Pay("{Down}\r"),
+				Ui.On<ChoiceBankTerminalForm>("{Down}\r"),
+				Ui.On<BankTerminalExtParamsForm>("\u001b"),
+				Ui.On<PaymentForm>(f => { left = Terminal(2); Ui.Type("\r"); }),
+				// the list keeps its row: Альфа-Банк is chosen again
+				Ui.On<ChoiceBankTerminalForm>("\r"),
+				Ui.On<BankTerminalExtParamsForm>("4321{Down}77\r"),
+				Ui.On<PaymentForm>(f => { })));
+			Assert.Equal("", left);
+			Assert.Contains(";4500;Оплата;200001;;Последние 4 цифры карты=4321;Код кассира терминала=77", Terminal(2));
+			Assert.Equal("CreditCard=4500", Payments(Domain.Journal.Documents("Sell").Single()));
+		}
+
+		[Fact]
+		public void AnOfflineTerminalTakesTheAuthorizationCodeTheCashierTypes()
+		{
+			string refused = null;
+			Ui.Sta(() => Ui.Run(Login, Sale, Sell("1001"),
+				Pay("{Down}\r"),
+				Ui.On<ChoiceBankTerminalForm>("{Down}{Down}\r"),
+				Ui.On<BankTerminalPaymentForm>("\r"),
+				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
+				Ui.On<BankTerminalPaymentForm>("654321\r"),
+				Ui.On<PaymentForm>(f => { })));
+			Assert.Equal("Введите код авторизации", refused);
+			Assert.Contains("Банковская карта                   45.00\n   Газпромбанк, код авторизации 654321", Printed);
+		}
+
+		[Fact]
+		public void ARefundPaidByCardIsARefundOnTheTerminal()
+		{
+			Ui.Sta(() => Ui.Run(Login, Ui.On<MainForm>(f =>
+			{
+				Receipt refund = new Receipt(Receipt.ReceiptType.Refund);
+				refund.AddReceiptItem("2001", null, null, false, false);
+				refund.CurrentPaymentType = CashDeskPaymentType.CreditCard;
+				Domain.PaymentReceipt(refund, refund.RestSum, null, null);
+				refund.BankTerminal = refund.BankTerminalsForChoice[0];
+			})));
+			Assert.Contains(";5500;Возврат;100001;", Terminal(1));
+			XmlElement document = Domain.Journal.Documents("Refund").Single();
+			Assert.Equal("CreditCard=5500", Payments(document));
+			Assert.Contains("КАССОВЫЙ ЧЕК. ВОЗВРАТ ПРИХОДА", Printed);
 		}
 
 		[Fact]
 		public void ClientWithdrawalIsPaidOutThroughTheTerminalRecordedAndPrinted()
 		{
-			string terminal = null;
-			string printed = Printed("printer.txt", () => terminal = Printed("bankterminal-1.txt", () => Ui.Sta(() => Ui.Run(
-				Ui.On<CashierLoginForm>("1111\r"),
+			Ui.Sta(() => Ui.Run(Login,
 				Ui.On<MainForm>("{F6}"),
 				Ui.On<ChoiceBankTerminalModalForm>("\r"),
 				// an empty amount is refused: the screen stays
 				Ui.On<ClientWithdrawForm>("\r"),
 				Ui.On<ClientWithdrawForm>("1500{Down}\r"),
-				Ui.On<MainForm>(f => { })))));
-			XmlElement document = LastDocument();
-			Assert.Equal("Withdraw", document.GetAttribute("kind"));
+				Ui.On<MainForm>(f => { })));
+			XmlElement document = Domain.Journal.Documents("Withdraw").Single();
 			Assert.Equal("150000", document.GetAttribute("sum"));
 			Assert.Equal("Возврат остатка депозита", document.GetAttribute("reason"));
-			Assert.Contains(";150000;Выдача наличных;" + document.GetAttribute("auth"), terminal);
-			Assert.Contains("ВЫДАЧА НАЛИЧНЫХ", printed);
-			Assert.Contains("Выдано наличными                 1500.00", printed);
+			Assert.Contains(";150000;Выдача наличных;" + document.GetAttribute("auth"), Terminal(1));
+			Assert.Contains("ВЫДАЧА НАЛИЧНЫХ  N 2", Printed);
+			Assert.Contains("Выдано наличными                 1500.00", Printed);
 		}
 
 		[Fact]
-		public void TerminalUserFormFromTheExtendedMenuPrintsTheTotals()
+		public void TheTerminalsOwnFormFromTheExtendedMenuPrintsItsTotals()
 		{
-			string printed = Printed("printer.txt", () => Ui.Sta(() => Ui.Run(
-				Ui.On<CashierLoginForm>("1111\r"),
+			Ui.Sta(() => Ui.Run(Login,
 				Ui.On<MainForm>("{F10}"),
 				Ui.On<ExtendedMenuForm>("5"),
 				Ui.On<ChoiceBankTerminalModalForm>("{Down}\r"),
 				Ui.On<BankTerminalUserForm>("\r"),
 				Ui.On<BankTerminalUserForm>("\u001b"),
-				Ui.On<ExtendedMenuForm>("\u001b"))));
-			Assert.Contains("Альфа-Банк, терминал 2", printed);
-			Assert.Contains("Сверка итогов", printed);
+				Ui.On<ExtendedMenuForm>("\u001b")));
+			Assert.Contains("Альфа-Банк, терминал 2\nСверка итогов", Printed);
 		}
 	}
 }

@@ -87,7 +87,7 @@ namespace CashDesk.Tests
 					return;
 				}
 				Form top = Top();
-				if (top == null || !queue.Peek().Screen.IsInstanceOfType(top))
+				if (top == null || !queue.Peek().Screen.IsInstanceOfType(top) || !queue.Peek().Ready(top))
 					return;
 				Step step = queue.Dequeue();
 				main.BeginInvoke((MethodInvoker)(() => step.Action(top)));
@@ -116,10 +116,21 @@ namespace CashDesk.Tests
 			return new Step(typeof(T), f => Type(keys));
 		}
 
+		/// <summary>
+		/// A step that also waits for its screen to be ready
+		/// </summary>
+		public static Step When<T>(Func<T, bool> ready, Action<T> action) where T : Form
+		{
+			Step step = On(action);
+			step.Ready = f => ready((T)f);
+			return step;
+		}
+
 		public class Step
 		{
 			public readonly Type Screen;
 			public readonly Action<Form> Action;
+			public Func<Form, bool> Ready = f => true;
 
 			public Step(Type screen, Action<Form> action)
 			{

@@ -156,25 +156,29 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			Printer.AddToCounter(kind, receipt.ReceiptSum.DecimalAmount);
 			bool cash = false;
 			Payment[] payments = receipt.Payments;
+			Money[] sums = new Money[payments.Length];
 			for (int i = payments.Length - 1; i >= 0; i--)
 			{
-				Money sum = payments[i].Sum;
+				sums[i] = payments[i].Sum;
 				if (payments[i].PaymentType == CashDeskPaymentType.Cash)
 				{
 					cash = true;
-					Money change = cashChange < sum ? cashChange : sum;
-					sum -= change;
+					Money change = cashChange < sums[i] ? cashChange : sums[i];
+					sums[i] -= change;
 					cashChange -= change;
 				}
+			}
+			for (int i = 0; i < payments.Length; i++)
+			{
 				XmlElement element = Journal.AddChild(document, "payment");
 				element.SetAttribute("type", payments[i].PaymentType.ToString());
-				element.SetAttribute("sum", sum.DecimalAmount.ToString(CultureInfo.InvariantCulture));
+				element.SetAttribute("sum", sums[i].DecimalAmount.ToString(CultureInfo.InvariantCulture));
 				if (payments[i].AuthCode != null)
 				{
 					element.SetAttribute("terminal", payments[i].BankTerminal.Id.ToString());
 					element.SetAttribute("auth", payments[i].AuthCode);
 				}
-				Printer.AddToCounter(kind + "." + payments[i].PaymentType, sum.DecimalAmount);
+				Printer.AddToCounter(kind + "." + payments[i].PaymentType, sums[i].DecimalAmount);
 			}
 			Journal.Add(document);
 			if (cash)
@@ -235,10 +239,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				lines.Add(Line(PaymentTypeName(payment.PaymentType), payment.Sum.ToString()));
 				if (payment.CurrencySums != null)
 					foreach (KeyValuePair<int, decimal> sum in payment.CurrencySums)
-						lines.Add(Line("   внесено " + CurrencyText(sum.Key), sum.Value.ToString(CultureInfo.CurrentCulture)));
+						lines.Add(Line("   внесено " + CurrencyText(sum.Key), CurrencySum(sum.Key, sum.Value)));
 				if (payment.DeliverySums != null)
 					foreach (KeyValuePair<int, decimal> sum in payment.DeliverySums)
-						lines.Add(Line("   сдача " + CurrencyText(sum.Key), sum.Value.ToString(CultureInfo.CurrentCulture)));
+						lines.Add(Line("   сдача " + CurrencyText(sum.Key), CurrencySum(sum.Key, sum.Value)));
 				if (payment.AuthCode != null)
 					lines.Add("   " + payment.BankTerminal.BankName + ", код авторизации " + payment.AuthCode);
 				if (payment.SalesExtParameters != null)
@@ -256,6 +260,12 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		{
 			PrinterCurrency currency = CurrentCashProfile.PrinterCurrency.Find(c => c.Id == currencyId);
 			return currency == null ? currencyId.ToString() : currency.Code + " (курс " + currency.Rate.ToString(CultureInfo.CurrentCulture) + ")";
+		}
+
+		private string CurrencySum(int currencyId, decimal sum)
+		{
+			PrinterCurrency currency = CurrentCashProfile.PrinterCurrency.Find(c => c.Id == currencyId);
+			return sum.ToString("F" + (currency == null ? 2 : currency.DecimalPlace), CultureInfo.CurrentCulture);
 		}
 
 		/// <summary>
