@@ -131,11 +131,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Терминал для операции: единственный или выбранный кассиром (null - не выбран)
+		/// Терминал, связанный с кассой, для операции: единственный или выбранный кассиром (null - не выбран)
 		/// </summary>
 		private DeviceManager.BankTerminal ChooseBankTerminal()
 		{
-			DeviceManager.BankTerminal[] terminals = DeviceManager.GetUniqueInstance().BankTerminals;
+			DeviceManager.BankTerminal[] terminals = Array.FindAll(DeviceManager.GetUniqueInstance().BankTerminals, t => !t.IsOffline);
 			if (terminals.Length == 0)
 			{
 				ShowDomainMessage(MessageType.Error, CashDeskSysStrings.GetString(1037));

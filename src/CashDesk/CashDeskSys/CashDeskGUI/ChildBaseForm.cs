@@ -217,7 +217,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
             {
                 OwnerForm.Focus();
                 OwnerForm.ChildForm = null;
-                OwnerForm.RemoveOwnedForm(this);
                 this.OwnerForm = null;
             }
             this.isHiding = false;
