@@ -216,7 +216,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
             if (this.OwnerForm != null)
             {
                 OwnerForm.ChildForm = null;
-                OwnerForm.RemoveOwnedForm(this);
                 this.OwnerForm = null;
             }
             this.isHiding = false;
