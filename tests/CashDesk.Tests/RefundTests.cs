@@ -128,6 +128,28 @@ namespace CashDesk.Tests
 		}
 
 		[Fact]
+		public void AnArticleOrADateRangeNarrowsTheSearch()
+		{
+			bool yesterday = true, today = false;
+			Run(Sold("1001\r", "2001\r"), Find,
+				// the article field is the fifth
+				Ui.On<FindRefundReceiptForm>("{Down}{Down}{Down}{Down}2001\r"),
+				Ui.On<RefundBodyForm>(f =>
+				{
+					CashDeskDomainService.RefundReceiptFindData range = new CashDeskDomainService.RefundReceiptFindData();
+					range.RangeDate1 = range.RangeDate2 = DateTime.Today.AddDays(-1);
+					yesterday = Domain.FindRefund(range);
+					range.RangeDate2 = DateTime.Today;
+					range.SareaId = 1;
+					today = Domain.FindRefund(range) && Domain.FoudRefundReceipts.Length == 2;
+				}),
+				Ui.On<ChooseRefundForm>(f => { }));
+			Assert.Equal("Мыло хозяйственное 0/1 x 55.00 = 0.00", Rows());
+			Assert.False(yesterday);
+			Assert.True(today);
+		}
+
+		[Fact]
 		public void AllItemsOrSomeWithASmallerCountAndAnotherPriceThenTheChoiceIsCleared()
 		{
 			string all = null, some = null, cleared = null;
