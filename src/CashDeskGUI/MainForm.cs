@@ -36,6 +36,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			AddEntry("Расширенное меню", FastKeys.ShowExtendedMenu, ShowExtendedMenu);
 			AddEntry("Курсы валют", FastKeys.ShowExchangeRates, delegate { domainService.EnterExchangeRates(); });
 			AddEntry("Выдача наличных по карте", FastKeys.ClientWithdraw, delegate { domainService.ClientWithdraw(); });
+			if (CashProfile.GetUniqueInstance().Parameters[CashPvg.RestaurantMode])
+				AddEntry("Залы", FastKeys.ShowHalls, delegate { domainService.EnterHallChoise(); });
 			FastKeyPressed += MainForm_FastKeyPressed;
 			Shown += MainForm_Shown;
 		}

@@ -5,6 +5,7 @@ namespace QuaneRen.MP2003.Globals.CashDesk
 	/// </summary>
 	public enum CashBPvg
 	{
+		HallPictureBackgrnd,
 		PictureName_Ext10PaymentType,
 		PictureName_Ext11PaymentType,
 		PictureName_Ext12PaymentType,

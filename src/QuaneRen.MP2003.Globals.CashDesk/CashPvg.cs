@@ -125,6 +125,7 @@ namespace QuaneRen.MP2003.Globals.CashDesk
 		RefundSearchByRangeDate,
 		RefundSearchBySareaId,
 		RefundSearchBySystemNumbers,
+		RestaurantMode,
 		ShowFiscalNoFiscalSum,
 		ShowGoToPlaceButton,
 		ShowNamePlace,

@@ -267,5 +267,6 @@ namespace QuaneRen.MP2003.Globals.CashDesk
 		ShowExtendedMenu,
 		ShowReceiptBody,
 		ShowExchangeRates,
+		ShowHalls,
 	}
 }

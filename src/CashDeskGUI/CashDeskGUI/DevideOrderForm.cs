@@ -386,8 +386,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			this.Controls.Add(this.panel3);
 			this.Controls.Add(this.panel1);
 			this.Name = "DevideOrderForm";
-			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FastKeyPressedEventHandler(this.DevideOrderForm_FastKeyPressed);
-			this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildShowedEventHandler(this.DevideOrderForm_ChildShowed);
+			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.DevideOrderForm_FastKeyPressed);
+			this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.DevideOrderForm_ChildShowed);
 			this.Controls.SetChildIndex(this.panel1, 0);
 			this.Controls.SetChildIndex(this.panel3, 0);
 			this.Controls.SetChildIndex(this.gridsPanel, 0);
@@ -804,7 +804,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 		/// <summary>
 		/// По нажатию клавиши
 		/// </summary>
-		private void DevideOrderForm_FastKeyPressed(object sender, QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FastKeyPressedEventArgs e)
+		private void DevideOrderForm_FastKeyPressed(object sender, QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventArgs e)
 		{
 			CashProfile cashProfile = CashProfile.GetUniqueInstance();
 

@@ -4,7 +4,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
-    using QuaneRen.MP2003.CashDesk.CashDeskGlobals;
     using QuaneRen.MP2003.CashDesk.CashDeskSys;
     using QuaneRen.MP2003.CashDesk.Globals;
     using QuaneRen.MP2003.CashDesk.Globals.Forms;
@@ -390,10 +389,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
             resources.ApplyResources(this, "$this");
             this.Controls.Add(this.hallPanel);
             this.Name = "HallChoiseForm";
-            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskGlobals.CashDeskBaseForm.FormDeactivatedEventHandler(this.HallChoiseForm_FormDeactivated);
-            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGlobals.CashDeskBaseForm.FastKeyPressedEventHandler(this.HallChoiseForm_FastKeyPressed);
+            this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormDeactivatedEventHandler(this.HallChoiseForm_FormDeactivated);
+            this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.HallChoiseForm_FastKeyPressed);
             this.ChildShowed += new ChildBaseForm.ChildShowedEventHandler(this.HallForm_ChildShowed);
-            this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskGlobals.CashDeskBaseForm.FormActivatedEventHandler(this.HallChoiseForm_FormActivated);
+            this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormActivatedEventHandler(this.HallChoiseForm_FormActivated);
             this.Controls.SetChildIndex(this.hallPanel, 0);
             ((System.ComponentModel.ISupportInitialize)(this.formIcon)).EndInit();
             this.captionPanel.ResumeLayout(false);

@@ -5,7 +5,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 	/// <summary>
 	/// Товар в одной упаковке для выбора кассиром
 	/// </summary>
-	public class ArtInfo
+	public partial class ArtInfo
 	{
 		private readonly Article article;
 		private readonly Article.Package package;

@@ -21,5 +21,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// Штрихкод
 		/// </summary>
 		BarCode,
+		/// <summary>
+		/// Код упаковки блюда, выбранного кнопкой меню ресторана
+		/// </summary>
+		Scanner,
 	}
 }

@@ -286,6 +286,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		public void PaymentExit()
 		{
+			if (Slots.CurrentReceipt is RestaurantReceipt)
+			{
+				OrderPaymentExit((RestaurantReceipt)Slots.CurrentReceipt);
+				return;
+			}
 			Receipt receipt = Slots.CurrentReceipt;
 			if (receipt != null && (!receipt.IsOpen || receipt.WasCanceled))
 				Slots.CurrentReceipt = new Receipt(Receipt.ReceiptType.Sell);

@@ -39,6 +39,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		public void ExitReceiptBody()
 		{
+			if (orderForm != null && orderForm.IsShowed)
+			{
+				ExitOrder();
+				return;
+			}
 			if (receiptBodyForm != null)
 				receiptBodyForm.ChildHide();
 		}
@@ -128,6 +133,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		public void CancelReceiptItem(Receipt.ReceiptItem item, bool isModificator)
 		{
+			if (item.Receipt is RestaurantReceipt)
+			{
+				CancelOrderItem((RestaurantReceipt)item.Receipt, item);
+				return;
+			}
 			item.IsCancel = true;
 			item.Receipt.OnStatusChanged();
 		}
@@ -137,6 +147,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		public void CancelReceipt(Receipt receipt)
 		{
+			if (receipt is RestaurantReceipt)
+			{
+				CancelOrder((RestaurantReceipt)receipt);
+				return;
+			}
 			foreach (Receipt.ReceiptItem item in receipt.Items)
 				item.IsCancel = true;
 			receipt.IsOpened = false;
@@ -341,7 +356,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 		#endregion
 
-		#region Not available at this cash desk: outside receipt systems, postponed receipts, discounts, tariffication
+		#region Not available at this cash desk: outside receipt systems, postponed receipts, discounts
 		/// <summary>
 		/// Внешние системы, из которых загружаются чеки (не подключены)
 		/// </summary>
@@ -393,21 +408,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		public void ManualDiscountEnter()
 		{
 			ShowDomainMessage(MessageType.Information, "Ручная скидка недоступна");
-		}
-
-		public void ManualTarifficationStart(Receipt.ReceiptItem item)
-		{
-			ShowDomainMessage(MessageType.Information, "Тарификация недоступна");
-		}
-
-		public void ManualTarifficationStop(Receipt.ReceiptItem item)
-		{
-			ShowDomainMessage(MessageType.Information, "Тарификация недоступна");
-		}
-
-		public void ManualTarifficationPause(Receipt.ReceiptItem item)
-		{
-			ShowDomainMessage(MessageType.Information, "Тарификация недоступна");
 		}
 
 		public void PrintReceiptItemWarrany(Receipt.ReceiptItem item, IntPtr owner)

@@ -6,7 +6,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 	/// <summary>
 	/// Группа товаров справочника (элемент group data/Articles.xml)
 	/// </summary>
-	public class GrpInfo
+	public partial class GrpInfo
 	{
 		private readonly XmlElement data;
 

@@ -13,9 +13,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			/// </summary>
 			public enum ReceiptItemTarifficationStatus
 			{
-				NotStarted,
-				Started,
-				Paused,
+				tsNone,
+				tsStart,
+				tsPause,
 				Ended,
 			}
 
@@ -77,7 +77,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			public bool IsScanerPriceEnter { get { return false; } }
 			public bool IsKeyBoardPriceEnter { get { return true; } }
 
-			public string ArticleNameForView { get { return ArticleName; } }
+			public string ArticleNameForView { get { return IsModificator ? "   + " + ArticleName : ArticleName; } }
 
 			/// <summary>
 			/// Строка под таблицей чека: код, упаковка, цена
@@ -92,7 +92,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			/// </summary>
 			public Money Cost { get { return TotalCost - TotalDiscountSum; } }
 
-			#region Not used at this cash desk: discounts, marking, tariffication, serial numbers
+			#region Not used at this cash desk: discounts, marking, serial numbers
 			public Money TotalDiscountSum { get { return new Money(0); } }
 			public Money ManualDiscount { get { return null; } }
 
@@ -101,11 +101,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			}
 
 			public Money PriceAdditionalCurrency { get { return new Money(0); } }
-
-			/// <summary>
-			/// Позиция сохранена на сервере (кассового сервера нет)
-			/// </summary>
-			public bool IsSaved { get { return false; } }
 
 			/// <summary>
 			/// Отметка маркированного товара в таблице чека
@@ -125,11 +120,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			public string SerialNumber { get; set; }
 			public string PartyNumber { get; set; }
 
-			public bool IsTariffication { get { return false; } }
-			public ReceiptItemTarifficationStatus TarifficationStatus { get { return ReceiptItemTarifficationStatus.NotStarted; } }
 			public bool IsAddition { get { return false; } }
 			public bool IsTicket { get { return false; } }
-			public bool IsParentModificator { get { return false; } }
 			#endregion
 		}
 	}

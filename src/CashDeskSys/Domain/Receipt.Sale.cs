@@ -76,7 +76,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// <summary>
 		/// Добавить позицию по коду товара, его штрихкоду или коду упаковки (extData - ArticleInputType или null)
 		/// </summary>
-		public bool AddReceiptItem(string code, CashProfile.Device device, object extData, bool isModificator, bool needFindDiscount)
+		public virtual bool AddReceiptItem(string code, CashProfile.Device device, object extData, bool isModificator, bool needFindDiscount)
 		{
 			return AddReceiptItem(code, extData, null);
 		}

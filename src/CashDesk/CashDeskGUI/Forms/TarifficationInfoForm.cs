@@ -2,7 +2,7 @@ using System;
 
 using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.MP2003.CashDesk.Globals;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.Receipt;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.Domain.Receipt;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {

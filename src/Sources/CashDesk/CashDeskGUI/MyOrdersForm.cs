@@ -5,13 +5,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using QuaneRen.MP2003.Globals;
-	using QuaneRen.MP2003.Globals.AssemblyInfoDefinition;
-	using QuaneRen.Stuff;
 	using QuaneRen.Globals.DataGridStyles;
-	using QuaneRen.MP2003.Globals.Resources;
 	using QuaneRen.MP2003.Globals.CashDesk;
-	using QuaneRen.MP2003.Globals.CashDeskGUI;
-	using QuaneRen.MP2003.Globals.ServiceInterfaces;
 	using FastKeys = QuaneRen.MP2003.Globals.CashDesk.FastKeys;
 	using QuaneRen.MP2003.CashDesk.Globals.Forms;
 	using QuaneRen.MP2003.CashDesk.Globals;

@@ -2,12 +2,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {
 	using System.Windows.Forms;
 	using QuaneRen.MP2003.Globals;
-	using QuaneRen.MP2003.Globals.AssemblyInfoDefinition;
-	using Lib32;
-	using QuaneRen.Stuff;
 	using System.Data.SqlTypes;
 	using QuaneRen.Globals.DataGridStyles;
-	using CashProfileData = QuaneRen.MP2003.CashDesk.Globals.CashProfileData;
 	using CashProfile = QuaneRen.MP2003.CashDesk.Globals.CashProfile;
 
 	/// <summary>

@@ -13,7 +13,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI {
 	/// <summary>
 	/// Диалог отображения текущих заказов.
 	/// </summary>
-	public class OrderListForm : QuaneRen.MP2003.CashDesk.Globals.Forms.DialogBoxBaseForm {
+	public class OrderListForm : QuaneRen.MP2003.CashDesk.CashDeskGUI.DialogBoxBaseForm {
 		/// <summary>
 		/// Таблица заказов из БД.
 		/// </summary>
@@ -456,8 +456,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI {
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.Controls.Add(this.ordersDataGrid);
 			this.Name = "OrderListForm";
-			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FastKeyPressedEventHandler(this.MyOrdersForm_FastKeyPressed);
-			this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildShowedEventHandler(this.MyOrdersForm_ChildShowed);
+			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.MyOrdersForm_FastKeyPressed);
+			this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.MyOrdersForm_ChildShowed);
 			this.Activated += new System.EventHandler(this.MyOrdersForm_Activated);
 			this.Shown += new System.EventHandler(this.MyOrdersForm_Shown);
 			this.Controls.SetChildIndex(this.ordersDataGrid, 0);
