@@ -122,7 +122,7 @@ namespace CashDesk.Tests
 				Ui.On<RestaurantReceiptBodyForm>(f => Click(f, "Стейк из говядины")),
 				// the steak shows its modificators
 				Ui.On<RestaurantReceiptBodyForm>(f => Click(f, "Прожарка medium")),
-				Ui.On<RestaurantReceiptBodyForm>("3003\r{F11}"),
+				Ui.On<RestaurantReceiptBodyForm>("5003\r{F10}"),
 				Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("1\r"),
 				Ui.On<OrderListForm>("\r"),
 				Ui.On<RestaurantReceiptBodyForm>(f => rows = Rows(Domain.Restaurant.CurrentOrder))));
@@ -134,7 +134,7 @@ namespace CashDesk.Tests
 		[Fact]
 		public void MyOrdersAreTheOpenOrdersOfTheWaiterKeptOverARestart()
 		{
-			Orders(Order(5, 2, Item("3012", 9000)), Order(6, 11, Item("3013", 12000)));
+			Orders(Order(5, 2, Item("5012", 9000)), Order(6, 11, Item("5013", 12000)));
 			string rows = null;
 			Ui.Sta(() => Ui.Run(Login, Hall, MainHall, Ui.On<HallForm>("{F5}"), Ui.On<WaiterEnterForm>(";2121?"),
 				Ui.On<MyOrdersForm>("{Down}\r"),
@@ -145,7 +145,7 @@ namespace CashDesk.Tests
 		[Fact]
 		public void SplitMovesDishesToANewOrderOfTheChosenPlaceAndBack()
 		{
-			Orders(Order(5, 1, Item("3001", 89000), Item("3101", 0, "saved=\"true\" parent=\"0\""), Item("3003", 35000), Item("3012", 9000)));
+			Orders(Order(5, 1, Item("5001", 89000), Item("5101", 0, "saved=\"true\" parent=\"0\""), Item("5003", 35000), Item("5012", 9000)));
 			Ui.Sta(() => Ui.Run(Login, Hall, MainHall, Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("1\r"), Ui.On<OrderListForm>("\r"),
 				Ui.On<RestaurantReceiptBodyForm>("{F6}"),
 				Ui.On<HallChoiseForm>("1\r"), Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("2\r"),
@@ -161,7 +161,7 @@ namespace CashDesk.Tests
 		[Fact]
 		public void CancelledSplitLeavesTheOrderAsItWas()
 		{
-			Orders(Order(5, 1, Item("3003", 35000), Item("3012", 9000)));
+			Orders(Order(5, 1, Item("5003", 35000), Item("5012", 9000)));
 			Ui.Sta(() => Ui.Run(Login, Hall, MainHall, Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("1\r"), Ui.On<OrderListForm>("\r"),
 				Ui.On<RestaurantReceiptBodyForm>("{F6}"),
 				Ui.On<HallChoiseForm>("1\r"), Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("1\r"),
@@ -174,9 +174,9 @@ namespace CashDesk.Tests
 		[Fact]
 		public void ASentDishIsCancelledWithAReasonThatTheKitchenGets()
 		{
-			Orders(Order(5, 1, Item("3003", 35000), Item("3012", 9000)));
+			Orders(Order(5, 1, Item("5003", 35000), Item("5012", 9000)));
 			Ui.Sta(() => Ui.Run(Login, Hall, MainHall, Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("1\r"), Ui.On<OrderListForm>("\r"),
-				Ui.On<RestaurantReceiptBodyForm>("{F8}"),
+				Ui.On<RestaurantReceiptBodyForm>("{Delete, Control}"),
 				Ui.On<CancelOrderReasonsForm>("{Down}\r"),
 				Ui.On<RestaurantReceiptBodyForm>("\u001b"),
 				Ui.On<HallForm>(f => { })));
@@ -188,9 +188,9 @@ namespace CashDesk.Tests
 		public void TimeBillingCountsEveryStartedMinuteOfTheRunningAndPausedTime()
 		{
 			// 29 min 50 s before a pause, running again for 15 minutes: 45 started minutes at 10.00
-			Orders(Order(5, 13, Item("3201", 1000, string.Format("tariff=\"tsStart\" start=\"{0:s}\" time=\"1790\"", DateTime.Now.AddMinutes(-15)))));
+			Orders(Order(5, 13, Item("5201", 1000, string.Format("tariff=\"tsStart\" start=\"{0:s}\" time=\"1790\"", DateTime.Now.AddMinutes(-15)))));
 			Ui.Sta(() => Ui.Run(Login, Hall, Ui.On<HallChoiseForm>("2\r"), Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("13\r"), Ui.On<OrderListForm>("\r"),
-				Ui.On<RestaurantReceiptBodyForm>("3201\r"),
+				Ui.On<RestaurantReceiptBodyForm>("5201\r"),
 				Ui.On<TarifficationInfoForm>("{F7}"),
 				Ui.On<RestaurantReceiptBodyForm>(f => { })));
 			Receipt.ReceiptItem item = Domain.Restaurant.CurrentOrder.ReceiptItems.Single();
@@ -201,7 +201,7 @@ namespace CashDesk.Tests
 		public void APaidOrderIsPrintedAndItsPlaceIsFreeAgain()
 		{
 			Parameter("IsDemandCheckForRestaurant", "true");
-			Orders(Order(5, 1, Item("3003", 35000), Item("3012", 9000)));
+			Orders(Order(5, 1, Item("5003", 35000), Item("5012", 9000)));
 			RestaurantReceipt order = null;
 			Ui.Sta(() => Ui.Run(Login, Hall, MainHall, Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("1\r"), Ui.On<OrderListForm>("\r"),
 				Ui.On<RestaurantReceiptBodyForm>(f => { order = Domain.Restaurant.CurrentOrder; Ui.Type("{F12}"); }),
