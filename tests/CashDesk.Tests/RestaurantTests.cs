@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -24,7 +23,6 @@ namespace CashDesk.Tests
 		private static readonly Ui.Step Login = Ui.On<CashierLoginForm>("1111\r");
 		private static readonly Ui.Step Hall = Ui.On<MainForm>("{F3}");
 		private static readonly Ui.Step MainHall = Ui.On<HallChoiseForm>("1\r");
-		private static readonly List<Timer> waiting = new List<Timer>();
 
 		public RestaurantTests()
 		{
@@ -83,21 +81,6 @@ namespace CashDesk.Tests
 			Control button = form.Controls.Find("grpTree", true)[0].Controls.Cast<Control>().First(c => c.Text == text);
 			typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(button, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
-		}
-
-		private static void Later(Form form, Func<bool> ready, string keys, Action then)
-		{
-			Timer timer = new Timer { Interval = 50 };
-			waiting.Add(timer);
-			timer.Tick += delegate
-			{
-				if (!ready())
-					return;
-				timer.Stop();
-				waiting.Remove(timer);
-				form.BeginInvoke((MethodInvoker)(() => { Ui.Type(keys); if (then != null) then(); }));
-			};
-			timer.Start();
 		}
 
 		[Fact]
@@ -205,7 +188,8 @@ namespace CashDesk.Tests
 			RestaurantReceipt order = null;
 			Ui.Sta(() => Ui.Run(Login, Hall, MainHall, Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("1\r"), Ui.On<OrderListForm>("\r"),
 				Ui.On<RestaurantReceiptBodyForm>(f => { order = Domain.Restaurant.CurrentOrder; Ui.Type("{F12}"); }),
-				Ui.On<PaymentForm>(f => Later(f, () => f.Controls.Find("receiptSumLabel", true)[0].Text != "", "\r", () => Later(f, () => order.IsPrinted, "\u001b", null))),
+				Ui.When<PaymentForm>(f => f.Controls.Find("receiptSumLabel", true)[0].Text != "", f => Ui.Type("\r")),
+				Ui.When<PaymentForm>(f => order.IsPrinted, f => Ui.Type("\u001b")),
 				Ui.On<HallForm>(f => { })));
 			Assert.Empty(Domain.Restaurant.PlaceOrders(1));
 			Assert.Equal("44000", Domain.Journal.Documents("Sell").Single().GetAttribute("sum"));
