@@ -20,9 +20,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		private HallForm movingHallForm;
 		private RestaurantReceiptBodyForm orderForm;
 		private CashProfile.Hall hallBeforeMoving;
+		private int blockedPlace;
+		private System.Windows.Forms.Timer tarifficationTimer;
 		private List<Receipt.ReceiptItem> itemsBeforeDevide;
 		private Receipt[] slotReceipts;
-		private System.Windows.Forms.Timer tarifficationTimer;
 
 		/// <summary>
 		/// Ресторан: заказы, места, меню
@@ -232,18 +233,18 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		{
 			Restaurant.CurrentOrder = order;
 			Restaurant.CurrentPlace = order.Place;
-			Restaurant.Block(order.PlaceNumber);
+			blockedPlace = order.PlaceNumber;
+			Restaurant.Block(blockedPlace);
 			PutOrderInSlots(order);
 			Restaurant.UpdateCurrentGroup();
-			if (tarifficationTimer == null)
-			{
-				tarifficationTimer = new System.Windows.Forms.Timer();
-				tarifficationTimer.Interval = 10000;
-				tarifficationTimer.Tick += delegate { UpdateTariffication(); };
-			}
-			tarifficationTimer.Start();
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 10000;
+			timer.Tick += delegate { UpdateTariffication(); };
 			orderForm = new RestaurantReceiptBodyForm();
+			orderForm.Disposed += delegate { timer.Dispose(); };
+			tarifficationTimer = timer;
 			orderForm.ChildShow(TopFormInfo);
+			timer.Start();
 		}
 
 		/// <summary>
@@ -255,7 +256,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			tarifficationTimer.Stop();
 			UpdateTariffication();
 			orderForm.ChildHide();
-			Restaurant.Unblock(order.PlaceNumber);
+			Restaurant.Unblock(blockedPlace);
 			Restaurant.Keep(order);
 		}
 
@@ -544,8 +545,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 					changed = true;
 				}
 			}
-			if (changed)
-				order.OnStatusChanged();
+			if (!changed)
+				return;
+			order.OnStatusChanged();
+			if (orderForm.IsTopForm)
+				orderForm.RefreshFormData();
 		}
 		#endregion
 	}
