@@ -37,6 +37,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			AddEntry("Курсы валют", FastKeys.ShowExchangeRates, delegate { domainService.EnterExchangeRates(); });
 			AddEntry("Выдача наличных по карте", FastKeys.ClientWithdraw, delegate { domainService.ClientWithdraw(); });
 			AddEntry("Возврат", FastKeys.FindRefundReceipt, delegate { domainService.FindRefundReceipt(); });
+			if (CashProfile.GetUniqueInstance().Parameters[CashPvg.RestaurantMode])
+				AddEntry("Залы", FastKeys.ShowHalls, delegate { domainService.EnterHallChoise(); });
 			FastKeyPressed += MainForm_FastKeyPressed;
 			Shown += MainForm_Shown;
 		}

@@ -268,5 +268,6 @@ namespace QuaneRen.MP2003.Globals.CashDesk
 		ShowReceiptBody,
 		ShowExchangeRates,
 		FindRefundReceipt,
+		ShowHalls,
 	}
 }

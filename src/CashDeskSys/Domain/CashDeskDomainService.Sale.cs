@@ -38,6 +38,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		public void ExitReceiptBody()
 		{
+			if (orderForm != null && orderForm.IsShowed)
+			{
+				ExitOrder();
+				return;
+			}
 			if (receiptBodyForm != null)
 				receiptBodyForm.ChildHide();
 		}
@@ -119,6 +124,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		public void CancelReceiptItem(Receipt.ReceiptItem item, bool isModificator)
 		{
+			if (item.Receipt is RestaurantReceipt)
+			{
+				CancelOrderItem((RestaurantReceipt)item.Receipt, item);
+				return;
+			}
 			item.IsCancel = true;
 			item.Receipt.OnStatusChanged();
 		}
@@ -128,6 +138,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		public void CancelReceipt(Receipt receipt)
 		{
+			if (receipt is RestaurantReceipt)
+			{
+				CancelOrder((RestaurantReceipt)receipt);
+				return;
+			}
 			foreach (Receipt.ReceiptItem item in receipt.Items)
 				item.IsCancel = true;
 			receipt.IsOpened = false;
@@ -337,22 +352,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 		#endregion
 
-		#region Not available at this cash desk: tariffication, warranty
-		public void ManualTarifficationStart(Receipt.ReceiptItem item)
-		{
-			ShowDomainMessage(MessageType.Information, "Тарификация недоступна");
-		}
-
-		public void ManualTarifficationStop(Receipt.ReceiptItem item)
-		{
-			ShowDomainMessage(MessageType.Information, "Тарификация недоступна");
-		}
-
-		public void ManualTarifficationPause(Receipt.ReceiptItem item)
-		{
-			ShowDomainMessage(MessageType.Information, "Тарификация недоступна");
-		}
-
+		#region Not available at this cash desk: warranty
 		public void PrintReceiptItemWarrany(Receipt.ReceiptItem item, IntPtr owner)
 		{
 			ShowDomainMessage(MessageType.Information, "Печать гарантийного талона недоступна");
