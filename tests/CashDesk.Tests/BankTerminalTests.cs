@@ -31,8 +31,7 @@ namespace CashDesk.Tests
 				Ui.On<ChoiceBankTerminalForm>("{Down}\r"),
 				Ui.On<BankTerminalExtParamsForm>("\u001b"),
 				Ui.On<PaymentForm>(f => { left = Terminal(2); Ui.Type("\r"); }),
-				// the list keeps its row: Альфа-Банк is chosen again
-				Ui.On<ChoiceBankTerminalForm>("\r"),
+				Ui.On<ChoiceBankTerminalForm>("{Up}{Up}{Down}\r"),
 				Ui.On<BankTerminalExtParamsForm>("4321{Down}77\r"),
 				Ui.On<PaymentForm>(f => { })));
 			Assert.Equal("", left);

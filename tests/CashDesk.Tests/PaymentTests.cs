@@ -56,11 +56,11 @@ namespace CashDesk.Tests
 		}
 
 		/// <summary>
-		/// Keys on the payment screen once the sale screen has filled it
+		/// Keys on the payment screen once the sale screen has filled it with the open receipt
 		/// </summary>
 		protected static Ui.Step Pay(string keys, Action<PaymentForm> check = null)
 		{
-			return Ui.When<PaymentForm>(f => f.Controls.Find("receiptSumLabel", true)[0].Text != "", f =>
+			return Ui.When<PaymentForm>(f => f.Controls.Find("receiptSumLabel", true)[0].Visible && f.Controls.Find("receiptSumLabel", true)[0].Text != "", f =>
 			{
 				if (check != null)
 					check(f);

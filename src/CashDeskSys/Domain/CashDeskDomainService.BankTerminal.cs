@@ -200,8 +200,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		public bool CreateClientWithdraw(Money sum, TxtBinInfo reason, DeviceManager.MPBankTerminalManager bankTerminal)
 		{
-			if (MainForm.InvokeRequired)
-				return (bool)MainForm.Invoke(new Func<bool>(() => CreateClientWithdraw(sum, reason, bankTerminal)));
 			TerminalAnswer answer = bankTerminal.CashOut(sum);
 			if (!answer.Approved)
 			{

@@ -270,7 +270,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
         private void CashOutInvoke()
         {
             MethodInvoker del = new MethodInvoker(CashOut);
-            del.BeginInvoke(null, null);
+            del();
         }
 
         private void CashIOForm_FastKeyPressed(object sender, FastKeyPressedEventArgs e)
