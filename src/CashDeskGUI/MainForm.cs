@@ -37,6 +37,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			AddEntry("Курсы валют", FastKeys.ShowExchangeRates, delegate { domainService.EnterExchangeRates(); });
 			AddEntry("Выдача наличных по карте", FastKeys.ClientWithdraw, delegate { domainService.ClientWithdraw(); });
 			AddEntry("Возврат", FastKeys.FindRefundReceipt, delegate { domainService.FindRefundReceipt(); });
+			AddEntry("Аннулирование чека", FastKeys.ShowNulabelReceipt, delegate { domainService.EnterNulabelReceipt(); });
+			AddEntry("Выдача по авансу", FastKeys.ShowAvansReceipt, delegate { domainService.EnterAvansReceipt(); });
 			FastKeyPressed += MainForm_FastKeyPressed;
 			Shown += MainForm_Shown;
 		}

@@ -268,5 +268,7 @@ namespace QuaneRen.MP2003.Globals.CashDesk
 		ShowReceiptBody,
 		ShowExchangeRates,
 		FindRefundReceipt,
+		ShowNulabelReceipt,
+		ShowAvansReceipt,
 	}
 }

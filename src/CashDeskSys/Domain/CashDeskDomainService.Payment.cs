@@ -176,6 +176,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				}
 				Printer.AddToCounter(kind + "." + payments[i].PaymentType, sum.DecimalAmount);
 			}
+			JournalNulabel(receipt, document);
+			JournalAvans(receipt, document, number);
 			Journal.Add(document);
 			if (cash)
 				Drawer.Open();
@@ -183,7 +185,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 
 		private static string JournalKind(Receipt receipt)
 		{
-			switch (receipt.Type)
+			switch (receipt.IsAvans ? Receipt.ReceiptType.Prepayment : receipt.Type)
 			{
 				case Receipt.ReceiptType.Prepayment:
 					return "Avans";
@@ -195,7 +197,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		private static string ReceiptTitle(Receipt receipt)
 		{
 			string title;
-			switch (receipt.Type)
+			switch (receipt.IsAvans ? Receipt.ReceiptType.Prepayment : receipt.Type)
 			{
 				case Receipt.ReceiptType.Refund:
 					title = "КАССОВЫЙ ЧЕК. ВОЗВРАТ ПРИХОДА";
@@ -249,6 +251,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				lines.Add(Line("СДАЧА", receipt.ChangeSum.ToString()));
 			if (receipt.ReceiptDiscount != null)
 				lines.Add(receipt.ReceiptDiscount.Name);
+			lines.AddRange(NulabelLines(receipt));
+			lines.AddRange(AvansLines(receipt));
 			return lines;
 		}
 

@@ -13,11 +13,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// <summary>
 		/// Чек аннулирования (null - аннулирования нет)
 		/// </summary>
-		public Receipt NulabelReceipt { get; set; }
+		public NulabelReceipt NulabelReceipt { get; set; }
 
 		/// <summary>
 		/// Найденный авансовый чек (null - нет)
 		/// </summary>
-		public Receipt AvansReceipt { get; set; }
+		public AvansReceipt AvansReceipt { get; set; }
 	}
 }

@@ -8,5 +8,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		None,
 		RefundReason,
 		CashIOReason,
+		NulabelReason,
 	}
 }

@@ -4,11 +4,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using QuaneRen.MP2003.CashDesk.CashDeskSys;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
-using QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
+using static QuaneRen.MP2003.CashDesk.CashDeskSys.DeviceManager;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.MP2003.CashDesk.Globals.Exceptions;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
-using QuaneRen.MP2003.Entities;
 using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.Globals;
 
@@ -226,7 +225,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
                 // первая проверка если фильтр Только для последних чеков то 
                 // проверяем есть ли такой чек в базе для сторнирования
 
-                if (!domainService.CurrentCashProfile.Parameters[CashPvg.NullingCheckOnlyLast])
+                if (domainService.CurrentCashProfile.Parameters[CashPvg.NullingCheckOnlyLast])
                 {
                     if (receiptNumberLabel.Text != domainService.LastRecNum)
                     {

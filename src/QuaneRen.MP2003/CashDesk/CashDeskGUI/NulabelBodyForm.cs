@@ -6,7 +6,6 @@ using QuaneRen.MP2003.CashDesk.Globals.Forms;
 using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.Globals.DataGridStyles;
-using QuaneRen.Globals.MiscTools;
 using QuaneRen.Globals.Units;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI

@@ -2,11 +2,10 @@ using System;
 using System.Windows.Forms;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
-using QuaneRen.Entity;
 
 namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 {
-    public partial class AvansNumberEnterForm : QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm
+    public partial class AvansNumberEnterForm : QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm
     {
 		private void InitializeComponent()
 		{
@@ -154,10 +153,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			this.Controls.Add(this.panel1);
 			this.Controls.Add(this.label4);
 			this.Name = "AvansNumberEnterForm";
-			this.FormDeactivated += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FormDeactivatedEventHandler(this.AvansNumberEnterForm_FormDeactivated);
-			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FastKeyPressedEventHandler(this.AvansNumberEnterForm_FastKeyPressed);
-			this.ChildShowed += new QuaneRen.MP2003.CashDesk.Globals.Forms.ChildBaseForm.ChildShowedEventHandler(this.AvansNumberEnterForm_ChildShowed);
-			this.FormActivated += new QuaneRen.MP2003.CashDesk.Globals.Forms.CashDeskBaseForm.FormActivatedEventHandler(this.AvansNumberEnterForm_FormActivated);
+			this.FormDeactivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormDeactivatedEventHandler(this.AvansNumberEnterForm_FormDeactivated);
+			this.FastKeyPressed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FastKeyPressedEventHandler(this.AvansNumberEnterForm_FastKeyPressed);
+			this.ChildShowed += new QuaneRen.MP2003.CashDesk.CashDeskGUI.ChildBaseForm.ChildShowedEventHandler(this.AvansNumberEnterForm_ChildShowed);
+			this.FormActivated += new QuaneRen.MP2003.CashDesk.CashDeskGUI.CashDeskBaseForm.FormActivatedEventHandler(this.AvansNumberEnterForm_FormActivated);
 			this.Controls.SetChildIndex(this.label4, 0);
 			this.Controls.SetChildIndex(this.panel1, 0);
 			this.Controls.SetChildIndex(this.barcodeLabel, 0);

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.MP2003.CashDesk.Globals.Forms;
-using QuaneRen.Entity;
 using QuaneRen.MP2003.Globals.CashDesk;
 using QuaneRen.MP2003.CashDesk.CashDeskSys;
 
