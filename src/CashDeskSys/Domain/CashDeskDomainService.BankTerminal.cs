@@ -59,7 +59,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				}
 			}
 			payment.BankTerminal = terminal;
-			receipt.PaymentTransactionType = receipt.Type == Receipt.ReceiptType.Refund ? TransactionType.Refund : TransactionType.Purchase;
+			receipt.PaymentTransactionType = receipt.Type == Receipt.ReceiptType.Refund || receipt.Type == Receipt.ReceiptType.Nulabel ? TransactionType.Refund : TransactionType.Purchase;
 			receipt.BankTerminalStatusMessage = string.Format(terminal.IsOffline ? CashDeskSysStrings.GetString(1039) : CashDeskSysStrings.GetString(1038),
 				payment.Sum, terminal.BankName);
 			receipt.IsPaymenting = true;

@@ -88,6 +88,14 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
+		/// Завершить чек аннулирования
+		/// </summary>
+		public void ExitNulabelReceipt()
+		{
+			Market.NulabelReceipt = null;
+		}
+
+		/// <summary>
 		/// Строки чека аннулирования: аннулируемый чек и причина
 		/// </summary>
 		private IEnumerable<string> NulabelLines(Receipt receipt)

@@ -41,14 +41,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Завершить чек аннулирования
-		/// </summary>
-		public void ExitNulabelReceipt()
-		{
-			Market.NulabelReceipt = null;
-		}
-
-		/// <summary>
 		/// Открыть денежный ящик
 		/// </summary>
 		public void OpenCashBox()
