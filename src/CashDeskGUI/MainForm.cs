@@ -39,6 +39,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			AddEntry("Возврат", FastKeys.FindRefundReceipt, delegate { domainService.FindRefundReceipt(); });
 			if (CashProfile.GetUniqueInstance().Parameters[CashPvg.RestaurantMode])
 				AddEntry("Залы", FastKeys.ShowHalls, delegate { domainService.EnterHallChoise(); });
+			AddEntry("Аннулирование чека", FastKeys.ShowNulabelReceipt, delegate { domainService.EnterNulabelReceipt(); });
+			AddEntry("Выдача по авансу", FastKeys.ShowAvansReceipt, delegate { domainService.EnterAvansReceipt(); });
 			FastKeyPressed += MainForm_FastKeyPressed;
 			Shown += MainForm_Shown;
 		}

@@ -269,5 +269,7 @@ namespace QuaneRen.MP2003.Globals.CashDesk
 		ShowExchangeRates,
 		FindRefundReceipt,
 		ShowHalls,
+		ShowNulabelReceipt,
+		ShowAvansReceipt,
 	}
 }

@@ -24,10 +24,7 @@ namespace CashDesk.Tests
 
 		public CashOperationsTests()
 		{
-			foreach (Type type in new[] { typeof(CashDeskDomainService), typeof(DeviceManager) })
-				type.GetField("uniqueInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			foreach (string file in new[] { "journal.xml", "printer.txt", "printer-state.xml", "cashdrawer.txt" })
-				File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file));
+			Ui.Fresh();
 		}
 
 		private static void FromMenu(params Ui.Step[] steps)

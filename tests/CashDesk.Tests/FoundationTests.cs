@@ -7,6 +7,11 @@ namespace CashDesk.Tests
 {
 	public class FoundationTests
 	{
+		public FoundationTests()
+		{
+			Ui.Fresh();
+		}
+
 		private static string Text(MessageForm form)
 		{
 			return form.Controls[0].Text;

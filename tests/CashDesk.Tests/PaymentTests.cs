@@ -27,24 +27,17 @@ namespace CashDesk.Tests
 
 		protected PaymentScreens()
 		{
-			Dispose();
-			foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.*"))
-				if (new[] { "journal.xml", "printer.txt", "printer-state.xml" }.Contains(Path.GetFileName(file)) || file.Contains("bankterminal-"))
-					File.Delete(file);
+			Ui.Fresh();
 		}
 
 		public void Dispose()
 		{
-			foreach (Type type in new[] { typeof(CashDeskDomainService), typeof(DeviceManager) })
-				type.GetField("uniqueInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			foreach (string name in new[] { "MultyPaymentMode", "OfferChangePaymentMode", "AutoPrintWarrantyTalon" })
-				Param(name, "false");
+			Ui.Restart();
 		}
 
 		protected static void Param(string name, string value)
 		{
-			typeof(CashProfile.CashParameters).GetMethod("Add", BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(Ui.Profile.Parameters, new object[] { name, value });
+			Ui.Param(name, value);
 		}
 
 		/// <summary>

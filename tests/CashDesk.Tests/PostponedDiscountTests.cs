@@ -24,15 +24,12 @@ namespace CashDesk.Tests
 
 		public PostponedDiscountTests()
 		{
-			Dispose();
-			foreach (string file in new[] { "journal.xml", "printer.txt", "printer-state.xml" })
-				File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file));
+			Ui.Fresh();
 		}
 
 		public void Dispose()
 		{
-			foreach (Type type in new[] { typeof(CashDeskDomainService), typeof(DeviceManager) })
-				type.GetField("uniqueInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			Ui.Restart();
 		}
 
 		private static string Rows()

@@ -25,9 +25,7 @@ namespace CashDesk.Tests
 
 		public RefundTests()
 		{
-			Dispose();
-			foreach (string file in new[] { "journal.xml", "printer.txt", "printer-state.xml" })
-				File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file));
+			Ui.Fresh();
 		}
 
 		/// <summary>
@@ -35,8 +33,7 @@ namespace CashDesk.Tests
 		/// </summary>
 		public void Dispose()
 		{
-			foreach (Type type in new[] { typeof(CashDeskDomainService), typeof(DeviceManager) })
-				type.GetField("uniqueInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			Ui.Restart();
 		}
 
 		/// <summary>

@@ -14,6 +14,11 @@ namespace CashDesk.Tests
 {
 	public class ReportTests
 	{
+		public ReportTests()
+		{
+			Ui.Fresh();
+		}
+
 		private static CashDeskDomainService Domain
 		{
 			get { return CashDeskDomainService.GetUniqueInstance(); }
@@ -24,7 +29,7 @@ namespace CashDesk.Tests
 		/// </summary>
 		private static string Printed()
 		{
-			string text = File.ReadAllText(Domain.Printer.OutputFile);
+			string text = File.Exists(Domain.Printer.OutputFile) ? File.ReadAllText(Domain.Printer.OutputFile) : "=====";
 			return text.Substring(text.LastIndexOf("====="));
 		}
 

@@ -21,29 +21,18 @@ namespace CashDesk.Tests
 		private static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
 		private static CashDeskDomainService Domain { get { return CashDeskDomainService.GetUniqueInstance(); } }
 		private static readonly Ui.Step Login = Ui.On<CashierLoginForm>("1111\r");
-		private static readonly Ui.Step Hall = Ui.On<MainForm>("{F9}");
+		private static readonly Ui.Step Hall = Ui.On<MainForm>("{F4}");
 		private static readonly Ui.Step MainHall = Ui.On<HallChoiseForm>("1\r");
 
 		public RestaurantTests()
 		{
-			Dispose();
-			Parameter("RestaurantMode", "true");
-			foreach (string file in new[] { "orders.xml", "kitchen.txt", "journal.xml", "printer.txt", "printer-state.xml" })
-				File.Delete(Path.Combine(Dir, file));
+			Ui.Fresh();
+			Ui.Param("RestaurantMode", "true");
 		}
 
 		public void Dispose()
 		{
-			Parameter("RestaurantMode", "false");
-			Parameter("IsDemandCheckForRestaurant", "false");
-			foreach (Type type in new[] { typeof(CashDeskDomainService), typeof(DeviceManager) })
-				type.GetField("uniqueInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		}
-
-		private static void Parameter(string name, string value)
-		{
-			typeof(CashProfile.CashParameters).GetMethod("Add", BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(Ui.Profile.Parameters, new object[] { name, value });
+			Ui.Restart();
 		}
 
 		/// <summary>
@@ -183,7 +172,7 @@ namespace CashDesk.Tests
 		[Fact]
 		public void APaidOrderIsPrintedAndItsPlaceIsFreeAgain()
 		{
-			Parameter("IsDemandCheckForRestaurant", "true");
+			Ui.Param("IsDemandCheckForRestaurant", "true");
 			Orders(Order(5, 1, Item("5003", 35000), Item("5012", 9000)));
 			RestaurantReceipt order = null;
 			Ui.Sta(() => Ui.Run(Login, Hall, MainHall, Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("1\r"), Ui.On<OrderListForm>("\r"),

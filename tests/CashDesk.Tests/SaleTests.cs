@@ -23,9 +23,7 @@ namespace CashDesk.Tests
 
 		public SaleTests()
 		{
-			Dispose();
-			foreach (string file in new[] { "journal.xml", "printer.txt", "printer-state.xml" })
-				File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file));
+			Ui.Fresh();
 		}
 
 		/// <summary>
@@ -33,8 +31,7 @@ namespace CashDesk.Tests
 		/// </summary>
 		public void Dispose()
 		{
-			foreach (Type type in new[] { typeof(CashDeskDomainService), typeof(DeviceManager) })
-				type.GetField("uniqueInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			Ui.Restart();
 		}
 
 		private static string Text(Form form, string control)

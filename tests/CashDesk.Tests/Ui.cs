@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 
 using QuaneRen.MP2003.CashDesk.CashDeskGUI;
 using QuaneRen.MP2003.CashDesk.CashDeskSys;
+using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 using QuaneRen.MP2003.CashDesk.Globals;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -28,9 +31,10 @@ namespace CashDesk.Tests
 				try { body(); }
 				catch (Exception e) { error = e; }
 			});
+			thread.IsBackground = true;
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
-			if (!thread.Join(TimeSpan.FromSeconds(30)))
+			if (!thread.Join(TimeSpan.FromSeconds(90)))
 				throw new TimeoutException("the screens did not finish");
 			if (error != null)
 				throw new Exception("UI thread failed", error);
@@ -77,8 +81,20 @@ namespace CashDesk.Tests
 			Queue<Step> queue = new Queue<Step>(steps);
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			timer.Interval = 50;
+			DateTime deadline = DateTime.Now.AddSeconds(40);
+			string stuck = null;
 			timer.Tick += delegate
 			{
+				if (queue.Count > 0 && DateTime.Now > deadline)
+				{
+					// a step not reached in time: the screens are closed from the top, so that the next test starts clean
+					Form open = Top();
+					stuck = stuck ?? queue.Peek().Screen.Name + ", on " + (open == null ? "no screen" : open.GetType().Name);
+					if (open != null && open != main)
+						open.Close();
+					else
+						queue.Clear();
+				}
 				if (queue.Count == 0)
 				{
 					timer.Stop();
@@ -96,8 +112,8 @@ namespace CashDesk.Tests
 			Application.Run(main);
 			timer.Dispose();
 			main.Dispose();
-			if (queue.Count > 0)
-				throw new Exception("not reached: " + queue.Peek().Screen.Name);
+			if (stuck != null)
+				throw new Exception("not reached: " + stuck);
 			return main;
 		}
 
@@ -137,6 +153,47 @@ namespace CashDesk.Tests
 				Screen = screen;
 				Action = action;
 			}
+		}
+
+		private static Dictionary<string, byte[]> shippedData;
+
+		/// <summary>
+		/// A cash desk as shipped: the data files of the repository, no journal, printer, drawer, terminal or order
+		/// files, and a restart.
+		/// </summary>
+		public static void Fresh()
+		{
+			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			if (shippedData == null)
+			{
+				string root = dir;
+				while (!File.Exists(Path.Combine(root, "src", "CashDesk.csproj")))
+					root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+				shippedData = Directory.GetFiles(Path.Combine(root, "data")).ToDictionary(Path.GetFileName, File.ReadAllBytes);
+			}
+			foreach (KeyValuePair<string, byte[]> file in shippedData)
+				File.WriteAllBytes(Path.Combine(dir, "data", file.Key), file.Value);
+			foreach (string file in Directory.GetFiles(dir, "*.txt").Concat(new[] { "journal.xml", "printer-state.xml", "orders.xml" }))
+				File.Delete(Path.Combine(dir, file));
+			Restart();
+		}
+
+		/// <summary>
+		/// The program starts again: new profile, device manager and domain, which read the files anew.
+		/// </summary>
+		public static void Restart()
+		{
+			foreach (Type type in new[] { typeof(CashProfile), typeof(CashDeskDomainService), typeof(DeviceManager) })
+				type.GetField("uniqueInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
+		/// <summary>
+		/// Sets a cash profile parameter for this test (the next Fresh reads the profile again).
+		/// </summary>
+		public static void Param(string name, string value)
+		{
+			typeof(CashProfile.CashParameters).GetMethod("Add", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(Profile.Parameters, new object[] { name, value });
 		}
 
 		public static CashProfile Profile

@@ -259,7 +259,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
         {
             MethodInvoker cashOutMethod = new MethodInvoker(CashOut);
 
-            cashOutMethod.BeginInvoke(null, null);
+            cashOutMethod();
         }
 
         private void CashOut()
@@ -309,7 +309,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
         {
             MethodInvoker cashInMethod = new MethodInvoker(CashIn);
 
-            cashInMethod.BeginInvoke(null, null);
+            cashInMethod();
  
         }
 

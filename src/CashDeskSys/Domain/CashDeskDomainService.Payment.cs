@@ -180,6 +180,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				}
 				Printer.AddToCounter(kind + "." + payments[i].PaymentType, sums[i].DecimalAmount);
 			}
+			JournalNulabel(receipt, document);
+			JournalAvans(receipt, document, number);
 			Journal.Add(document);
 			if (cash)
 				Drawer.Open();
@@ -187,7 +189,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 
 		private static string JournalKind(Receipt receipt)
 		{
-			switch (receipt.Type)
+			switch (receipt.IsAvans ? Receipt.ReceiptType.Prepayment : receipt.Type)
 			{
 				case Receipt.ReceiptType.Prepayment:
 					return "Avans";
@@ -199,7 +201,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		private static string ReceiptTitle(Receipt receipt)
 		{
 			string title;
-			switch (receipt.Type)
+			switch (receipt.IsAvans ? Receipt.ReceiptType.Prepayment : receipt.Type)
 			{
 				case Receipt.ReceiptType.Refund:
 					title = "КАССОВЫЙ ЧЕК. ВОЗВРАТ ПРИХОДА";
@@ -254,6 +256,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				lines.Add(Line("СДАЧА", receipt.ChangeSum.ToString()));
 			if (receipt.ReceiptDiscount != null)
 				lines.Add(receipt.ReceiptDiscount.Name);
+			lines.AddRange(NulabelLines(receipt));
+			lines.AddRange(AvansLines(receipt));
 			return lines;
 		}
 

@@ -122,6 +122,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		private bool IsRefundFound(XmlElement document, RefundReceiptFindData data)
 		{
 			string number = document.GetAttribute("number");
+			if (Journal.Documents("Nulabel").Exists(d => d.GetAttribute("receipt") == number))
+				return false;
 			if (!string.IsNullOrEmpty(data.Barcode))
 				return number == data.Barcode;
 			DateTime date = DateTime.Parse(document.GetAttribute("date")).Date;

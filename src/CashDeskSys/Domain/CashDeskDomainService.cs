@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Media;
 
 using QuaneRen.Devices.Printers;
 
@@ -125,7 +124,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		public bool ShowDomainMessage(MessageType type, bool beep, string message)
 		{
 			if (beep)
-				SystemSounds.Beep.Play();
+				Console.Beep();
 			return ShowDomainMessage(type, message);
 		}
 

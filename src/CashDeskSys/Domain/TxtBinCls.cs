@@ -9,5 +9,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		RefundReason,
 		CashIOReason,
 		CancelOrderReason,
+		NulabelReason,
 	}
 }
