@@ -9,6 +9,8 @@ using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 using QuaneRen.MP2003.Globals.CashDesk;
 using Xunit;
 
+using static CashDesk.Tests.Ui;
+
 namespace CashDesk.Tests
 {
 	/// <summary>

@@ -11,6 +11,8 @@ using QuaneRen.MP2003.CashDesk.CashDeskSys;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 using Xunit;
 
+using static CashDesk.Tests.Ui;
+
 namespace CashDesk.Tests
 {
 	/// <summary>
@@ -18,7 +20,6 @@ namespace CashDesk.Tests
 	/// </summary>
 	public class CashOperationsTests
 	{
-		private static CashDeskDomainService Domain { get { return CashDeskDomainService.GetUniqueInstance(); } }
 		private static readonly Ui.Step[] Menu = {
 			Ui.On<CashierLoginForm>("1111\r"), Ui.On<MainForm>("{F10}"), Ui.On<ExtendedMenuForm>("1") };
 
@@ -47,11 +48,6 @@ namespace CashDesk.Tests
 				Ui.Profile.PrinterCurrency.Clear();
 				Ui.Profile.PrinterCurrency.AddRange(currencies);
 			}
-		}
-
-		private static string Text(Form form, string control)
-		{
-			return form.Controls.Find(control, true)[0].Text;
 		}
 
 		private static string Printed

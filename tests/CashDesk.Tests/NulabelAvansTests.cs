@@ -7,6 +7,8 @@ using QuaneRen.MP2003.CashDesk.CashDeskGUI;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 using Xunit;
 
+using static CashDesk.Tests.Ui;
+
 namespace CashDesk.Tests
 {
 	/// <summary>

@@ -13,31 +13,21 @@ using QuaneRen.MP2003.CashDesk.Globals;
 using QuaneRen.MP2003.Globals.CashDesk;
 using Xunit;
 
+using static CashDesk.Tests.Ui;
+
 namespace CashDesk.Tests
 {
 	/// <summary>
 	/// Tests that sell on the sale screen (F2, codes, F12) and pay on the payment screen; each starts with
 	/// an empty journal, printer and terminals
 	/// </summary>
-	public abstract class PaymentScreens : IDisposable
+	public abstract class PaymentScreens
 	{
-		protected static CashDeskDomainService Domain { get { return CashDeskDomainService.GetUniqueInstance(); } }
-		protected static readonly Ui.Step Login = Ui.On<CashierLoginForm>("1111\r");
 		protected static readonly Ui.Step Sale = Ui.On<MainForm>("{F2}");
 
 		protected PaymentScreens()
 		{
 			Ui.Fresh();
-		}
-
-		public void Dispose()
-		{
-			Ui.Restart();
-		}
-
-		protected static void Param(string name, string value)
-		{
-			Ui.Param(name, value);
 		}
 
 		/// <summary>

@@ -10,26 +10,21 @@ using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 using QuaneRen.MP2003.CashDesk.Globals;
 using Xunit;
 
+using static CashDesk.Tests.Ui;
+
 namespace CashDesk.Tests
 {
 	/// <summary>
 	/// Postponed receipts, manual discounts, online articles, external receipt systems (issue 8): from login and F2
 	/// </summary>
-	public class PostponedDiscountTests : IDisposable
+	public class PostponedDiscountTests
 	{
-		private static CashDeskDomainService Domain { get { return CashDeskDomainService.GetUniqueInstance(); } }
 		private static Receipt Receipt { get { return Domain.Slots.CurrentReceipt; } }
-		private static readonly Ui.Step Login = Ui.On<CashierLoginForm>("1111\r");
 		private static readonly Ui.Step Sale = Ui.On<MainForm>("{F2}");
 
 		public PostponedDiscountTests()
 		{
 			Ui.Fresh();
-		}
-
-		public void Dispose()
-		{
-			Ui.Restart();
 		}
 
 		private static string Rows()

@@ -11,29 +11,21 @@ using QuaneRen.MP2003.CashDesk.CashDeskSys;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 using Xunit;
 
+using static CashDesk.Tests.Ui;
+
 namespace CashDesk.Tests
 {
 	/// <summary>
 	/// Refund (issue 6): each test sells and pays receipts on the sale screen, then refunds from the main form (F3)
 	/// </summary>
-	public class RefundTests : IDisposable
+	public class RefundTests
 	{
-		private static CashDeskDomainService Domain { get { return CashDeskDomainService.GetUniqueInstance(); } }
 		private static RefundReceipt Refund { get { return Domain.Market.RefundReceipt; } }
-		private static readonly Ui.Step Login = Ui.On<CashierLoginForm>("1111\r");
 		private static readonly Ui.Step Find = Ui.On<MainForm>("{F3}");
 
 		public RefundTests()
 		{
 			Ui.Fresh();
-		}
-
-		/// <summary>
-		/// A restart: the next run starts with new singletons that read the journal again
-		/// </summary>
-		public void Dispose()
-		{
-			Ui.Restart();
 		}
 
 		/// <summary>
@@ -95,7 +87,7 @@ namespace CashDesk.Tests
 		{
 			string unknown = null, byNumber = null, byDate = null;
 			Run(Sold("1001\r2001\r"));
-			Dispose();
+			Ui.Restart();
 			Run(new[] { Login, Find },
 				Ui.On<FindRefundReceiptForm>("9\r"),
 				Ui.On<MessageForm>(f => unknown = Message(f)),

@@ -10,17 +10,17 @@ using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 using QuaneRen.MP2003.CashDesk.Globals;
 using Xunit;
 
+using static CashDesk.Tests.Ui;
+
 namespace CashDesk.Tests
 {
 	/// <summary>
 	/// Restaurant mode (issue 11): F3 opens the halls, "1" the main hall, F2 finds a place by number,
 	/// a waiter shows the card ;2121? (Смирнова Ольга). Orders kept in orders.xml come back after a restart.
 	/// </summary>
-	public class RestaurantTests : IDisposable
+	public class RestaurantTests
 	{
 		private static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
-		private static CashDeskDomainService Domain { get { return CashDeskDomainService.GetUniqueInstance(); } }
-		private static readonly Ui.Step Login = Ui.On<CashierLoginForm>("1111\r");
 		private static readonly Ui.Step Hall = Ui.On<MainForm>("{F4}");
 		private static readonly Ui.Step MainHall = Ui.On<HallChoiseForm>("1\r");
 
@@ -28,11 +28,6 @@ namespace CashDesk.Tests
 		{
 			Ui.Fresh();
 			Ui.Param("RestaurantMode", "true");
-		}
-
-		public void Dispose()
-		{
-			Ui.Restart();
 		}
 
 		/// <summary>

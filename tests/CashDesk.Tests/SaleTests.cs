@@ -9,34 +9,21 @@ using QuaneRen.MP2003.CashDesk.CashDeskSys;
 using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
 using Xunit;
 
+using static CashDesk.Tests.Ui;
+
 namespace CashDesk.Tests
 {
 	/// <summary>
 	/// The sale screen (issue 3): each test logs in, opens the sale screen with F2 and plays the cashier's keys.
 	/// </summary>
-	public class SaleTests : IDisposable
+	public class SaleTests
 	{
-		private static CashDeskDomainService Domain { get { return CashDeskDomainService.GetUniqueInstance(); } }
 		private static Receipt Receipt { get { return Domain.Slots.CurrentReceipt; } }
-		private static readonly Ui.Step Login = Ui.On<CashierLoginForm>("1111\r");
 		private static readonly Ui.Step Sale = Ui.On<MainForm>("{F2}");
 
 		public SaleTests()
 		{
 			Ui.Fresh();
-		}
-
-		/// <summary>
-		/// Every test starts with empty slots, journal and printer, and leaves no screen subscribed to the devices
-		/// </summary>
-		public void Dispose()
-		{
-			Ui.Restart();
-		}
-
-		private static string Text(Form form, string control)
-		{
-			return form.Controls.Find(control, true)[0].Text;
 		}
 
 		private static string Row(Receipt.ReceiptItem item)

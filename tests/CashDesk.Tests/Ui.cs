@@ -200,5 +200,20 @@ namespace CashDesk.Tests
 		{
 			get { return CashProfile.GetUniqueInstance(); }
 		}
+
+		public static CashDeskDomainService Domain
+		{
+			get { return CashDeskDomainService.GetUniqueInstance(); }
+		}
+
+		/// <summary>
+		/// The cashier logs in with her password
+		/// </summary>
+		public static readonly Step Login = On<CashierLoginForm>("1111\r");
+
+		public static string Text(Form form, string control)
+		{
+			return form.Controls.Find(control, true)[0].Text;
+		}
 	}
 }
