@@ -359,7 +359,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		private static string Line(string text, decimal sum)
 		{
-			return text.PadRight(28) + new Money(sum).ToString().PadLeft(12);
+			return Line(text, new Money(sum).ToString());
 		}
 
 		private static decimal Sum(XmlElement element, string attribute)
