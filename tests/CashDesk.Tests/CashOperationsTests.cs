@@ -152,15 +152,18 @@ namespace CashDesk.Tests
 		[Fact]
 		public void LookupShowsTheArticleAndTheCardAndRefusesAnUnknownCode()
 		{
-			string article = null, package = null, unknown = null, client = null;
+			string article = null, package = null, scanned = null, unknown = null, client = null;
 			FromMenu(
 				Ui.On<CashierForm>("{F7}"),
-				Ui.On<FindArticleExtForm>(f => { Ui.Type("1002\r"); article = Text(f, "lblArtName"); Ui.Type("{F6}"); package = Text(f, "lblArtUnitName"); }),
+				Ui.On<FindArticleExtForm>(f => { Ui.Type("1002\r"); article = Text(f, "lblArtName") + " " + Text(f, "lblArtPrice"); Ui.Type("{F6}"); package = Text(f, "lblArtUnitName") + " " + Text(f, "lblArtPrice") + " " + Text(f, "lblArtDescription"); }),
+				Ui.On<FindArticleExtForm>(f => { Ui.Type("4600000000093\r"); scanned = Text(f, "lblArtUnitName") + " " + Text(f, "lblArtPrice"); }),
 				Ui.On<FindArticleExtForm>(f => { Ui.Type("777\r"); unknown = Text(f, "lblArtError"); Ui.Type("{F8};2000001?"); client = Text(f, "lblClientName"); }),
 				Ui.On<FindArticleExtForm>("{F8}"),
 				Ui.On<CashierForm>(f => { }));
-			Assert.Equal("Товар: Молоко 1 л", article);
-			Assert.Equal("Упаковка 6 шт", package);
+			Assert.Equal("Товар: Молоко 1 л 89.00", article);
+			// the price and the description follow the package chosen or scanned
+			Assert.Equal("Упаковка 6 шт 510.00 Упаковка 6 шт: 6 x Молоко 1 л", package);
+			Assert.Equal("Упаковка 6 шт 510.00", scanned);
 			Assert.Equal("Товар с кодом 777 не найден", unknown);
 			Assert.Equal("Клиент: Смирнов Павел", client);
 		}

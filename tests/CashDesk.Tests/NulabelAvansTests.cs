@@ -111,9 +111,11 @@ namespace CashDesk.Tests
 		[Fact]
 		public void AnAdvanceReceiptIsPrintedWithABarcodeFoundByItAndItsGoodsGivenOut()
 		{
-			string barcode = null;
+			string barcode = null, caption = null;
 			Ui.Sta(() => Ui.Run(Steps(Login, Sale,
-				SellCash("{F6}4600000000024\r1001\r"), LeaveSale(),
+				// the caption follows the advance mode at once
+				Ui.On<ReceiptBodyForm>(f => { Ui.Type("{F6}"); caption = Text(f, "captionLabel"); }),
+				SellCash("4600000000024\r1001\r"), LeaveSale(),
 				Ui.On<MainForm>("{F9}"),
 				Ui.On<AvansNumberEnterForm>(f => Ui.Type((barcode = LastDocument().GetAttribute("barcode")) + "\r")),
 				// milk: one of one, then nothing selected is refused
@@ -130,6 +132,7 @@ namespace CashDesk.Tests
 				Ui.On<AvansReceiptBodyForm>("{F5}\u001b"),
 				Ui.On<MainForm>(f => { }))));
 			XmlElement avans = Domain.Journal.Documents("Avans").Single();
+			Assert.Equal("Чек продажи (аванс)", caption);
 			Assert.Matches("^01010001000001$", barcode);
 			Assert.Contains("КАССОВЫЙ ЧЕК. АВАНС  N 1", Printed);
 			Assert.Contains("Штрихкод аванса: " + barcode, Printed);

@@ -211,19 +211,28 @@ namespace CashDesk.Tests
 		}
 
 		[Fact]
-		public void CancellingThePaymentCancelsTheCardPaymentOnTheTerminal()
+		public void CancellingThePaymentOrTheReceiptCancelsTheCardPaymentOnTheTerminal()
 		{
 			Receipt receipt = null;
+			bool paymentMode = true;
 			Ui.Sta(() => Ui.Run(Login, Sale, Sell("2003"),
 				Pay("{Down}1000\r", f => receipt = Domain.Slots.CurrentReceipt),
 				Ui.On<ChoiceBankTerminalForm>("\r"),
 				Ui.On<PaymentForm>("\u001b"),
 				Ui.On<CancelReceiptForm>("1"),
+				Ui.On<ReceiptBodyForm>(f => { paymentMode = receipt.IsPaymentMode; Ui.Type("{F12}"); }),
+				Pay("500\r"),
+				Ui.On<ChoiceBankTerminalForm>("\r"),
+				Ui.On<PaymentForm>("\u001b"),
+				Ui.On<CancelReceiptForm>("2"),
 				Ui.On<ReceiptBodyForm>(f => { })));
 			Assert.Empty(receipt.Payments);
-			Assert.False(receipt.IsPaymentMode);
+			Assert.False(paymentMode);
 			Assert.Contains("Отмена операции 100001\nСумма: 1000.00", Printed);
-			Assert.Contains(";100000;Отмена;100002;100001", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bankterminal-1.txt")));
+			Assert.Contains("Отмена операции 100003\nСумма: 500.00", Printed);
+			string terminal = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bankterminal-1.txt"));
+			Assert.Contains(";100000;Отмена;100002;100001", terminal);
+			Assert.Contains(";50000;Отмена;100004;100003", terminal);
 		}
 
 		[Fact]
@@ -239,6 +248,19 @@ namespace CashDesk.Tests
 			Assert.Equal("Безналичная оплата больше остатка к оплате: сдача выдаётся только наличными", card);
 			Assert.Equal("Бонусов карты не хватает на эту сумму", bonus);
 			Assert.Empty(Domain.Journal.Documents(null));
+		}
+
+		[Fact]
+		public void BonusesPaidOnTheReceiptAreNoLongerOnTheCard()
+		{
+			string refused = null;
+			Ui.Sta(() => Ui.Run(Login, Sale, Sell("1018"),
+				Pay(";2000001?{Down}{Down}{Down}150\r"),
+				Ui.On<PaymentForm>("100\r"),
+				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
+				Ui.On<PaymentForm>(f => { })));
+			Assert.Equal("Бонусов карты не хватает на эту сумму", refused);
+			Assert.Equal("Bonus 150.00", string.Join(" ", Domain.Slots.CurrentReceipt.Payments.Select(p => p.PaymentType + " " + p.Sum)));
 		}
 	}
 }

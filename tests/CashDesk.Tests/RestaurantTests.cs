@@ -80,6 +80,35 @@ namespace CashDesk.Tests
 		}
 
 		[Fact]
+		public void NewOrderFromThePlacesOrderListStartsOnceTheListIsClosed()
+		{
+			Orders(Order(5, 4, Item("5012", 9000)));
+			Ui.Sta(() => Ui.Run(Login, Hall, MainHall, Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("4\r"),
+				Ui.On<OrderListForm>("{F2}"),
+				Ui.On<WaiterEnterForm>(";2222?"),
+				Ui.On<RestaurantReceiptBodyForm>(f => { })));
+			RestaurantReceipt order = Domain.Restaurant.CurrentOrder;
+			Assert.Equal("9 4 Кузнецов Игорь", order.OrderNumber + " " + order.PlaceNumber + " " + order.CashierName);
+		}
+
+		[Fact]
+		public void InsMovesTheOrderOnlyToAPlaceThatExists()
+		{
+			Ui.Param("IsDemandCheckForRestaurant", "true");
+			Orders(Order(5, 1, Item("5012", 9000)));
+			string refused = null;
+			Ui.Sta(() => Ui.Run(Login, Hall, MainHall, Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("1\r"), Ui.On<OrderListForm>("\r"),
+				Ui.On<RestaurantReceiptBodyForm>("{Insert}"),
+				Ui.On<NumberKeyboardForm>("\b99\r"),
+				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
+				Ui.On<RestaurantReceiptBodyForm>("{Insert}"),
+				Ui.On<NumberKeyboardForm>("\b2\r"),
+				Ui.On<RestaurantReceiptBodyForm>(f => { })));
+			Assert.Equal("В зале нет места 99", refused);
+			Assert.Equal(2, Domain.Restaurant.CurrentOrder.PlaceNumber);
+		}
+
+		[Fact]
 		public void DishesWithModificatorsAreSentToTheKitchenAndTheOrderIsContinuedFromThePlace()
 		{
 			string rows = null;

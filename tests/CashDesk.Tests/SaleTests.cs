@@ -41,10 +41,10 @@ namespace CashDesk.Tests
 		{
 			string refused = null;
 			Ui.Sta(() => Ui.Run(Login, Sale,
-				Ui.On<ReceiptBodyForm>("4600000000017\r2001\r777\r"),
+				Ui.On<ReceiptBodyForm>("4600000000017\r2001\r4600000000260\r777\r"),
 				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
 				Ui.On<ReceiptBodyForm>(f => { })));
-			Assert.Equal("Хлеб белый 1 шт x 45.00 = 45.00; Мыло хозяйственное 1 шт x 55.00 = 55.00", Rows());
+			Assert.Equal("Хлеб белый 1 шт x 45.00 = 45.00; Мыло хозяйственное 1 шт x 55.00 = 55.00; Средство для посуды 500 мл 1 шт x 129.00 = 129.00", Rows());
 			Assert.Equal("Товар с кодом 777 не найден", refused);
 		}
 
@@ -87,6 +87,18 @@ namespace CashDesk.Tests
 				Ui.On<EnterMoneyForm>("\u001b"),
 				Ui.On<ReceiptBodyForm>(f => { })));
 			Assert.Equal("Пирожок домашний 1 шт x 35.00 = 35.00", Rows());
+		}
+
+		[Fact]
+		public void LeavingThePaymentOfAnEmptyReceiptGivesTheSaleScreenBack()
+		{
+			Ui.Sta(() => Ui.Run(Login, Sale,
+				Ui.On<ReceiptBodyForm>("{F12}"),
+				Ui.On<PaymentForm>("\u001b"),
+				Ui.On<ReceiptBodyForm>("1001\r"),
+				Ui.On<ReceiptBodyForm>(f => { })));
+			Assert.Equal("Хлеб белый 1 шт x 45.00 = 45.00", Rows());
+			Assert.False(Receipt.IsPaymentMode);
 		}
 
 		[Fact]

@@ -31,6 +31,16 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
+		/// Товар для просмотра в упаковке со штрихкодом code (нет такой - сам товар); справочник не меняется
+		/// </summary>
+		public Article InPack(string code)
+		{
+			Article article = new Article(data);
+			article.pack = article.Units.Find(u => u.BarCode == code);
+			return article;
+		}
+
+		/// <summary>
 		/// Краткое название ("" - нет)
 		/// </summary>
 		public string ShortArticleName { get { return Attribute("shortName"); } }

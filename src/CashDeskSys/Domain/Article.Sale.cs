@@ -12,11 +12,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		public partial class Package
 		{
 			/// <summary>
-			/// Строковое свойство упаковки (атрибут справочника; "" - нет)
+			/// Строковое свойство упаковки: её описание (атрибут description справочника; "" - нет)
 			/// </summary>
 			public string GetStringProperty(StrProperty.PropertyKey key)
 			{
-				return data.GetAttribute(key.ToString().ToLowerInvariant());
+				return data.GetAttribute("description");
 			}
 
 			/// <summary>

@@ -61,7 +61,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		public Money Price
 		{
-			get { return Attribute("price") == "" ? null : new Money(decimal.Parse(Attribute("price"))); }
+			get { return Attribute("price") == "" ? null : Pack.Price; }
 		}
 
 		/// <summary>

@@ -254,7 +254,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			Article article = Catalogue.Find(code);
 			if (article == null)
 				throw new Exception(string.Format("Товар с кодом {0} не найден", code));
-			return article;
+			return article.InPack(code);
 		}
 
 		/// <summary>

@@ -24,6 +24,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		private System.Windows.Forms.Timer tarifficationTimer;
 		private List<Receipt.ReceiptItem> itemsBeforeDevide;
 		private Receipt[] slotReceipts;
+		private bool isOrderListShown;
+		private bool isNewOrderAsked;
 
 		/// <summary>
 		/// Ресторан: заказы, места, меню
@@ -115,9 +117,14 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			}
 			OrderListForm form = new OrderListForm();
 			form.Orders = orders;
+			isOrderListShown = true;
+			isNewOrderAsked = false;
 			form.ChildShow(TopFormInfo);
+			isOrderListShown = false;
 			if (form.Order != null)
 				ShowOrder(form.Order);
+			else if (isNewOrderAsked)
+				NewOrder();
 		}
 
 		/// <summary>
@@ -179,10 +186,16 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Новый заказ текущего места; его ведёт опознанный официант
+		/// Новый заказ текущего места; его ведёт опознанный официант. Из списка заказов места
+		/// заказ начинается, когда список закрылся
 		/// </summary>
 		public void NewOrder()
 		{
+			if (isOrderListShown)
+			{
+				isNewOrderAsked = true;
+				return;
+			}
 			CashProfile.CashierInfo waiter = EnterWaiter();
 			if (waiter != null)
 				ShowOrder(Restaurant.NewOrder(Restaurant.CurrentPlace.PlaceNumber, waiter.CashierId, waiter.Name));

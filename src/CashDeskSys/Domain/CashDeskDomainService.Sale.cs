@@ -143,6 +143,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				CancelOrder((RestaurantReceipt)receipt);
 				return;
 			}
+			CancelPayments(receipt);
 			foreach (Receipt.ReceiptItem item in receipt.Items)
 				item.IsCancel = true;
 			receipt.IsOpened = false;

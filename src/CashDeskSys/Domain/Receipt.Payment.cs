@@ -282,6 +282,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				if (ReceiptDiscount == null || !ReceiptDiscount.Client.DCardIsPayment)
 					return new Money(0);
 				Money bonus = ReceiptDiscount.Client.ClientBonusSumma;
+				foreach (Payment payment in payments)
+					if (IsBonusPaymentType(payment.PaymentType))
+						bonus -= payment.Sum;
 				return bonus < RestSum ? bonus : RestSum;
 			}
 		}
@@ -360,6 +363,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		public void ClearReceiptData()
 		{
 			NeedPayment = false;
+			IsPaymentMode = false;
 			PaymentQuestion = "";
 			PrintErrorInfo = "";
 			ReceiptErrorQuestionInfo = "";

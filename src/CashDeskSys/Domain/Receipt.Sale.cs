@@ -14,6 +14,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 	public partial class Receipt
 	{
 		private bool isPackagesChooseMode;
+		private bool isAvans;
 
 		private static CashDeskDomainService Domain
 		{
@@ -233,7 +234,15 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// <summary>
 		/// Чек продажи как авансовый
 		/// </summary>
-		public bool IsAvans { get; set; }
+		public bool IsAvans
+		{
+			get { return isAvans; }
+			set
+			{
+				isAvans = value;
+				OnStatusChanged();
+			}
+		}
 
 		/// <summary>
 		/// Название дисконтной карты чека ("" - карты нет)

@@ -9,11 +9,13 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 	/// </summary>
 	public class RestaurantReceipt : Receipt
 	{
+		private int placeNumber;
+
 		public RestaurantReceipt(int orderNumber, int placeNumber, int cashierId, string cashierName, DateTime openTime)
 			: base(ReceiptType.Sell)
 		{
 			OrderNumber = orderNumber;
-			PlaceNumber = placeNumber;
+			this.placeNumber = placeNumber;
 			CashierId = cashierId;
 			CashierName = cashierName;
 			OpenTime = openTime;
@@ -23,9 +25,21 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		public int OrderNumber { get; private set; }
 
 		/// <summary>
-		/// Номер места (стола) заказа
+		/// Номер места (стола) заказа: место, которого нет в залах, не принимается
 		/// </summary>
-		public int PlaceNumber { get; set; }
+		public int PlaceNumber
+		{
+			get { return placeNumber; }
+			set
+			{
+				if (CashProfile.GetUniqueInstance().HallProfile.FindPlace(value) == null)
+				{
+					CashDeskDomainService.GetUniqueInstance().ShowDomainMessage(MessageType.Error, true, "В зале нет места " + value);
+					return;
+				}
+				placeNumber = value;
+			}
+		}
 
 		public CashProfile.Place Place
 		{
