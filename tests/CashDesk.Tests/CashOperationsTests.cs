@@ -155,8 +155,8 @@ namespace CashDesk.Tests
 			string article = null, package = null, scanned = null, unknown = null, client = null;
 			FromMenu(
 				Ui.On<CashierForm>("{F7}"),
-				Ui.On<FindArticleExtForm>(f => { Ui.Type("1002\r"); article = Text(f, "lblArtName") + " " + Text(f, "lblArtPrice"); Ui.Type("{F6}"); package = Text(f, "lblArtUnitName") + " " + Text(f, "lblArtPrice") + " " + Text(f, "lblArtDescription"); }),
 				Ui.On<FindArticleExtForm>(f => { Ui.Type("4600000000093\r"); scanned = Text(f, "lblArtUnitName") + " " + Text(f, "lblArtPrice"); }),
+				Ui.On<FindArticleExtForm>(f => { Ui.Type("1002\r"); article = Text(f, "lblArtName") + " " + Text(f, "lblArtPrice"); Ui.Type("{F6}"); package = Text(f, "lblArtUnitName") + " " + Text(f, "lblArtPrice") + " " + Text(f, "lblArtDescription"); }),
 				Ui.On<FindArticleExtForm>(f => { Ui.Type("777\r"); unknown = Text(f, "lblArtError"); Ui.Type("{F8};2000001?"); client = Text(f, "lblClientName"); }),
 				Ui.On<FindArticleExtForm>("{F8}"),
 				Ui.On<CashierForm>(f => { }));

@@ -226,10 +226,11 @@ namespace QuaneRen.MP2003.CashDesk
 				currentArticle = value;
 				if (currentArticle != null)
 				{
+					int packId = currentArticle.Pack.PackId;
 					packageSource.DataSource = currentArticle.Units;
 					packages.DisplayMember = "PackName";
 					packages.ValueMember = "PackId";
-					packages.SelectedValue = currentArticle.Pack.PackId;
+					packages.SelectedValue = packId;
 				}
 			}
 		}
