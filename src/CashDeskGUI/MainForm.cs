@@ -15,6 +15,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 	{
 		private readonly FlowLayoutPanel entryPanel = new FlowLayoutPanel();
 		private readonly Label cashierLabel = new Label();
+		private readonly Label messageLabel = new Label();
+		private readonly Timer messageTimer = new Timer();
 		private ExtendedMenuForm extendedMenuForm;
 
 		public MainForm()
@@ -30,11 +32,21 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			cashierLabel.Dock = DockStyle.Fill;
 			cashierLabel.TextAlign = ContentAlignment.MiddleLeft;
 			topButtonPanel.Controls.Add(cashierLabel);
+			messageLabel.Dock = DockStyle.Fill;
+			messageLabel.TextAlign = ContentAlignment.MiddleLeft;
+			messageLabel.Text = MessageHolder.Message;
+			bottomPanel.Controls.Add(messageLabel);
+			// сообщение сменяется в MessageHolder раз в пять минут: читаем его снова каждую минуту
+			messageTimer.Interval = 60000;
+			messageTimer.Tick += delegate { messageLabel.Text = MessageHolder.Message; };
+			Disposed += delegate { messageTimer.Dispose(); };
+			messageTimer.Start();
 			Controls.Add(entryPanel);
 			entryPanel.BringToFront();
 			AddEntry("Продажа", FastKeys.ShowReceiptBody, ShowReceiptBody);
 			AddEntry("Расширенное меню", FastKeys.ShowExtendedMenu, ShowExtendedMenu);
 			AddEntry("Курсы валют", FastKeys.ShowExchangeRates, delegate { domainService.EnterExchangeRates(); });
+			AddEntry("Калькулятор наличных", FastKeys.ShowCashCalculator, delegate { new CashCalculatorForm().ChildShow(ChildInfo); });
 			AddEntry("Выдача наличных по карте", FastKeys.ClientWithdraw, delegate { domainService.ClientWithdraw(); });
 			AddEntry("Возврат", FastKeys.FindRefundReceipt, delegate { domainService.FindRefundReceipt(); });
 			if (CashProfile.GetUniqueInstance().Parameters[CashPvg.RestaurantMode])

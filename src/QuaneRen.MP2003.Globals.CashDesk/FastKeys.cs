@@ -226,6 +226,7 @@ namespace QuaneRen.MP2003.Globals.CashDesk
 		ShiftTab,
 		ShowAdminMenu,
 		ShowBankTerminalForm,
+		ShowCashCalculator,
 		ShowCashierMenu,
 		ShowClientAccountsInfo,
 		ShowItem,

@@ -195,5 +195,32 @@ namespace CashDesk.Tests
 			Assert.Equal(new DateTime(2025, 12, 25, 15, 30, 0), entered);
 			Assert.Null(refused);
 		}
+
+		[Fact]
+		public void CashCalculatorOfTheMainFormTotalsTheRowsClearsAndCloses()
+		{
+			string total = null, cleared = null;
+			Ui.Sta(() => Ui.Run(
+				Ui.On<CashierLoginForm>("1111\r"),
+				Ui.On<MainForm>("{F5}"),
+				// 2 x 500 rub, 3 x 200 rub, then the coins column: 4 x 25 kop
+				Ui.On<CashCalculatorForm>(f => { Ui.Type("2{Down}3{Right}4"); total = Text(f, "sumLabel"); Ui.Type("{Delete}"); }),
+				Ui.On<MessageForm>("\r"),
+				Ui.On<CashCalculatorForm>(f => { cleared = Text(f, "sumLabel"); Ui.Type("\u001b"); }),
+				Ui.On<MainForm>(f => { })));
+			Assert.Equal("1601.00 руб.", total);
+			Assert.Equal("0.00 руб.", cleared);
+		}
+
+		[Fact]
+		public void MainFormShowsALineOfMessageSys()
+		{
+			string shown = null;
+			Ui.Sta(() => Ui.Run(
+				Ui.On<CashierLoginForm>("1111\r"),
+				Ui.On<MainForm>(f => shown = f.Controls.Find("bottomPanel", true)[0].Controls[0].Text)));
+			string[] lines = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Message.sys"), System.Text.Encoding.GetEncoding(1251));
+			Assert.Contains(shown, lines);
+		}
 	}
 }

@@ -14,7 +14,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
         private static Random random = new Random();
         private static DateTime time = DateTime.Now;
         private static int pos;
-        private static String fileName = Application.StartupPath + "\\Message.sys";
+        private static String fileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Message.sys");
 
         private static int NextPos 
         { 
