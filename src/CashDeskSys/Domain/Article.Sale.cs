@@ -33,11 +33,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			public Money PriceAdditionalCurrency { get { return new Money(0); } }
 
 			/// <summary>
-			/// Маркированная упаковка: нужен код СИ / УКЗ (маркированных товаров в справочнике нет)
+			/// Маркированная упаковка (атрибут справочника mark): нужен код СИ, УКЗ или любой из них
 			/// </summary>
-			public bool NeedSiEnter { get { return false; } }
-			public bool NeedUkzEnter { get { return false; } }
-			public bool NeedSiOrUkzEnter { get { return false; } }
+			public bool NeedSiEnter { get { return data.GetAttribute("mark") == "si"; } }
+			public bool NeedUkzEnter { get { return data.GetAttribute("mark") == "ukz"; } }
+			public bool NeedSiOrUkzEnter { get { return data.GetAttribute("mark") == "si-or-ukz"; } }
 		}
 
 		private List<Package> units;
@@ -78,6 +78,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 					self.SetAttribute("count", "1");
 					self.SetAttribute("price", Attribute("price") == "" ? "0" : Attribute("price"));
 					self.SetAttribute("barcode", BarCode);
+					self.SetAttribute("mark", Attribute("mark"));
 					units = new List<Package>();
 					units.Add(new Package(self));
 					units.AddRange(packages);

@@ -98,7 +98,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Строки позиции в чеке после её цены: скидка и параметры онлайн-товара
+		/// Строки позиции в чеке после её цены: скидка, параметры онлайн-товара, введённые коды
 		/// </summary>
 		private List<string> ReceiptItemLines(Receipt.ReceiptItem item)
 		{
@@ -111,6 +111,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 					string value = OnlineParameterText(parameter.Value);
 					lines.Add("   " + parameter.Description + (value == "" ? "" : ": " + value));
 				}
+			foreach (string[] code in EnteredCodes(item))
+				lines.Add("   " + code[1] + ": " + code[2]);
 			return lines;
 		}
 	}

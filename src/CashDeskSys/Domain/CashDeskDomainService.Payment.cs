@@ -152,6 +152,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				element.SetAttribute("count", item.Count.Amount.ToString());
 				element.SetAttribute("type", item.Count.Type.ToString());
 				element.SetAttribute("sum", item.Cost.DecimalAmount.ToString(CultureInfo.InvariantCulture));
+				foreach (string[] code in EnteredCodes(item))
+					element.SetAttribute(code[0], code[2]);
 			}
 			Printer.AddToCounter(kind, receipt.ReceiptSum.DecimalAmount);
 			bool cash = false;
@@ -185,6 +187,19 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			Journal.Add(document);
 			if (cash)
 				Drawer.Open();
+		}
+
+		/// <summary>
+		/// Введённое кассиром для позиции: коды маркировки, серийный номер, номер партии (атрибут журнала, надпись, значение)
+		/// </summary>
+		private static List<string[]> EnteredCodes(Receipt.ReceiptItem item)
+		{
+			List<string[]> codes = new List<string[]>
+			{
+				new string[] { "si", "СИ", item.Si }, new string[] { "ukz", "УКЗ", item.Ukz },
+				new string[] { "serial", "Серийный номер", item.SerialNumber }, new string[] { "party", "Номер партии", item.PartyNumber },
+			};
+			return codes.FindAll(c => !string.IsNullOrEmpty(c[2]));
 		}
 
 		private static string JournalKind(Receipt receipt)
@@ -324,10 +339,22 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			{
 				if (item.IsCancel || item.Article.WarrantyMonths == 0)
 					continue;
-				lines.Add(item.ArticleName + ", " + item.Count + " " + item.UnitName);
-				lines.Add(string.Format("   гарантия {0} мес., до {1:dd.MM.yyyy}", item.Article.WarrantyMonths, DateTime.Today.AddMonths(item.Article.WarrantyMonths)));
+				lines.AddRange(WarrantyLines(item));
 			}
 			PrintDocument(receipt, "ГАРАНТИЙНЫЙ ТАЛОН", lines);
+		}
+
+		/// <summary>
+		/// Строки талона позиции: товар, серийный номер, срок гарантии
+		/// </summary>
+		private static List<string> WarrantyLines(Receipt.ReceiptItem item)
+		{
+			List<string> lines = new List<string>();
+			lines.Add(item.ArticleName + ", " + item.Count + " " + item.UnitName);
+			if (!string.IsNullOrEmpty(item.SerialNumber))
+				lines.Add("   серийный номер " + item.SerialNumber);
+			lines.Add(string.Format("   гарантия {0} мес., до {1:dd.MM.yyyy}", item.Article.WarrantyMonths, DateTime.Today.AddMonths(item.Article.WarrantyMonths)));
+			return lines;
 		}
 
 		/// <summary>

@@ -103,11 +103,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Количество позиции, введённое кассиром
+		/// Количество позиции, введённое кассиром (количество упаковок маркированного товара - в штуках упаковок)
 		/// </summary>
 		public void SetReceiptItemCount(Receipt.ReceiptItem item, Quantity count)
 		{
-			item.Count = count;
+			item.Count = count.Type == Quantity.QuantityTypes.PackCount ? new Quantity(count.Amount) : count;
 			item.Receipt.OnStatusChanged();
 		}
 
@@ -352,10 +352,13 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 		#endregion
 
-		#region Not available at this cash desk: warranty
+		#region Warranty
+		/// <summary>
+		/// Гарантийный талон на позицию (с карточки позиции)
+		/// </summary>
 		public void PrintReceiptItemWarrany(Receipt.ReceiptItem item, IntPtr owner)
 		{
-			ShowDomainMessage(MessageType.Information, "Печать гарантийного талона недоступна");
+			PrintDocument(item.Receipt, "ГАРАНТИЙНЫЙ ТАЛОН", WarrantyLines(item));
 		}
 		#endregion
 	}

@@ -73,7 +73,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			/// </summary>
 			public Quantity AvansOutCount { get; protected internal set; }
 
-			#region Not used at this cash desk: discounts, marking
+			#region Discounts, marking
 			public Money TotalDiscountSum { get { return item.TotalDiscountSum; } }
 
 			public void CancelDiscount()

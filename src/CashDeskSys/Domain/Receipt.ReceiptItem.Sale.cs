@@ -92,7 +92,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			/// </summary>
 			public Money Cost { get { return TotalCost - TotalDiscountSum; } }
 
-			#region Not used at this cash desk: marking, serial numbers
+			#region Marking, serial numbers, warranty; not used at this cash desk: second currency, GTIN, additions, tickets
 			public Money PriceAdditionalCurrency { get { return new Money(0); } }
 
 			/// <summary>
@@ -107,9 +107,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			public string Ukz { get; set; }
 			public string Gtin { get { return ""; } }
 
-			public bool NeedSerialNumberEnter { get { return false; } }
-			public bool NeedPartyNumberEnter { get { return false; } }
-			public bool NeedPrintWarranty { get { return false; } }
+			public bool NeedSerialNumberEnter { get { return article.NeedSerialNumberEnter; } }
+			public bool NeedPartyNumberEnter { get { return article.NeedPartyNumberEnter; } }
+			public bool NeedPrintWarranty { get { return article.WarrantyMonths > 0; } }
 			public string SerialNumber { get; set; }
 			public string PartyNumber { get; set; }
 

@@ -120,6 +120,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			Quantity count;
 			if (article.IsWeight)
 				count = new Quantity(qty.HasValue ? (long)(qty.Value * 1000) : 0, Quantity.QuantityTypes.Weight, Quantity.PartialTypes.Никакой);
+			else if (chosen.Unit.NeedSiEnter || chosen.Unit.NeedUkzEnter || chosen.Unit.NeedSiOrUkzEnter)
+				// маркированный товар: количество упаковок вводится в карточке позиции после кода маркировки
+				count = new Quantity(0, Quantity.QuantityTypes.PackCount, Quantity.PartialTypes.Никакой);
 			else
 				count = new Quantity(qty.HasValue ? (long)qty.Value : 1, Quantity.QuantityTypes.Pieces, Quantity.PartialTypes.Никакой);
 			ReceiptItem item = new ReceiptItem(this, article, article.Price == null ? new Money(0) : chosen.Unit.Price, count);
@@ -131,7 +134,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			CurrentReceiptItem = item;
 			if (article.Price == null)
 				IsReceiptItemMaualPriceMode = true;
-			else if (count.IsEmpty)
+			else if (count.IsEmpty || item.NeedSerialNumberEnter || item.NeedPartyNumberEnter)
 				IsReceiptItemInfoMode = true;
 			OnStatusChanged();
 			return true;
@@ -229,7 +232,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 		#endregion
 
-		#region Advance, discount card; not used at this cash desk: sale rules, marking
+		#region Advance, discount card, marking; not used at this cash desk: sale rules
 		/// <summary>
 		/// Чек продажи как авансовый
 		/// </summary>

@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+
+using QuaneRen.MP2003.CashDesk.CashDeskGUI;
+using QuaneRen.MP2003.CashDesk.CashDeskSys;
+using QuaneRen.MP2003.CashDesk.CashDeskSys.Domain;
+using Xunit;
+
+using static CashDesk.Tests.Ui;
+
+namespace CashDesk.Tests
+{
+	/// <summary>
+	/// Marked goods, serial numbers and the item's warranty talon (issue 16): 2012 needs a marking code (СИ),
+	/// 2015 a serial number and has a warranty
+	/// </summary>
+	public class MarkedGoodsTests : PaymentScreens
+	{
+		private const string Si1 = "010460000000034321AAA001", Si2 = "010460000000034321AAA002";
+
+		/// <summary>
+		/// A code read by the scanner: a keyboard wedge sending its prefix ']', the code and Enter
+		/// </summary>
+		private static void Scan(string code)
+		{
+			DeviceManager.GetUniqueInstance().FastKeyCommited = false;
+			DeviceManager.GetUniqueInstance().OnKeyPress(']');
+			Ui.Type(code + "\r");
+		}
+
+		/// <summary>
+		/// The marked article typed on the sale screen, its code scanned and one piece entered on the item screen
+		/// </summary>
+		private static Ui.Step[] SellMarked(string si)
+		{
+			return new[] { Ui.On<ReceiptBodyForm>("2012\r"), Ui.On<ReceiptItemInfoForm>(f => { Scan(si); Ui.Type("1\r"); }) };
+		}
+
+		private static Receipt.ReceiptItem[] Items
+		{
+			get { return Domain.Slots.CurrentReceipt.ReceiptItems.ToArray(); }
+		}
+
+		[Fact]
+		public void AMarkedArticleAsksForItsCodeAndRefusesTheCountUntilItIsScanned()
+		{
+			string caption = null, count = null, refused = null;
+			Ui.Sta(() => Ui.Run(Login, Sale,
+				Ui.On<ReceiptBodyForm>("2012\r"),
+				Ui.On<ReceiptItemInfoForm>(f => { caption = Label(f, "captionLabel"); Ui.Type("1"); count = Label(f, "quantityLabel"); Ui.Type("\r"); }),
+				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
+				Ui.On<ReceiptItemInfoForm>(f => { Scan(Si1); Ui.Type("1\r"); }),
+				Ui.On<ReceiptBodyForm>(f => { })));
+			Assert.EndsWith(": Введите код маркировки", caption);
+			Assert.Equal("0", count);
+			Assert.Equal("Количество не может быть нулевым", refused);
+			Assert.Equal("Шампунь 400 мл 1 " + Si1, string.Join("; ", Items.Select(i => i.ArticleName + " " + i.Count + " " + i.Si)));
+		}
+
+		[Fact]
+		public void AMarkedItemIsFoundForCancellingByTypingItsCode()
+		{
+			Ui.Sta(() => Ui.Run(new[] { Login, Sale }.Concat(SellMarked(Si1)).Concat(SellMarked(Si2)).Concat(new[] {
+				Ui.On<ReceiptBodyForm>("\u001b"),
+				Ui.On<CancelReceiptForm>("1"),
+				// the typed characters are searched for one by one, then Enter cancels the found item
+				Ui.On<CancelReceiptItemForm>(Si1),
+				Ui.On<CancelReceiptItemForm>("\r"),
+				Ui.On<ReceiptBodyForm>(f => { }) }).ToArray()));
+			Assert.Equal(Si1 + " True; " + Si2 + " False", string.Join("; ", Items.Select(i => i.Si + " " + i.IsCancel)));
+		}
+
+		[Fact]
+		public void AnArticleWithASerialNumberAsksForItAndItsWarrantyTalonPrintsIt()
+		{
+			bool asked = false;
+			Ui.Sta(() => Ui.Run(Login, Sale,
+				Ui.On<ReceiptBodyForm>("2015\r"),
+				Ui.On<ReceiptItemInfoForm>(f => { asked = f.Controls.Find("pnlSerialNumberEnter", true)[0].Visible; Scan("SN2024000123"); Ui.Type("{F7}\r"); }),
+				Ui.On<ReceiptBodyForm>(f => { })));
+			Assert.True(asked);
+			Assert.Equal("SN2024000123", Items.Single().SerialNumber);
+			Assert.Contains("ГАРАНТИЙНЫЙ ТАЛОН", Printed);
+			Assert.Contains("Фен, 1 шт\n   серийный номер SN2024000123\n   гарантия 12 мес., до " + DateTime.Today.AddMonths(12).ToString("dd.MM.yyyy"), Printed);
+		}
+
+		[Fact]
+		public void TheMarkedItemIsPrintedAndJournaledWithItsCodeAndItsRefundAsksForIt()
+		{
+			string asked = null;
+			Ui.Sta(() => Ui.Run(new[] { Login, Sale }.Concat(SellMarked(Si1)).Concat(new[] {
+				Ui.On<ReceiptBodyForm>("{F12}"),
+				Pay("\r"),
+				Ui.On<PaymentForm>("\u001b"),
+				Ui.On<ReceiptBodyForm>("\u001b"),
+				Ui.On<CancelReceiptForm>("3"),
+				Ui.On<MainForm>("{F3}"),
+				Ui.On<FindRefundReceiptForm>("1\r"),
+				Ui.On<RefundBodyForm>("2012\r"),
+				Ui.On<RefundItemInfoForm>(f => { asked = Label(f, "infoLabel"); Scan(Si1); }),
+				Ui.On<RefundBodyForm>(f => { }) }).ToArray()));
+			Assert.Contains("= 299.00\n   СИ: " + Si1, Printed);
+			Assert.Equal(Si1, Domain.Journal.Documents("Sell").Single()["item"].GetAttribute("si"));
+			Assert.Equal("Отсканируйте код маркировки (СИ)", asked);
+			Receipt.OfflineReceiptItem refunded = Domain.Market.RefundReceipt.RefundReceiptItems.Single();
+			Assert.Equal(Si1 + " 1", refunded.Si + " " + refunded.SelectedCount);
+		}
+	}
+}
