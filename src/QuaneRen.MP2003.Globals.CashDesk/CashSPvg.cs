@@ -14,5 +14,6 @@ namespace QuaneRen.MP2003.Globals.CashDesk
 		CardName_Ext16PaymentType,
 		CardName_Ext17PaymentType,
 		CardName_Ext18PaymentType,
+		VirtualKeyboard,
 	}
 }

@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 
 using QuaneRen.MP2003.CashDesk.CashDeskGUI;
@@ -63,6 +66,21 @@ namespace CashDesk.Tests
 				Ui.On<AdministrationForm>("\u001b"),
 				Ui.On<ExtendedMenuForm>("\u001b")));
 			Assert.Equal("Нет права на это действие", refused);
+		}
+
+		[Fact]
+		public void KeyboardButtonStartsTheProfilesKeyboardProgram()
+		{
+			// the profile names the on-screen keyboard's command line; touch leaves a trace of its start
+			string trace = Path.Combine(Path.GetTempPath(), "cashdesk-keyboard-" + Guid.NewGuid().ToString("N"));
+			Ui.Param("VirtualKeyboard", "touch " + trace);
+			Ui.Sta(() => Ui.Run(
+				// the ⌨ button as clicked (a FlatButton takes no focus, so PerformClick does nothing)
+				Ui.On<CashierLoginForm>(f => typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(f.Controls.Find("virtualKeyboard", true)[0], new object[] { EventArgs.Empty })),
+				Ui.When<CashierLoginForm>(f => File.Exists(trace), f => Ui.Type("1111\r")),
+				Ui.On<MainForm>(f => { })));
+			File.Delete(trace);
 		}
 	}
 }

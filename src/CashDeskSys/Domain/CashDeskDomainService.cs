@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 
 using QuaneRen.Devices.Printers;
@@ -248,10 +250,20 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		#endregion
 
 		/// <summary>
-		/// Экранная клавиатура
+		/// Экранная клавиатура: программа системы (с её ключами), заданная параметром VirtualKeyboard;
+		/// она вводит нажатые на ней клавиши в поле текущего экрана
 		/// </summary>
 		public void VirtualKeyboard(bool show)
 		{
+			string[] command = CurrentCashProfile.Parameters.GetStringParameter(CashSPvg.VirtualKeyboard).Split(new char[] { ' ' }, 2);
+			try
+			{
+				Process.Start(command[0], command.Length > 1 ? command[1] : "");
+			}
+			catch (Win32Exception e)
+			{
+				ShowDomainMessage(MessageType.Error, "Экранная клавиатура не запущена: " + e.Message);
+			}
 		}
 	}
 }
