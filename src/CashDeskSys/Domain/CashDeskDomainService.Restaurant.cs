@@ -458,11 +458,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				target.Items.Add(added);
 				source.Items.Remove(moved);
 			}
-			foreach (Receipt receipt in new Receipt[] { source, target })
-			{
-				receipt.IsOpened = receipt.Items.Count > 0;
-				receipt.CurrentReceiptItem = receipt.Items.Count > 0 ? receipt.Items[receipt.Items.Count - 1] : null;
-			}
+			source.ItemsChanged();
+			target.ItemsChanged();
 		}
 
 		private static void MoveAll(Receipt source, Receipt target)
@@ -508,8 +505,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			RestaurantReceipt order = Restaurant.CurrentOrder;
 			order.Items.Clear();
 			order.Items.AddRange(itemsBeforeDevide);
-			order.IsOpened = order.Items.Count > 0;
-			order.CurrentReceiptItem = order.Items.Count > 0 ? order.Items[order.Items.Count - 1] : null;
+			order.ItemsChanged();
 			EndMoving();
 		}
 		#endregion

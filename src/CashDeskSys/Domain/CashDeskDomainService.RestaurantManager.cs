@@ -270,9 +270,12 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 
 			private GrpInfo Group(int id)
 			{
-				foreach (XmlElement group in Domain.Catalogue.Groups)
-					if (new GrpInfo(group).GrpId == id)
-						return new GrpInfo(group);
+				foreach (XmlElement element in Domain.Catalogue.Groups)
+				{
+					GrpInfo group = new GrpInfo(element);
+					if (group.GrpId == id)
+						return group;
+				}
 				return null;
 			}
 

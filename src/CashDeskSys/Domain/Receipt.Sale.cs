@@ -147,9 +147,17 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		private void RemoveUnconfirmed(ReceiptItem item)
 		{
 			items.Remove(item);
+			ItemsChanged();
+			OnStatusChanged();
+		}
+
+		/// <summary>
+		/// Позиции чека сменились: чек открыт, пока в нём есть позиции, текущая - последняя
+		/// </summary>
+		protected internal void ItemsChanged()
+		{
 			IsOpened = items.Count > 0;
 			CurrentReceiptItem = items.Count > 0 ? items[items.Count - 1] : null;
-			OnStatusChanged();
 		}
 		#endregion
 
