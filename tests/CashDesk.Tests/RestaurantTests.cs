@@ -211,6 +211,22 @@ namespace CashDesk.Tests
 		}
 
 		[Fact]
+		public void CancellingAPartlyPaidOrderCancelsItsCardPayment()
+		{
+			Ui.Param("IsDemandCheckForRestaurant", "true");
+			Orders(Order(5, 1, Item("5012", 9000, "")));
+			Ui.Sta(() => Ui.Run(Login, Hall, MainHall, Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("1\r"), Ui.On<OrderListForm>("\r"),
+				Ui.On<RestaurantReceiptBodyForm>("{F12}"),
+				Ui.When<PaymentForm>(f => f.Controls.Find("receiptSumLabel", true)[0].Text != "", f => Ui.Type("{Down}50\r")),
+				Ui.On<ChoiceBankTerminalForm>("\r"),
+				Ui.On<PaymentForm>("\u001b"),
+				Ui.On<CancelReceiptForm>("2"),
+				Ui.On<HallForm>(f => { })));
+			Assert.Contains(";5000;Отмена;100002;100001", File.ReadAllText(Path.Combine(Dir, "bankterminal-1.txt")));
+			Assert.Empty(Domain.Restaurant.PlaceOrders(1));
+		}
+
+		[Fact]
 		public void ABlockedPlaceIsRefusedUntilTheBlockIsReleased()
 		{
 			File.WriteAllText(Path.Combine(Dir, "orders.xml"), "<orders next=\"9\"><blocked place=\"3\" /></orders>");

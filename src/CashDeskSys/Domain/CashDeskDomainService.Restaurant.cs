@@ -399,10 +399,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			string reason = CancelSavedItems(order, order.Items);
 			if (reason == null)
 				return;
-			foreach (Receipt.ReceiptItem item in order.Items)
-				item.IsCancel = true;
-			order.IsOpened = false;
-			order.WasCanceled = true;
+			CancelItemsAndPayments(order);
 			order.OnStatusChanged();
 			ExitOrder();
 		}

@@ -143,11 +143,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				CancelOrder((RestaurantReceipt)receipt);
 				return;
 			}
-			CancelPayments(receipt);
-			foreach (Receipt.ReceiptItem item in receipt.Items)
-				item.IsCancel = true;
-			receipt.IsOpened = false;
-			receipt.WasCanceled = true;
+			CancelItemsAndPayments(receipt);
 			if (receipt == slots.CurrentReceipt)
 				slots.CurrentReceipt = null;
 			else if (receipt == market.RefundReceipt)
@@ -155,6 +151,18 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			else if (receipt == market.NulabelReceipt)
 				market.NulabelReceipt = null;
 			receipt.OnStatusChanged();
+		}
+
+		/// <summary>
+		/// Отменить оплаты чека (картой - на терминале) и все его позиции
+		/// </summary>
+		private void CancelItemsAndPayments(Receipt receipt)
+		{
+			CancelPayments(receipt);
+			foreach (Receipt.ReceiptItem item in receipt.Items)
+				item.IsCancel = true;
+			receipt.IsOpened = false;
+			receipt.WasCanceled = true;
 		}
 		#endregion
 
