@@ -214,16 +214,18 @@ namespace CashDesk.Tests
 		public void CancellingAPartlyPaidOrderCancelsItsCardPayment()
 		{
 			Ui.Param("IsDemandCheckForRestaurant", "true");
-			Orders(Order(5, 1, Item("5012", 9000, "")));
+			Orders(Order(5, 1, Item("5012", 9000)));
 			Ui.Sta(() => Ui.Run(Login, Hall, MainHall, Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("1\r"), Ui.On<OrderListForm>("\r"),
 				Ui.On<RestaurantReceiptBodyForm>("{F12}"),
 				Ui.When<PaymentForm>(f => f.Controls.Find("receiptSumLabel", true)[0].Text != "", f => Ui.Type("{Down}50\r")),
 				Ui.On<ChoiceBankTerminalForm>("\r"),
-				Ui.On<PaymentForm>("\u001b"),
-				Ui.On<CancelReceiptForm>("2"),
+				// the sent dish asks the reason: Esc keeps the order, a reason cancels it
+				Ui.On<PaymentForm>("\u001b"), Ui.On<CancelReceiptForm>("2"), Ui.On<CancelOrderReasonsForm>("\u001b"),
+				Ui.On<PaymentForm>("\u001b"), Ui.On<CancelReceiptForm>("2"), Ui.On<CancelOrderReasonsForm>("{Down}\r"),
 				Ui.On<HallForm>(f => { })));
 			Assert.Contains(";5000;Отмена;100002;100001", File.ReadAllText(Path.Combine(Dir, "bankterminal-1.txt")));
 			Assert.Empty(Domain.Restaurant.PlaceOrders(1));
+			Assert.Contains("Чай чёрный", Kitchen().Substring(Kitchen().IndexOf("ОТМЕНА. ЗАКАЗ 5. МЕСТО 1")));
 		}
 
 		[Fact]

@@ -140,7 +140,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		{
 			if (receipt is RestaurantReceipt)
 			{
-				CancelOrder((RestaurantReceipt)receipt);
+				// заказ отменяется, когда экран отмены закрылся: причина отмены спрашивается своим окном
+				MainForm.BeginInvoke((MethodInvoker)delegate { CancelOrder((RestaurantReceipt)receipt); });
 				return;
 			}
 			CancelItemsAndPayments(receipt);
