@@ -11,12 +11,12 @@ using static CashDesk.Tests.Ui;
 namespace CashDesk.Tests
 {
 	/// <summary>
-	/// Marked goods, serial numbers and the item's warranty talon (issue 16): 2012 needs a marking code (СИ),
+	/// Marked goods, serial numbers and the item's warranty talon (issue 16): 2012 needs a marking code (СИ), 2014 a СИ or a УКЗ,
 	/// 2015 a serial number and has a warranty
 	/// </summary>
 	public class MarkedGoodsTests : PaymentScreens
 	{
-		private const string Si1 = "010460000000034321AAA001", Si2 = "010460000000034321AAA002";
+		private const string Si1 = "010460000000034321AAA001", Si2 = "010460000000034321AAA002", Ukz = "RU-123456-ABC1234567";
 
 		/// <summary>
 		/// A code read by the scanner: a keyboard wedge sending its prefix ']', the code and Enter
@@ -29,11 +29,11 @@ namespace CashDesk.Tests
 		}
 
 		/// <summary>
-		/// The marked article typed on the sale screen, its code scanned and one piece entered on the item screen
+		/// The marked article typed on the sale screen and its code scanned on the item screen: one piece
 		/// </summary>
 		private static Ui.Step[] SellMarked(string si)
 		{
-			return new[] { Ui.On<ReceiptBodyForm>("2012\r"), Ui.On<ReceiptItemInfoForm>(f => { Scan(si); Ui.Type("1\r"); }) };
+			return new[] { Ui.On<ReceiptBodyForm>("2012\r"), Ui.On<ReceiptItemInfoForm>(f => Scan(si)) };
 		}
 
 		private static Receipt.ReceiptItem[] Items
@@ -42,19 +42,18 @@ namespace CashDesk.Tests
 		}
 
 		[Fact]
-		public void AMarkedArticleAsksForItsCodeAndRefusesTheCountUntilItIsScanned()
+		public void AMarkedArticleAsksForItsCodeAndIsSoldOnePieceWithEitherCode()
 		{
-			string caption = null, count = null, refused = null;
+			string caption = null, refused = null;
 			Ui.Sta(() => Ui.Run(Login, Sale,
-				Ui.On<ReceiptBodyForm>("2012\r"),
-				Ui.On<ReceiptItemInfoForm>(f => { caption = Label(f, "captionLabel"); Ui.Type("1"); count = Label(f, "quantityLabel"); Ui.Type("\r"); }),
+				Ui.On<ReceiptBodyForm>("2014\r"),
+				Ui.On<ReceiptItemInfoForm>(f => { caption = Label(f, "captionLabel"); Ui.Type("\r"); }),
 				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
-				Ui.On<ReceiptItemInfoForm>(f => { Scan(Si1); Ui.Type("1\r"); }),
+				Ui.On<ReceiptItemInfoForm>(f => Scan(Ukz)),
 				Ui.On<ReceiptBodyForm>(f => { })));
 			Assert.EndsWith(": Введите код маркировки", caption);
-			Assert.Equal("0", count);
-			Assert.Equal("Количество не может быть нулевым", refused);
-			Assert.Equal("Шампунь 400 мл 1 " + Si1, string.Join("; ", Items.Select(i => i.ArticleName + " " + i.Count + " " + i.Si)));
+			Assert.Equal("Введите код маркировки", refused);
+			Assert.Equal("Тапочки домашние 1 " + Ukz, string.Join("; ", Items.Select(i => i.ArticleName + " " + i.Count + " " + i.Ukz)));
 		}
 
 		[Fact]

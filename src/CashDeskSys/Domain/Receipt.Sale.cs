@@ -118,14 +118,13 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			}
 
 			Article article = Domain.Catalogue.FindArticle(chosen.ArticleCode);
+			// маркированный товар: одна штука на код маркировки, введённый в карточке позиции
+			bool marked = chosen.Unit.NeedSiEnter || chosen.Unit.NeedUkzEnter || chosen.Unit.NeedSiOrUkzEnter;
 			Quantity count;
 			if (article.IsWeight)
 				count = new Quantity(qty.HasValue ? (long)(qty.Value * 1000) : 0, Quantity.QuantityTypes.Weight, Quantity.PartialTypes.Никакой);
-			else if (chosen.Unit.NeedSiEnter || chosen.Unit.NeedUkzEnter || chosen.Unit.NeedSiOrUkzEnter)
-				// маркированный товар: количество упаковок вводится в карточке позиции после кода маркировки
-				count = new Quantity(0, Quantity.QuantityTypes.PackCount, Quantity.PartialTypes.Никакой);
 			else
-				count = new Quantity(qty.HasValue ? (long)qty.Value : 1, Quantity.QuantityTypes.Pieces, Quantity.PartialTypes.Никакой);
+				count = new Quantity(qty.HasValue && !marked ? (long)qty.Value : 1, Quantity.QuantityTypes.Pieces, Quantity.PartialTypes.Никакой);
 			ReceiptItem item = new ReceiptItem(this, article, article.Price == null ? new Money(0) : chosen.Unit.Price, count);
 			item.SetPackage(chosen.Unit);
 			if (article.IsOnline && !Domain.EnterOnlineArticleParameters(item))
@@ -135,7 +134,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			CurrentReceiptItem = item;
 			if (article.Price == null)
 				IsReceiptItemMaualPriceMode = true;
-			else if (count.IsEmpty || item.NeedSerialNumberEnter || item.NeedPartyNumberEnter)
+			else if (count.IsEmpty || marked || item.NeedSerialNumberEnter || item.NeedPartyNumberEnter)
 				IsReceiptItemInfoMode = true;
 			OnStatusChanged();
 			return true;
@@ -168,7 +167,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		public bool IsReceiptItemInfoMode { get; set; }
 
 		/// <summary>
-		/// Закрыть карточку позиции; позиция без количества (не взвешенная) убирается
+		/// Закрыть карточку позиции; позиция без количества (не взвешенная) или без кода маркировки убирается,
+		/// а без кода маркировки карточка не подтверждается
 		/// </summary>
 		public void EndReceiptItemInfoMode(bool commit)
 		{
@@ -176,7 +176,13 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			ReceiptItem item = CurrentReceiptItem;
 			if (item == null)
 				return;
-			if (!commit && item.Count.IsEmpty)
+			bool noMark = (item.NeedSiEnter || item.NeedUkzEnter || item.NeedSiOrUkzEnter) && string.IsNullOrEmpty(item.Si) && string.IsNullOrEmpty(item.Ukz);
+			if (commit && noMark)
+			{
+				IsReceiptItemInfoMode = true;
+				Domain.ShowDomainMessage(MessageType.Error, true, "Введите код маркировки");
+			}
+			else if (!commit && (item.Count.IsEmpty || noMark))
 				RemoveUnconfirmed(item);
 			else if (commit && item.Article.Price == null)
 				IsReceiptItemMaualPriceMode = true;
