@@ -159,7 +159,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys
 		}
 
 		/// <summary>
-		/// Передать строку первому из событий устройства, на которое есть подписчики
+		/// Передать строку первому из событий устройства, на которое есть подписчики; строку ввода
+		/// количества (ScaleMessage) получает и следующее событие: карточка позиции вводит ею количество,
+		/// а в ArticleMessage - серийный номер или номер партии
 		/// </summary>
 		protected virtual void Send(StringMessageEventArgs e)
 		{
@@ -168,7 +170,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys
 				if (handler != null)
 				{
 					handler.DynamicInvoke(this, e);
-					return;
+					if (handler != (Delegate)ScaleMessage)
+						return;
 				}
 			}
 		}

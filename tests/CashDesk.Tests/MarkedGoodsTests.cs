@@ -75,7 +75,7 @@ namespace CashDesk.Tests
 			bool asked = false;
 			Ui.Sta(() => Ui.Run(Login, Sale,
 				Ui.On<ReceiptBodyForm>("2015\r"),
-				Ui.On<ReceiptItemInfoForm>(f => { asked = f.Controls.Find("pnlSerialNumberEnter", true)[0].Visible; Scan("SN2024000123"); Ui.Type("{F7}\r"); }),
+				Ui.On<ReceiptItemInfoForm>(f => { asked = f.Controls.Find("pnlSerialNumberEnter", true)[0].Visible; Ui.Type("SN2024000123{F7}\r"); }),
 				Ui.On<ReceiptBodyForm>(f => { })));
 			Assert.True(asked);
 			Assert.Equal("SN2024000123", Items.Single().SerialNumber);
