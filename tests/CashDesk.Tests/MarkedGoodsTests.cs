@@ -85,6 +85,30 @@ namespace CashDesk.Tests
 		}
 
 		[Fact]
+		public void TheSoldCodeScannedOnTheRefundScreenSelectsItsRowAndACodeOfAnotherArticleIsNotSold()
+		{
+			string refused = null;
+			Ui.Sta(() => Ui.Run(Login, Sale,
+				Ui.On<ReceiptBodyForm>("2012\r"),
+				// the GTIN of 2013
+				Ui.On<ReceiptItemInfoForm>(f => Scan("010460000000035021AAA001")),
+				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
+				Ui.On<ReceiptItemInfoForm>(f => { Scan(Si1); Ui.Type("1\r{F12}"); }),
+				Pay("\r"),
+				Ui.On<PaymentForm>("\u001b"),
+				Ui.On<ReceiptBodyForm>("\u001b"),
+				Ui.On<CancelReceiptForm>("3"),
+				Ui.On<MainForm>("{F3}"),
+				Ui.On<FindRefundReceiptForm>("1\r"),
+				Ui.On<RefundBodyForm>(f => { Scan(Si1); Ui.Type("{F12}"); }),
+				Pay("\r"),
+				Ui.When<PaymentForm>(f => Domain.Journal.Documents("Refund").Count == 1, f => Ui.Type("\u001b")),
+				Ui.On<FindRefundReceiptForm>(f => { })));
+			Assert.Equal("Gtin в карточке товара не соответствует СИ!", refused);
+			Assert.Contains("= 299.00\n   СИ: " + Si1, Printed.Substring(Printed.LastIndexOf("ВОЗВРАТ")));
+		}
+
+		[Fact]
 		public void TheMarkedItemIsPrintedAndJournaledWithItsCodeAndItsRefundAsksForIt()
 		{
 			string asked = null;

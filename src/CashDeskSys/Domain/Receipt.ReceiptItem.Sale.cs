@@ -92,7 +92,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			/// </summary>
 			public Money Cost { get { return TotalCost - TotalDiscountSum; } }
 
-			#region Marking, serial numbers, warranty; not used at this cash desk: second currency, GTIN, additions, tickets
+			#region Marking, serial numbers, warranty; not used at this cash desk: second currency, additions, tickets
 			public Money PriceAdditionalCurrency { get { return new Money(0); } }
 
 			/// <summary>
@@ -105,7 +105,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			public bool NeedSiOrUkzEnter { get { return CurrentPackage.NeedSiOrUkzEnter; } }
 			public string Si { get; set; }
 			public string Ukz { get; set; }
-			public string Gtin { get { return ""; } }
+			/// <summary>
+			/// GTIN в коде маркировки: штрихкод упаковки с ведущим нулём
+			/// </summary>
+			public string Gtin { get { return "0" + CurrentPackage.BarCode; } }
 
 			public bool NeedSerialNumberEnter { get { return article.NeedSerialNumberEnter; } }
 			public bool NeedPartyNumberEnter { get { return article.NeedPartyNumberEnter; } }
