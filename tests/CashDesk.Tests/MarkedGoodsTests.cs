@@ -111,7 +111,7 @@ namespace CashDesk.Tests
 		[Fact]
 		public void TheMarkedItemIsPrintedAndJournaledWithItsCodeAndItsRefundAsksForIt()
 		{
-			string asked = null;
+			string asked = null, refused = null;
 			Ui.Sta(() => Ui.Run(new[] { Login, Sale }.Concat(SellMarked(Si1)).Concat(new[] {
 				Ui.On<ReceiptBodyForm>("{F12}"),
 				Pay("\r"),
@@ -121,11 +121,14 @@ namespace CashDesk.Tests
 				Ui.On<MainForm>("{F3}"),
 				Ui.On<FindRefundReceiptForm>("1\r"),
 				Ui.On<RefundBodyForm>("2012\r"),
-				Ui.On<RefundItemInfoForm>(f => { asked = Label(f, "infoLabel"); Scan(Si1); }),
+				Ui.On<RefundItemInfoForm>(f => { asked = Label(f, "infoLabel"); Scan("XYZ-NOT-A-MARK"); }),
+				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
+				Ui.On<RefundItemInfoForm>(f => Scan(Si1)),
 				Ui.On<RefundBodyForm>(f => { }) }).ToArray()));
 			Assert.Contains("= 299.00\n   СИ: " + Si1, Printed);
 			Assert.Equal(Si1, Domain.Journal.Documents("Sell").Single()["item"].GetAttribute("si"));
 			Assert.Equal("Отсканируйте код маркировки (СИ)", asked);
+			Assert.Equal("Отсканирован неверный код!", refused);
 			Receipt.OfflineReceiptItem refunded = Domain.Market.RefundReceipt.RefundReceiptItems.Single();
 			Assert.Equal(Si1 + " 1", refunded.Si + " " + refunded.SelectedCount);
 		}
