@@ -109,6 +109,30 @@ namespace CashDesk.Tests
 		}
 
 		[Fact]
+		public void ASecondRefundTakesTheMarkedRowNotReturnedYet()
+		{
+			Ui.Sta(() => Ui.Run(new[] { Login, Sale }.Concat(SellMarked(Si1)).Concat(SellMarked(Si2)).Concat(new[] {
+				Ui.On<ReceiptBodyForm>("1001\r{F12}"),
+				Pay("\r"),
+				Ui.On<PaymentForm>("\u001b"),
+				Ui.On<ReceiptBodyForm>("\u001b"),
+				Ui.On<CancelReceiptForm>("3"),
+				Ui.On<MainForm>("{F3}"),
+				Ui.On<FindRefundReceiptForm>("1\r"),
+				Ui.On<RefundBodyForm>("2012\r"),
+				Ui.On<RefundItemInfoForm>(f => Scan(Si1)),
+				Ui.On<RefundBodyForm>("{F12}"),
+				Pay("\r"),
+				Ui.When<PaymentForm>(f => Domain.Journal.Documents("Refund").Count == 1, f => Ui.Type("\u001b")),
+				Ui.On<FindRefundReceiptForm>("\r"),
+				Ui.On<RefundBodyForm>("2012\r"),
+				Ui.On<RefundItemInfoForm>(f => Scan(Si2)),
+				Ui.On<RefundBodyForm>(f => { }) }).ToArray()));
+			Assert.Equal("2012 0/0 ; 2012 1/1 " + Si2 + "; 1001 0/1 ", string.Join("; ",
+				Domain.Market.RefundReceipt.RefundReceiptItems.Select(i => i.ArticleCode + " " + i.SelectedCount + "/" + i.Count + " " + i.Si)));
+		}
+
+		[Fact]
 		public void TheMarkedItemIsPrintedAndJournaledWithItsCodeAndItsRefundAsksForIt()
 		{
 			string asked = null, refused = null;
