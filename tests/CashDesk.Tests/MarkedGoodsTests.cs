@@ -135,7 +135,7 @@ namespace CashDesk.Tests
 		[Fact]
 		public void TheMarkedItemIsPrintedAndJournaledWithItsCodeAndItsRefundAsksForIt()
 		{
-			string asked = null, refused = null;
+			string asked = null, refused = null, again = null;
 			Ui.Sta(() => Ui.Run(new[] { Login, Sale }.Concat(SellMarked(Si1)).Concat(new[] {
 				Ui.On<ReceiptBodyForm>("{F12}"),
 				Pay("\r"),
@@ -148,11 +148,15 @@ namespace CashDesk.Tests
 				Ui.On<RefundItemInfoForm>(f => { asked = Label(f, "infoLabel"); Scan("XYZ-NOT-A-MARK"); }),
 				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
 				Ui.On<RefundItemInfoForm>(f => Scan(Si1)),
+				// F3 clears the choice and its code
+				Ui.On<RefundBodyForm>("{F3}2012\r"),
+				Ui.On<RefundItemInfoForm>(f => { again = Label(f, "infoLabel"); Scan(Si1); }),
 				Ui.On<RefundBodyForm>(f => { }) }).ToArray()));
 			Assert.Contains("= 299.00\n   СИ: " + Si1, Printed);
 			Assert.Equal(Si1, Domain.Journal.Documents("Sell").Single()["item"].GetAttribute("si"));
 			Assert.Equal("Отсканируйте код маркировки (СИ)", asked);
 			Assert.Equal("Отсканирован неверный код!", refused);
+			Assert.Equal("Отсканируйте код маркировки (СИ)", again);
 			Receipt.OfflineReceiptItem refunded = Domain.Market.RefundReceipt.RefundReceiptItems.Single();
 			Assert.Equal(Si1 + " 1", refunded.Si + " " + refunded.SelectedCount);
 		}

@@ -23,12 +23,16 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Снять выбор со всех позиций
+		/// Снять выбор со всех позиций вместе с отсканированными кодами маркировки
 		/// </summary>
 		public void ClearRefundItems()
 		{
 			foreach (OfflineReceiptItem item in refundItems)
+			{
 				item.ReceiptItem.Count = item.Count.EmptyQuantity;
+				item.Si = null;
+				item.Ukz = null;
+			}
 			RefreshRefundItems();
 		}
 
