@@ -84,9 +84,57 @@ namespace CashDesk.Tests
 		}
 
 		[Fact]
+		public void TheSoldCodeScannedOnTheRefundScreenSelectsItsRowAndACodeOfAnotherArticleIsNotSold()
+		{
+			string refused = null;
+			Ui.Sta(() => Ui.Run(Login, Sale,
+				Ui.On<ReceiptBodyForm>("2012\r"),
+				// the GTIN of 2013
+				Ui.On<ReceiptItemInfoForm>(f => Scan("010460000000035021AAA001")),
+				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
+				Ui.On<ReceiptItemInfoForm>(f => { Scan(Si1); Ui.Type("1\r{F12}"); }),
+				Pay("\r"),
+				Ui.On<PaymentForm>("\u001b"),
+				Ui.On<ReceiptBodyForm>("\u001b"),
+				Ui.On<CancelReceiptForm>("3"),
+				Ui.On<MainForm>("{F3}"),
+				Ui.On<FindRefundReceiptForm>("1\r"),
+				Ui.On<RefundBodyForm>(f => { Scan(Si1); Ui.Type("{F12}"); }),
+				Pay("\r"),
+				Ui.When<PaymentForm>(f => Domain.Journal.Documents("Refund").Count == 1, f => Ui.Type("\u001b")),
+				Ui.On<FindRefundReceiptForm>(f => { })));
+			Assert.Equal("Gtin в карточке товара не соответствует СИ!", refused);
+			Assert.Contains("= 299.00\n   СИ: " + Si1, Printed.Substring(Printed.LastIndexOf("ВОЗВРАТ")));
+		}
+
+		[Fact]
+		public void ASecondRefundTakesTheMarkedRowNotReturnedYet()
+		{
+			Ui.Sta(() => Ui.Run(new[] { Login, Sale }.Concat(SellMarked(Si1)).Concat(SellMarked(Si2)).Concat(new[] {
+				Ui.On<ReceiptBodyForm>("1001\r{F12}"),
+				Pay("\r"),
+				Ui.On<PaymentForm>("\u001b"),
+				Ui.On<ReceiptBodyForm>("\u001b"),
+				Ui.On<CancelReceiptForm>("3"),
+				Ui.On<MainForm>("{F3}"),
+				Ui.On<FindRefundReceiptForm>("1\r"),
+				Ui.On<RefundBodyForm>("2012\r"),
+				Ui.On<RefundItemInfoForm>(f => Scan(Si1)),
+				Ui.On<RefundBodyForm>("{F12}"),
+				Pay("\r"),
+				Ui.When<PaymentForm>(f => Domain.Journal.Documents("Refund").Count == 1, f => Ui.Type("\u001b")),
+				Ui.On<FindRefundReceiptForm>("\r"),
+				Ui.On<RefundBodyForm>("2012\r"),
+				Ui.On<RefundItemInfoForm>(f => Scan(Si2)),
+				Ui.On<RefundBodyForm>(f => { }) }).ToArray()));
+			Assert.Equal("2012 0/0 ; 2012 1/1 " + Si2 + "; 1001 0/1 ", string.Join("; ",
+				Domain.Market.RefundReceipt.RefundReceiptItems.Select(i => i.ArticleCode + " " + i.SelectedCount + "/" + i.Count + " " + i.Si)));
+		}
+
+		[Fact]
 		public void TheMarkedItemIsPrintedAndJournaledWithItsCodeAndItsRefundAsksForIt()
 		{
-			string asked = null;
+			string asked = null, refused = null, again = null;
 			Ui.Sta(() => Ui.Run(new[] { Login, Sale }.Concat(SellMarked(Si1)).Concat(new[] {
 				Ui.On<ReceiptBodyForm>("{F12}"),
 				Pay("\r"),
@@ -96,11 +144,18 @@ namespace CashDesk.Tests
 				Ui.On<MainForm>("{F3}"),
 				Ui.On<FindRefundReceiptForm>("1\r"),
 				Ui.On<RefundBodyForm>("2012\r"),
-				Ui.On<RefundItemInfoForm>(f => { asked = Label(f, "infoLabel"); Scan(Si1); }),
+				Ui.On<RefundItemInfoForm>(f => { asked = Label(f, "infoLabel"); Scan("XYZ-NOT-A-MARK"); }),
+				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
+				Ui.On<RefundItemInfoForm>(f => Scan(Si1)),
+				// F3 clears the choice and its code
+				Ui.On<RefundBodyForm>("{F3}2012\r"),
+				Ui.On<RefundItemInfoForm>(f => { again = Label(f, "infoLabel"); Scan(Si1); }),
 				Ui.On<RefundBodyForm>(f => { }) }).ToArray()));
 			Assert.Contains("= 299.00\n   СИ: " + Si1, Printed);
 			Assert.Equal(Si1, Domain.Journal.Documents("Sell").Single()["item"].GetAttribute("si"));
 			Assert.Equal("Отсканируйте код маркировки (СИ)", asked);
+			Assert.Equal("Отсканирован неверный код!", refused);
+			Assert.Equal("Отсканируйте код маркировки (СИ)", again);
 			Receipt.OfflineReceiptItem refunded = Domain.Market.RefundReceipt.RefundReceiptItems.Single();
 			Assert.Equal(Si1 + " 1", refunded.Si + " " + refunded.SelectedCount);
 		}
