@@ -121,12 +121,13 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 				return;
 			// код не по шаблону СИ (УКЗ) не принимается, как в карточке позиции при продаже; товару «СИ или УКЗ» подходит и УКЗ
 			CashProfile.CashParameters parameters = domainService.CurrentCashProfile.Parameters;
-			if ((NeedSi ? parameters.SiRegex : parameters.UkzRegex)?.IsMatch(code) != true && !(item.IsNeedSiOrUkz && parameters.UkzRegex?.IsMatch(code) == true))
+			bool isSi = NeedSi && parameters.SiRegex?.IsMatch(code) == true;
+			if (!isSi && ((NeedSi && !item.IsNeedSiOrUkz) || parameters.UkzRegex?.IsMatch(code) != true))
 			{
 				domainService.ShowDomainMessage(MessageType.Error, "Отсканирован неверный код!");
 				return;
 			}
-			if (NeedSi)
+			if (isSi)
 			{
 				if (domainService.Market.RefundReceipt.ContainsRefundSi(code))
 				{

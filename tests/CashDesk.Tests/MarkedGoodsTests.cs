@@ -92,7 +92,8 @@ namespace CashDesk.Tests
 				// the GTIN of 2013
 				Ui.On<ReceiptItemInfoForm>(f => Scan("010460000000035021AAA001")),
 				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
-				Ui.On<ReceiptItemInfoForm>(f => { Scan(Si1); Ui.Type("1\r{F12}"); }),
+				Ui.On<ReceiptItemInfoForm>(f => Scan(Si1)),
+				Ui.On<ReceiptBodyForm>("{F12}"),
 				Pay("\r"),
 				Ui.On<PaymentForm>("\u001b"),
 				Ui.On<ReceiptBodyForm>("\u001b"),
@@ -118,16 +119,17 @@ namespace CashDesk.Tests
 				Ui.On<CancelReceiptForm>("3"),
 				Ui.On<MainForm>("{F3}"),
 				Ui.On<FindRefundReceiptForm>("1\r"),
+				// the first row taken by its code, returned with the code of the second
 				Ui.On<RefundBodyForm>("2012\r"),
-				Ui.On<RefundItemInfoForm>(f => Scan(Si1)),
+				Ui.On<RefundItemInfoForm>(f => Scan(Si2)),
 				Ui.On<RefundBodyForm>("{F12}"),
 				Pay("\r"),
 				Ui.When<PaymentForm>(f => Domain.Journal.Documents("Refund").Count == 1, f => Ui.Type("\u001b")),
 				Ui.On<FindRefundReceiptForm>("\r"),
 				Ui.On<RefundBodyForm>("2012\r"),
-				Ui.On<RefundItemInfoForm>(f => Scan(Si2)),
+				Ui.On<RefundItemInfoForm>(f => Scan(Si1)),
 				Ui.On<RefundBodyForm>(f => { }) }).ToArray()));
-			Assert.Equal("2012 0/0 ; 2012 1/1 " + Si2 + "; 1001 0/1 ", string.Join("; ",
+			Assert.Equal("2012 1/1 " + Si1 + "; 1001 0/1 ", string.Join("; ",
 				Domain.Market.RefundReceipt.RefundReceiptItems.Select(i => i.ArticleCode + " " + i.SelectedCount + "/" + i.Count + " " + i.Si)));
 		}
 

@@ -163,7 +163,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 
 		/// <summary>
 		/// Открыть экран возврата по чеку продажи. Позиции можно вернуть в количестве,
-		/// проданном минус возвращённое прежними чеками возврата этого чека
+		/// проданном минус возвращённое прежними чеками возврата этого чека (маркированные - по своему коду);
+		/// позиция, от которой ничего не осталось, не предлагается
 		/// </summary>
 		public void LoadRefundReceipt(RefundReceiptCaption caption)
 		{
@@ -173,7 +174,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			bool any = false;
 			foreach (XmlElement item in original.SelectNodes("item"))
 			{
-				string code = item.GetAttribute("code");
+				string code = ReturnKey(item);
 				Quantity sold = new Quantity(long.Parse(item.GetAttribute("count")), QuantityType(item), Quantity.PartialTypes.Никакой);
 				long back;
 				returned.TryGetValue(code, out back);
@@ -181,8 +182,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				if (back > 0)
 					returned[code] -= back;
 				any |= sold.Amount > back;
-				receipt.AddRefundItem(new Receipt.OfflineReceiptItem(receipt, RefundArticle(item), Kopecks(item, "price"),
-					new Quantity(sold.Amount - back, sold.Type, sold.PartialType)));
+				if (sold.Amount > back)
+					receipt.AddRefundItem(new Receipt.OfflineReceiptItem(receipt, RefundArticle(item), Kopecks(item, "price"),
+						new Quantity(sold.Amount - back, sold.Type, sold.PartialType)));
 			}
 			if (!any)
 			{
@@ -215,11 +217,19 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				foreach (XmlElement item in refund.SelectNodes("item"))
 				{
 					long count;
-					returned.TryGetValue(item.GetAttribute("code"), out count);
-					returned[item.GetAttribute("code")] = count + long.Parse(item.GetAttribute("count"));
+					returned.TryGetValue(ReturnKey(item), out count);
+					returned[ReturnKey(item)] = count + long.Parse(item.GetAttribute("count"));
 				}
 			}
 			return returned;
+		}
+
+		/// <summary>
+		/// Позиция чека в журнале для счёта возвращённого: код товара и её коды маркировки
+		/// </summary>
+		private static string ReturnKey(XmlElement item)
+		{
+			return item.GetAttribute("code") + " " + item.GetAttribute("si") + " " + item.GetAttribute("ukz");
 		}
 
 		/// <summary>

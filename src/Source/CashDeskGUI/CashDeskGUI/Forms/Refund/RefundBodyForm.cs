@@ -594,7 +594,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 					OfflineReceiptItem item = (OfflineReceiptItem)cm.List[i];
 					if (!string.IsNullOrEmpty(gtin) && (item.IsNeedSi || item.IsNeedSiOrUkz) && item.Gtin == gtin)
 					{
-						if (item.SelectedCount.IsEmpty == false || item.Count.IsEmpty) continue;
+						if (item.SelectedCount.IsEmpty == false) continue;
 						try
 						{
 							if (item.IsNeedSi || item.IsNeedUkz || item.IsNeedSiOrUkz)
@@ -670,7 +670,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 					}
 					if ((Const.IsInteger(artCode) && item.ArticleCode == int.Parse(artCode)) || item.BarCode == artCode)
 					{
-						if (item.SelectedCount.IsEmpty && !item.Count.IsEmpty)
+						if (item.SelectedCount.IsEmpty)
 						{
 							try
 							{
