@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 
 using QuaneRen.Devices.BankTerminals;
@@ -163,18 +164,19 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 
 		/// <summary>
 		/// Открыть экран возврата по чеку продажи. Позиции можно вернуть в количестве,
-		/// проданном минус возвращённое прежними чеками возврата этого чека (маркированные - по своему коду);
-		/// позиция, от которой ничего не осталось, не предлагается
+		/// проданном минус возвращённое прежними чеками возврата этого чека (первыми - позиции с возвращённым
+		/// кодом маркировки); позиция, от которой ничего не осталось, не предлагается
 		/// </summary>
 		public void LoadRefundReceipt(RefundReceiptCaption caption)
 		{
 			XmlElement original = caption.Document;
 			RefundReceipt receipt = new RefundReceipt(original, RefundReason ?? new TxtBinInfo(0, TxtBinCls.RefundReason, 0, ""));
-			Dictionary<string, long> returned = ReturnedCounts(caption.FiscalNumber);
+			HashSet<string> marks = new HashSet<string>();
+			Dictionary<string, long> returned = ReturnedCounts(caption.FiscalNumber, marks);
 			bool any = false;
-			foreach (XmlElement item in original.SelectNodes("item"))
+			foreach (XmlElement item in original.SelectNodes("item").Cast<XmlElement>().OrderBy(i => marks.Contains(Marks(i)) ? 0 : 1))
 			{
-				string code = ReturnKey(item);
+				string code = item.GetAttribute("code");
 				Quantity sold = new Quantity(long.Parse(item.GetAttribute("count")), QuantityType(item), Quantity.PartialTypes.Никакой);
 				long back;
 				returned.TryGetValue(code, out back);
@@ -205,9 +207,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Количество, возвращённое прежними чеками возврата чека продажи, по кодам товаров
+		/// Количество, возвращённое прежними чеками возврата чека продажи, по кодам товаров; коды маркировки возвращённого
 		/// </summary>
-		private Dictionary<string, long> ReturnedCounts(string number)
+		private Dictionary<string, long> ReturnedCounts(string number, HashSet<string> marks)
 		{
 			Dictionary<string, long> returned = new Dictionary<string, long>();
 			foreach (XmlElement refund in Journal.Documents("Refund"))
@@ -217,19 +219,21 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				foreach (XmlElement item in refund.SelectNodes("item"))
 				{
 					long count;
-					returned.TryGetValue(ReturnKey(item), out count);
-					returned[ReturnKey(item)] = count + long.Parse(item.GetAttribute("count"));
+					returned.TryGetValue(item.GetAttribute("code"), out count);
+					returned[item.GetAttribute("code")] = count + long.Parse(item.GetAttribute("count"));
+					if (Marks(item) != "")
+						marks.Add(Marks(item));
 				}
 			}
 			return returned;
 		}
 
 		/// <summary>
-		/// Позиция чека в журнале для счёта возвращённого: код товара и её коды маркировки
+		/// Коды маркировки позиции чека в журнале
 		/// </summary>
-		private static string ReturnKey(XmlElement item)
+		private static string Marks(XmlElement item)
 		{
-			return item.GetAttribute("code") + " " + item.GetAttribute("si") + " " + item.GetAttribute("ukz");
+			return item.GetAttribute("si") + item.GetAttribute("ukz");
 		}
 
 		/// <summary>
