@@ -119,17 +119,16 @@ namespace CashDesk.Tests
 				Ui.On<CancelReceiptForm>("3"),
 				Ui.On<MainForm>("{F3}"),
 				Ui.On<FindRefundReceiptForm>("1\r"),
-				// the first row taken by its code, returned with the code of the second
 				Ui.On<RefundBodyForm>("2012\r"),
-				Ui.On<RefundItemInfoForm>(f => Scan(Si2)),
+				Ui.On<RefundItemInfoForm>(f => Scan(Si1)),
 				Ui.On<RefundBodyForm>("{F12}"),
 				Pay("\r"),
 				Ui.When<PaymentForm>(f => Domain.Journal.Documents("Refund").Count == 1, f => Ui.Type("\u001b")),
 				Ui.On<FindRefundReceiptForm>("\r"),
 				Ui.On<RefundBodyForm>("2012\r"),
-				Ui.On<RefundItemInfoForm>(f => Scan(Si1)),
+				Ui.On<RefundItemInfoForm>(f => Scan(Si2)),
 				Ui.On<RefundBodyForm>(f => { }) }).ToArray()));
-			Assert.Equal("2012 1/1 " + Si1 + "; 1001 0/1 ", string.Join("; ",
+			Assert.Equal("2012 1/1 " + Si2 + "; 1001 0/1 ", string.Join("; ",
 				Domain.Market.RefundReceipt.RefundReceiptItems.Select(i => i.ArticleCode + " " + i.SelectedCount + "/" + i.Count + " " + i.Si)));
 		}
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Xml;
 
 using QuaneRen.Devices.BankTerminals;
@@ -164,17 +163,16 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 
 		/// <summary>
 		/// Открыть экран возврата по чеку продажи. Позиции можно вернуть в количестве,
-		/// проданном минус возвращённое прежними чеками возврата этого чека (первыми - позиции с возвращённым
-		/// кодом маркировки); позиция, от которой ничего не осталось, не предлагается
+		/// проданном минус возвращённое прежними чеками возврата этого чека; позиция, от которой ничего
+		/// не осталось, не предлагается
 		/// </summary>
 		public void LoadRefundReceipt(RefundReceiptCaption caption)
 		{
 			XmlElement original = caption.Document;
 			RefundReceipt receipt = new RefundReceipt(original, RefundReason ?? new TxtBinInfo(0, TxtBinCls.RefundReason, 0, ""));
-			HashSet<string> marks = new HashSet<string>();
-			Dictionary<string, long> returned = ReturnedCounts(caption.FiscalNumber, marks);
+			Dictionary<string, long> returned = ReturnedCounts(caption.FiscalNumber);
 			bool any = false;
-			foreach (XmlElement item in original.SelectNodes("item").Cast<XmlElement>().OrderBy(i => marks.Contains(Marks(i)) ? 0 : 1))
+			foreach (XmlElement item in original.SelectNodes("item"))
 			{
 				string code = item.GetAttribute("code");
 				Quantity sold = new Quantity(long.Parse(item.GetAttribute("count")), QuantityType(item), Quantity.PartialTypes.Никакой);
@@ -207,9 +205,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Количество, возвращённое прежними чеками возврата чека продажи, по кодам товаров; коды маркировки возвращённого
+		/// Количество, возвращённое прежними чеками возврата чека продажи, по кодам товаров
 		/// </summary>
-		private Dictionary<string, long> ReturnedCounts(string number, HashSet<string> marks)
+		private Dictionary<string, long> ReturnedCounts(string number)
 		{
 			Dictionary<string, long> returned = new Dictionary<string, long>();
 			foreach (XmlElement refund in Journal.Documents("Refund"))
@@ -221,19 +219,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 					long count;
 					returned.TryGetValue(item.GetAttribute("code"), out count);
 					returned[item.GetAttribute("code")] = count + long.Parse(item.GetAttribute("count"));
-					if (Marks(item) != "")
-						marks.Add(Marks(item));
 				}
 			}
 			return returned;
-		}
-
-		/// <summary>
-		/// Коды маркировки позиции чека в журнале
-		/// </summary>
-		private static string Marks(XmlElement item)
-		{
-			return item.GetAttribute("si") + item.GetAttribute("ukz");
 		}
 
 		/// <summary>
