@@ -36,6 +36,15 @@ namespace CashDesk.Tests
 			return new[] { Ui.On<ReceiptBodyForm>("2012\r"), Ui.On<ReceiptItemInfoForm>(f => Scan(si)) };
 		}
 
+		/// <summary>
+		/// The receipt paid in cash and the sale left, then the receipt opened on the refund screen
+		/// </summary>
+		private static Ui.Step[] PaidAndOpenedForRefund()
+		{
+			return new[] { Pay("\r"), Ui.On<PaymentForm>("\u001b"), Ui.On<ReceiptBodyForm>("\u001b"), Ui.On<CancelReceiptForm>("3"),
+				Ui.On<MainForm>("{F3}"), Ui.On<FindRefundReceiptForm>("1\r") };
+		}
+
 		private static Receipt.ReceiptItem[] Items
 		{
 			get { return Domain.Slots.CurrentReceipt.ReceiptItems.ToArray(); }
@@ -87,23 +96,17 @@ namespace CashDesk.Tests
 		public void TheSoldCodeScannedOnTheRefundScreenSelectsItsRowAndACodeOfAnotherArticleIsNotSold()
 		{
 			string refused = null;
-			Ui.Sta(() => Ui.Run(Login, Sale,
+			Ui.Sta(() => Ui.Run(new[] { Login, Sale,
 				Ui.On<ReceiptBodyForm>("2012\r"),
 				// the GTIN of 2013
 				Ui.On<ReceiptItemInfoForm>(f => Scan("010460000000035021AAA001")),
 				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
 				Ui.On<ReceiptItemInfoForm>(f => Scan(Si1)),
-				Ui.On<ReceiptBodyForm>("{F12}"),
-				Pay("\r"),
-				Ui.On<PaymentForm>("\u001b"),
-				Ui.On<ReceiptBodyForm>("\u001b"),
-				Ui.On<CancelReceiptForm>("3"),
-				Ui.On<MainForm>("{F3}"),
-				Ui.On<FindRefundReceiptForm>("1\r"),
+				Ui.On<ReceiptBodyForm>("{F12}") }.Concat(PaidAndOpenedForRefund()).Concat(new[] {
 				Ui.On<RefundBodyForm>(f => { Scan(Si1); Ui.Type("{F12}"); }),
 				Pay("\r"),
 				Ui.When<PaymentForm>(f => Domain.Journal.Documents("Refund").Count == 1, f => Ui.Type("\u001b")),
-				Ui.On<FindRefundReceiptForm>(f => { })));
+				Ui.On<FindRefundReceiptForm>(f => { }) }).ToArray()));
 			Assert.Equal("Gtin в карточке товара не соответствует СИ!", refused);
 			Assert.Contains("= 299.00\n   СИ: " + Si1, Printed.Substring(Printed.LastIndexOf("ВОЗВРАТ")));
 		}
@@ -112,13 +115,7 @@ namespace CashDesk.Tests
 		public void ASecondRefundTakesTheMarkedRowNotReturnedYet()
 		{
 			Ui.Sta(() => Ui.Run(new[] { Login, Sale }.Concat(SellMarked(Si1)).Concat(SellMarked(Si2)).Concat(new[] {
-				Ui.On<ReceiptBodyForm>("1001\r{F12}"),
-				Pay("\r"),
-				Ui.On<PaymentForm>("\u001b"),
-				Ui.On<ReceiptBodyForm>("\u001b"),
-				Ui.On<CancelReceiptForm>("3"),
-				Ui.On<MainForm>("{F3}"),
-				Ui.On<FindRefundReceiptForm>("1\r"),
+				Ui.On<ReceiptBodyForm>("1001\r{F12}") }).Concat(PaidAndOpenedForRefund()).Concat(new[] {
 				Ui.On<RefundBodyForm>("2012\r"),
 				Ui.On<RefundItemInfoForm>(f => Scan(Si1)),
 				Ui.On<RefundBodyForm>("{F12}"),
@@ -137,13 +134,7 @@ namespace CashDesk.Tests
 		{
 			string asked = null, refused = null, again = null;
 			Ui.Sta(() => Ui.Run(new[] { Login, Sale }.Concat(SellMarked(Si1)).Concat(new[] {
-				Ui.On<ReceiptBodyForm>("{F12}"),
-				Pay("\r"),
-				Ui.On<PaymentForm>("\u001b"),
-				Ui.On<ReceiptBodyForm>("\u001b"),
-				Ui.On<CancelReceiptForm>("3"),
-				Ui.On<MainForm>("{F3}"),
-				Ui.On<FindRefundReceiptForm>("1\r"),
+				Ui.On<ReceiptBodyForm>("{F12}") }).Concat(PaidAndOpenedForRefund()).Concat(new[] {
 				Ui.On<RefundBodyForm>("2012\r"),
 				Ui.On<RefundItemInfoForm>(f => { asked = Label(f, "infoLabel"); Scan("XYZ-NOT-A-MARK"); }),
 				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),

@@ -171,7 +171,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			XmlElement original = caption.Document;
 			RefundReceipt receipt = new RefundReceipt(original, RefundReason ?? new TxtBinInfo(0, TxtBinCls.RefundReason, 0, ""));
 			Dictionary<string, long> returned = ReturnedCounts(caption.FiscalNumber);
-			bool any = false;
 			foreach (XmlElement item in original.SelectNodes("item"))
 			{
 				string code = item.GetAttribute("code");
@@ -181,12 +180,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				back = Math.Min(back, sold.Amount);
 				if (back > 0)
 					returned[code] -= back;
-				any |= sold.Amount > back;
 				if (sold.Amount > back)
 					receipt.AddRefundItem(new Receipt.OfflineReceiptItem(receipt, RefundArticle(item), Kopecks(item, "price"),
 						new Quantity(sold.Amount - back, sold.Type, sold.PartialType)));
 			}
-			if (!any)
+			if (receipt.RefundReceiptItems.Length == 0)
 			{
 				ShowDomainMessage(MessageType.Error, true, "Чек N " + caption.FiscalNumber + " уже возвращён полностью");
 				return;

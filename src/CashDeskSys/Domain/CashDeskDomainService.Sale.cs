@@ -103,11 +103,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		}
 
 		/// <summary>
-		/// Количество позиции, введённое кассиром (количество упаковок маркированного товара - в штуках упаковок)
+		/// Количество позиции, введённое кассиром
 		/// </summary>
 		public void SetReceiptItemCount(Receipt.ReceiptItem item, Quantity count)
 		{
-			item.Count = count.Type == Quantity.QuantityTypes.PackCount ? new Quantity(count.Amount) : count;
+			item.Count = count;
 			item.Receipt.OnStatusChanged();
 		}
 
