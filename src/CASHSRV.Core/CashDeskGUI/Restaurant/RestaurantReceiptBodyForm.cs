@@ -772,9 +772,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 				                      	: CurrentReceipt.CurrentReceiptItem;
 			}
 			grpTree.SuspendLayout();
-			foreach (Control button in grpTree.Controls)
+			for (int i = grpTree.Controls.Count - 1; i >= 0; i--)
 			{
-				button.Dispose();
+				grpTree.Controls[i].Dispose();
 			}
 			grpTree.Controls.Clear();
 			ShowArt(domainService.Restaurant.CurrentTariffArticles);
@@ -835,11 +835,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			{
 				int gridWidth = grpTree.Width;
 				int dist = 6;
-				int buttonCountX = gridWidth/(buttonMinX + dist);
+				int buttonCountX = Math.Max(1, gridWidth/(buttonMinX + dist));
 				int dirtX = gridWidth - buttonCountX*(buttonMinX + dist);
 
 				int gridHeight = grpTree.Height;
-				int buttonCountY = gridHeight/(buttonMinY + dist);
+				int buttonCountY = Math.Max(1, gridHeight/(buttonMinY + dist));
 				int dirtY = gridHeight - buttonCountY*(buttonMinY + dist);
 				return new Size(buttonMinX + dirtX/buttonCountX, buttonMinY + dirtY/buttonCountY);
 			}
