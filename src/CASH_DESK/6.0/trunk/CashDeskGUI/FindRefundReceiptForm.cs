@@ -552,6 +552,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			rangeDatePanel1.Visible = false;
 			rangeDatePanel2.Visible = false;
 			artBarcodePanel.Visible = false;
+			panels.Clear();
 
 
             if (cashProfile.Parameters[CashPvg.RefundArticleIsScanned])
