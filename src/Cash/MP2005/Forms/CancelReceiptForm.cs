@@ -75,8 +75,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI {
             } else if (IsNulabel) {
                 currentReceipt = domainService.Market.NulabelReceipt;
             } else {
-                if (domainService.Slots.ReceiptCount == 0)
+                if (domainService.Slots.ReceiptCount == 0) {
+                    currentReceipt = null;
                     return;
+                }
                 currentReceipt = domainService.Slots.CurrentReceipt;
             }
             CashProfile profile = CashProfile.GetUniqueInstance();
@@ -429,7 +431,10 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI {
                 e.IsCommit = true;
                 return;
             }
-            if (e.Key == profile.CashFastKeys[FastKeys.CancelReceiptFormExit].Key) {
+            if (currentReceipt == null)
+                return;
+            if ((e.Key == profile.CashFastKeys[FastKeys.CancelReceiptFormExit].Key)
+                && !(profile.Parameters[CashPvg.SuperDiscount] && !profile.Parameters[CashPvg.L2ReceiptShowAllContent])) {
                 ExitReceipt();
                 e.IsCommit = true;
                 return;
@@ -462,7 +467,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI {
                     e.IsCommit = true;
                     return;
                 }
-                if ((e.Key == profile.CashFastKeys[FastKeys.CancelPaymentReceiptDiscount].Key) && currentReceipt.IsReceiptDiscount) {
+                if ((e.Key == profile.CashFastKeys[FastKeys.CancelPaymentReceiptDiscount].Key) && currentReceipt.IsReceiptDiscount
+                    && (currentReceipt.Payments.Length == 0)) {
                     CancelReceiptDiscount();
                     e.IsCommit = true;
                     return;
