@@ -190,6 +190,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 		private void Init()
         {
             this.ClearFastKeys();
+            blockCashIO = false;
             this.cashOutButton.Visible = false;
             this.cancelButton.Visible = false;
             this.cashInButton.Visible = false;
