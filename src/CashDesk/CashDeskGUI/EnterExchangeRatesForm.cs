@@ -35,6 +35,12 @@ namespace QuaneRen.MP2003.CashDesk
             RegisterFastKeys();
 
 
+            foreach (var oldPanel in _panels.Values)
+            {
+                oldPanel.SelectPanel -= SelectedPanel;
+                Controls.Remove(oldPanel);
+                oldPanel.Dispose();
+            }
             _panels.Clear();
             CurrencyRatePanel firstPanel = null;
             foreach (var currencyInfo in domainService.AllCurrencies)
