@@ -212,6 +212,11 @@ namespace QuaneRen.MP2003.CashDesk
 				panelPicture.Visible = true; 
 				pictureBoxImage.Image = img;
 			}
+			else
+			{
+				panelPicture.Visible = false;
+				pictureBoxImage.Image = null;
+			}
 		}
 		
 		private Article CurrentArticle
