@@ -178,7 +178,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
     {
       try
       {
-        if(this.InvokeRequired)
+        if(this.InvokeRequired && (e.Device.DeviceType == QuaneRen.Devices.DeviceType.CardReader || e.Device.DeviceType == QuaneRen.Devices.DeviceType.VirtualComPort))
         {
           AutorizationMessageDelegate afterAcceptDelegate = new AutorizationMessageDelegate(AutorizationMessage);
           Invoke(afterAcceptDelegate, new object[]{e});
