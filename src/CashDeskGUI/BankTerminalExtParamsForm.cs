@@ -323,7 +323,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
                     return;
 
                 CurrentPanel = currentParameter;
-                domainService.VirtualKeyboard(false);
+                TransactionInfoParameter parameter = currentParameter.Tag as TransactionInfoParameter;
+                domainService.VirtualKeyboard((object)parameter != null && parameter.IsPassword);
             }
 
             /// <summary>
