@@ -1383,7 +1383,12 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 
 			RegisterFastKeys ();
 		
+			if (currentPanel != null)
+			{
+				currentPanel.IsSelect = false;
+			}
 			currentPanel = selectingPanel1;
+			currentPanel.IsSelect = true;
 
 			sum1.QuantityValue = new Quantity(0);
 			sum2.QuantityValue = new Quantity(0);
@@ -1432,6 +1437,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			totalM10.MoneyValue = new Money(0);
 			totalM25.MoneyValue = new Money(0);
 			totalM50.MoneyValue = new Money(0);
+			sumLabel.MoneyValue = new Money(0);
 			
 		}
 
