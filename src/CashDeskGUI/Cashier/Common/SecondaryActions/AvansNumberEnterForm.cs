@@ -22,6 +22,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 
 			RegisterFastKeys();
 
+			barcodeLabel.Text = "";
 			sRecNum.Text = "";
 			sessId.Text = "";
 			systemId.Text = "";
