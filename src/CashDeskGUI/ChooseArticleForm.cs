@@ -136,7 +136,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 
 					scrollBar.BackColor = ordersStyle.HeaderBackColor;
 
-					scrollBar.Width *= 2;
+					scrollBar.Width = SystemInformation.VerticalScrollBarWidth * 2;
 					scrollBarWidth = scrollBar.Width;
 					break;
 				}
