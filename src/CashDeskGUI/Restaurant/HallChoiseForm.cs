@@ -72,6 +72,15 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 
             cancelButton.ForeColor = profile.Colors[UserColors.HallListStatus];
             
+            while (buttonPanel.Controls.Count > 0)
+            {
+                Control oldButton = buttonPanel.Controls[0];
+                Font oldFont = oldButton.Tag is CashProfile.Hall ? oldButton.Font : null;
+                buttonPanel.Controls.RemoveAt(0);
+                oldButton.Dispose();
+                if (oldFont != null)
+                    oldFont.Dispose();
+            }
             buttonPanel.Controls.Clear();
 
             foreach (CashProfile.Hall hall in profile.HallProfile.Halls)
