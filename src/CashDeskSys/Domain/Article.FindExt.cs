@@ -50,7 +50,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		public Money MinPrice
 		{
-			get { return new Money(Attribute("minPrice") == "" ? 0 : decimal.Parse(Attribute("minPrice"))); }
+			get { return new Money(Attribute("minPrice") == "" ? 0 : decimal.Parse(Attribute("minPrice"), CultureInfo.InvariantCulture)); }
 		}
 
 		/// <summary>
