@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 using QuaneRen.Devices.BankTerminals;
@@ -28,14 +29,15 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		{
 			get
 			{
-				decimal bonus = decimal.Parse(data.GetAttribute("bonus"));
+				decimal bonus;
+				decimal.TryParse(data.GetAttribute("bonus"), NumberStyles.Number, CultureInfo.InvariantCulture, out bonus);
 				foreach (XmlElement document in CashDeskDomainService.GetUniqueInstance().Journal.Documents(null))
 				{
 					if (document.GetAttribute("card") != CardNumber)
 						continue;
 					int sign = document.GetAttribute("kind") == "Refund" || document.GetAttribute("kind") == "Nulabel" ? 1 : -1;
 					foreach (XmlElement payment in document.SelectNodes("payment[@type='Bonus']"))
-						bonus += sign * decimal.Parse(payment.GetAttribute("sum"));
+						bonus += sign * decimal.Parse(payment.GetAttribute("sum"), CultureInfo.InvariantCulture);
 				}
 				return new Money(bonus);
 			}
