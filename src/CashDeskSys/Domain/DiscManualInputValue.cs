@@ -59,7 +59,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			{
 				if (data.GetAttribute("maxMoney") == "")
 					return cost;
-				Money max = new Money(decimal.Parse(data.GetAttribute("maxMoney")));
+				Money max = new Money(decimal.Parse(data.GetAttribute("maxMoney"), CultureInfo.InvariantCulture));
 				return max < cost ? max : cost;
 			}
 		}
