@@ -161,7 +161,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			if (this.InvokeRequired)
 			{
 				AutorizationMessageDelegate autorizationMessage = new AutorizationMessageDelegate(AutorizationMessage);
-				Invoke(autorizationMessage, new object[] { e });
+				if (e.Device.DeviceType == DeviceType.KeyBoard || e.Device.DeviceType == DeviceType.Scaner)
+					Invoke(autorizationMessage, new object[] { e });
 			}
 			else
 			{
