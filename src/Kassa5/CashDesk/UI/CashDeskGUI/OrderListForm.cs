@@ -144,7 +144,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI {
 						break;
 
 					s.BackColor = this.ordersStyle.HeaderBackColor;
-					s.Width *= 2;
+					s.Width = SystemInformation.VerticalScrollBarWidth * 2;
 					compensate = s.Width;
 					break;
 				}
