@@ -374,9 +374,9 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
                     previousReceiptItem = CurrentReceipt.CurrentReceiptItem;
             }
             grpTree.SuspendLayout();
-            foreach (Control control in grpTree.Controls)
+            for (int i = grpTree.Controls.Count - 1; i >= 0; i--)
             {
-                control.Dispose();
+                grpTree.Controls[i].Dispose();
             }
             grpTree.Controls.Clear();
 
