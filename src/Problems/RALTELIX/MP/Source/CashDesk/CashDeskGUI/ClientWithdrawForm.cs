@@ -181,6 +181,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
         {
             ClearFastKeys();
 
+            blockCashIO = false;
+
             cashOutButton.Visible = false;
             cancelButton.Visible = false;
 
@@ -277,24 +279,24 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
         {
             CashProfile profile = CashProfile.GetUniqueInstance();
 
-            if (e.Key == profile.CashFastKeys[FastKeys.CashIOUp].Key)
+            if (e.Key == profile.CashFastKeys[FastKeys.ClientWithdrawUp].Key)
             { //вверх по списку причин кассовых операций
                 CurrencyManager cm = (CurrencyManager)this.BindingContext[reasonDataGrid.DataSource];
                 cm.Position--;
                 e.IsCommit = true;
             }
-            else if (e.Key == profile.CashFastKeys[FastKeys.CashIODown].Key)
+            else if (e.Key == profile.CashFastKeys[FastKeys.ClientWithdrawDown].Key)
             { //вниз по списку причин кассовых операций
                 CurrencyManager cm = (CurrencyManager)this.BindingContext[reasonDataGrid.DataSource];
                 cm.Position++;
                 e.IsCommit = true;
             }
-            else if (e.Key == profile.CashFastKeys[FastKeys.CashIOYes].Key)
+            else if (e.Key == profile.CashFastKeys[FastKeys.ClientWithdrawYes].Key)
             { //подтверждение операции
                 CashOutInvoke();
                 e.IsCommit = true;
             }
-            else if (e.Key == profile.CashFastKeys[FastKeys.CashIONo].Key)
+            else if (e.Key == profile.CashFastKeys[FastKeys.ClientWithdrawNo].Key)
             { //отмена операции
                 Exit();
                 e.IsCommit = true;
