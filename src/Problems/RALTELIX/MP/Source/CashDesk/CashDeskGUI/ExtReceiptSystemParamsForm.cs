@@ -304,7 +304,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
             CurrentPanel = panel;
 
             //полюбому VirtualKeyboard
-            domainService.VirtualKeyboard(false);
+            domainService.VirtualKeyboard((panel.Tag as ExtReceiptSystemParameter)?.IsPassword ?? false);
         }
 
         private void ExtReceiptSystemParamsForm_ChildShowed(object sender, EventArgs e)
