@@ -147,6 +147,23 @@ namespace CashDesk.Tests
 		}
 
 		[Fact]
+		public void TwoCurrenciesRefuseTooLittleChangeInTheSecondCurrencyOnceTheFirstHasGivenSome()
+		{
+			Param("OfferChangePaymentMode", "true");
+			string refused = null;
+			Receipt receipt = null;
+			Ui.Sta(() => Ui.Run(Login, Sale, Sell("2003"),
+				Pay("\r", f => receipt = Domain.Slots.CurrentReceipt),
+				// 10 BYN to give back: 50 000 BYR (5 BYN), then 2 BYN is too little and 5 BYN closes it
+				Ui.On<EnterTwoCurrencyPaymentForm>("2000\r{Down}5000000\r50000\r{Up}2\r"),
+				Ui.On<MessageForm>(f => { refused = f.Controls[0].Text; Ui.Type("\r"); }),
+				Ui.On<EnterTwoCurrencyPaymentForm>("\b5\r"),
+				Ui.On<PaymentForm>(f => { })));
+			Assert.Equal("Введенная сумма меньше требуемой к оплате!", refused);
+			Assert.False(receipt.IsOpen);
+		}
+
+		[Fact]
 		public void AReceiptThePrinterCouldNotPrintAsksAndCancellingLeavesItOpenUnpaid()
 		{
 			string question = null;

@@ -645,6 +645,11 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
                         domainService.ShowDomainMessage(MessageType.Information, CashDeskSysStrings.GetString(1211));
                         return;
                     }
+                    if (-(curentSumToPayment) > enteredSum && !(isBYN ? this.currencyPanelByr : this.currencyPanelByn).Enabled)
+                    {
+                        domainService.ShowDomainMessage(MessageType.Information, "Введенная сумма меньше требуемой к оплате!");
+                        return;
+                    }
 
                     if (isBYN)
                     {
