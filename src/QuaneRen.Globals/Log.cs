@@ -29,6 +29,9 @@ namespace QuaneRen.Globals
 			catch (IOException)
 			{
 			}
+			catch (UnauthorizedAccessException)
+			{
+			}
 		}
 	}
 }
