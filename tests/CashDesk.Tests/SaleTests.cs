@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -105,17 +106,21 @@ namespace CashDesk.Tests
 		public void CancelAnItemThenTheReceiptThenLeaveTheSaleScreen()
 		{
 			string afterItem = null, afterReceipt = null;
+			Size buttonsFirst = Size.Empty, buttonsAgain = Size.Empty;
 			Ui.Sta(() => Ui.Run(Login, Sale,
-				Ui.On<ReceiptBodyForm>("1001\r2001\r\u001b"),
+				Ui.On<ReceiptBodyForm>(f => { buttonsFirst = TopButtons(f).MinimumSize; Ui.Type("1001\r2001\r\u001b"); }),
 				Ui.On<CancelReceiptForm>("1"),
 				Ui.On<CancelReceiptItemForm>("\r"),
 				Ui.On<ReceiptBodyForm>(f => { afterItem = Rows() + " / " + Receipt.ReceiptSum; Ui.Type("\u001b"); }),
 				Ui.On<CancelReceiptForm>("2"),
 				Ui.On<ReceiptBodyForm>(f => { afterReceipt = Rows() + Receipt.IsOpen; Ui.Type("\u001b"); }),
 				Ui.On<CancelReceiptForm>("3"),
-				Ui.On<MainForm>(f => { })));
+				Sale,
+				Ui.On<ReceiptBodyForm>(f => buttonsAgain = TopButtons(f).MinimumSize)));
 			Assert.Equal("Хлеб белый 1 шт x 45.00 = 45.00; Мыло хозяйственное 1 шт x 55.00 = 55.00 cancelled / 45.00", afterItem);
 			Assert.Equal("False", afterReceipt);
+			// the sale screen comes back as wide as it was
+			Assert.Equal(buttonsFirst, buttonsAgain);
 		}
 
 		[Fact]
@@ -151,6 +156,11 @@ namespace CashDesk.Tests
 				form.BeginInvoke((MethodInvoker)(() => { Ui.Type(keys); if (then != null) then(); }));
 			};
 			timer.Start();
+		}
+
+		private static Panel TopButtons(ReceiptBodyForm form)
+		{
+			return (Panel)typeof(ReceiptBodyForm).GetField("topButtonPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 		}
 
 		private static void Click(Form form, string text)

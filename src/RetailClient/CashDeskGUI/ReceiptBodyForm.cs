@@ -57,6 +57,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
         protected System.Windows.Forms.Label itemsCountLabel;
         private System.Windows.Forms.Panel panel6;
         private bool breakDiscountMessage = false;
+        private bool topButtonPanelWidened = false;
         private Receipt CurrentReceipt
         {
             get
@@ -958,9 +959,13 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
                 if (globalProperties.Parameters[CashPvg.IsPostponeReceipts])
                 {
                     InitFastButton(cancelPostRecButton, FastKeys.CancelPostReceipt, false, true, false, true);
-                    topButtonPanel.MinimumSize =
-                        new System.Drawing.Size(topButtonPanel.Width + 75
-                        , topButtonPanel.Height);
+                    if (!topButtonPanelWidened)
+                    {
+                        topButtonPanelWidened = true;
+                        topButtonPanel.MinimumSize =
+                            new System.Drawing.Size(topButtonPanel.Width + 75
+                            , topButtonPanel.Height);
+                    }
                 }
                 else
                 {
