@@ -55,7 +55,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 			private set
 			{
 				_isOk = value;
-				SetSalesExtParameters();
+				if (value)
+					SetSalesExtParameters();
 				ChildHide();
 			}
 		}
