@@ -120,7 +120,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 						break;
 
 					s.BackColor = ordersStyle.HeaderBackColor;
-					s.Width = s.Width * 2;
+					s.Width = SystemInformation.VerticalScrollBarWidth * 2;
 					narrowScrollbarWidth = s.Width;
 					break;
 				}
