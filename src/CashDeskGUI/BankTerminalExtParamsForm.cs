@@ -68,7 +68,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
                 private set
                 {
                     isOk = value;
-                    SetBankTerminalExtParameters();
+                    if (value)
+                        SetBankTerminalExtParameters();
                     ChildHide();
                 }
             }

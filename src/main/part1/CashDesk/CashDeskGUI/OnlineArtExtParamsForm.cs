@@ -69,7 +69,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
             private set
             {
                 this.isOk = value;
-                this.SetOnlineArticleExtParameters();
+                if (value)
+                    this.SetOnlineArticleExtParameters();
                 this.ChildHide();
             }
         }

@@ -57,7 +57,8 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
             private set
             {
                 isOk = value;
-                SetExtParameters();
+                if (value)
+                    SetExtParameters();
                 ChildHide();
             }
         }
