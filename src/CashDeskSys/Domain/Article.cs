@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 using QuaneRen.Globals.Units;
@@ -29,7 +30,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 			/// Количество единиц товара в упаковке
 			/// </summary>
 			public int UnitCount { get { return int.Parse(data.GetAttribute("count")); } }
-			public Money Price { get { return new Money(decimal.Parse(data.GetAttribute("price"))); } }
+			public Money Price { get { return new Money(decimal.Parse(data.GetAttribute("price"), CultureInfo.InvariantCulture)); } }
 		}
 
 		private readonly XmlElement data;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -343,7 +344,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 
 		private static Money Kopecks(XmlElement element, string attribute)
 		{
-			return new Money(decimal.Parse(element.GetAttribute(attribute)));
+			return new Money(decimal.Parse(element.GetAttribute(attribute), CultureInfo.InvariantCulture));
 		}
 		#endregion
 

@@ -53,7 +53,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		/// </summary>
 		public Money ClientSumma
 		{
-			get { return new Money(data.GetAttribute("sum") == "" ? 0 : decimal.Parse(data.GetAttribute("sum"))); }
+			get { return new Money(data.GetAttribute("sum") == "" ? 0 : decimal.Parse(data.GetAttribute("sum"), CultureInfo.InvariantCulture)); }
 		}
 	}
 }

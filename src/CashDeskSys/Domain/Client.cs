@@ -58,7 +58,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				List<AccountInfo> accounts = new List<AccountInfo>();
 				accounts.Add(new AccountInfo("Бонусный счёт", ClientBonusSumma));
 				foreach (XmlElement account in data.SelectNodes("account"))
-					accounts.Add(new AccountInfo(account.GetAttribute("name"), new Money(decimal.Parse(account.GetAttribute("sum")))));
+					accounts.Add(new AccountInfo(account.GetAttribute("name"), new Money(decimal.Parse(account.GetAttribute("sum"), CultureInfo.InvariantCulture))));
 				return accounts.ToArray();
 			}
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 using QuaneRen.Globals.Units;
@@ -34,7 +35,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 		public int SareaId { get { return sareaId; } }
 		public string Date { get { return ReceiptDate.ToString("dd.MM.yyyy"); } }
 		public string Time { get { return ReceiptDate.ToString("HH:mm:ss"); } }
-		public Money Summa { get { return new Money(decimal.Parse(document.GetAttribute("sum"))); } }
+		public Money Summa { get { return new Money(decimal.Parse(document.GetAttribute("sum"), CultureInfo.InvariantCulture)); } }
 
 		public DateTime ReceiptDate
 		{
