@@ -14,7 +14,7 @@ using static CashDesk.Tests.Ui;
 namespace CashDesk.Tests
 {
 	/// <summary>
-	/// Bank terminals (issue 5)
+	/// Bank terminals
 	/// </summary>
 	public class BankTerminalTests : PaymentScreens
 	{

@@ -16,7 +16,7 @@ using static CashDesk.Tests.Ui;
 namespace CashDesk.Tests
 {
 	/// <summary>
-	/// The cashier menu (issue 9): each test logs in, opens F10, 1 and plays the cashier's keys.
+	/// The cashier menu: each test logs in, opens F10, 1 and plays the cashier's keys.
 	/// </summary>
 	public class CashOperationsTests
 	{

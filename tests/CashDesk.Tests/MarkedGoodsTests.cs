@@ -11,7 +11,7 @@ using static CashDesk.Tests.Ui;
 namespace CashDesk.Tests
 {
 	/// <summary>
-	/// Marked goods, serial numbers and the item's warranty talon (issue 16): 2012 needs a marking code (СИ), 2014 a СИ or a УКЗ,
+	/// Marked goods, serial numbers and the item's warranty talon: 2012 needs a marking code (СИ), 2014 a СИ or a УКЗ,
 	/// 2015 a serial number and has a warranty
 	/// </summary>
 	public class MarkedGoodsTests : PaymentScreens

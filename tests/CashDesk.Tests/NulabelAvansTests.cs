@@ -12,7 +12,7 @@ using static CashDesk.Tests.Ui;
 namespace CashDesk.Tests
 {
 	/// <summary>
-	/// Аннулирование чека и авансовые чеки (issue 7)
+	/// Аннулирование чека и авансовые чеки
 	/// </summary>
 	public class NulabelAvansTests : PaymentScreens
 	{

@@ -68,7 +68,7 @@ namespace CashDesk.Tests
 	}
 
 	/// <summary>
-	/// Payment (issue 4)
+	/// Payment
 	/// </summary>
 	public class PaymentTests : PaymentScreens
 	{

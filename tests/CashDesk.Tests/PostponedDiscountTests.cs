@@ -15,7 +15,7 @@ using static CashDesk.Tests.Ui;
 namespace CashDesk.Tests
 {
 	/// <summary>
-	/// Postponed receipts, manual discounts, online articles, external receipt systems (issue 8): from login and F2
+	/// Postponed receipts, manual discounts, online articles, external receipt systems: from login and F2
 	/// </summary>
 	public class PostponedDiscountTests
 	{

@@ -16,7 +16,7 @@ using static CashDesk.Tests.Ui;
 namespace CashDesk.Tests
 {
 	/// <summary>
-	/// Refund (issue 6): each test sells and pays receipts on the sale screen, then refunds from the main form (F3)
+	/// Refund: each test sells and pays receipts on the sale screen, then refunds from the main form (F3)
 	/// </summary>
 	public class RefundTests
 	{

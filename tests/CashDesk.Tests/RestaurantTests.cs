@@ -15,7 +15,7 @@ using static CashDesk.Tests.Ui;
 namespace CashDesk.Tests
 {
 	/// <summary>
-	/// Restaurant mode (issue 11): F3 opens the halls, "1" the main hall, F2 finds a place by number,
+	/// Restaurant mode: F3 opens the halls, "1" the main hall, F2 finds a place by number,
 	/// a waiter shows the card ;2121? (Смирнова Ольга). Orders kept in orders.xml come back after a restart.
 	/// </summary>
 	public class RestaurantTests

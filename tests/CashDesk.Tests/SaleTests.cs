@@ -15,7 +15,7 @@ using static CashDesk.Tests.Ui;
 namespace CashDesk.Tests
 {
 	/// <summary>
-	/// The sale screen (issue 3): each test logs in, opens the sale screen with F2 and plays the cashier's keys.
+	/// The sale screen: each test logs in, opens the sale screen with F2 and plays the cashier's keys.
 	/// </summary>
 	public class SaleTests
 	{
