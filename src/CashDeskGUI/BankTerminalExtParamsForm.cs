@@ -297,7 +297,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 
                 TransactionInfoParameter parameter = currentParameter.Tag as TransactionInfoParameter;
 
-                domainService.VirtualKeyboard((object)parameter != null && parameter.IsPassword);
+                domainService.VirtualKeyboard(parameter != null && parameter.IsPassword);
             }
 
             /// <summary>
@@ -325,7 +325,7 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
 
                 CurrentPanel = currentParameter;
                 TransactionInfoParameter parameter = currentParameter.Tag as TransactionInfoParameter;
-                domainService.VirtualKeyboard((object)parameter != null && parameter.IsPassword);
+                domainService.VirtualKeyboard(parameter != null && parameter.IsPassword);
             }
 
             /// <summary>
