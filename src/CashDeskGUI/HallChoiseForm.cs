@@ -81,7 +81,6 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskGUI
                 if (oldFont != null)
                     oldFont.Dispose();
             }
-            buttonPanel.Controls.Clear();
 
             foreach (CashProfile.Hall hall in profile.HallProfile.Halls)
                 AddHall(hall);
