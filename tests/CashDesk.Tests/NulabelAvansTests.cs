@@ -69,6 +69,23 @@ namespace CashDesk.Tests
 		}
 
 		[Fact]
+		public void AnItemsDiscountIsAnnulledWithItSoTheAnnulmentTakesWhatWasPaid()
+		{
+			Ui.Sta(() => Ui.Run(Steps(Login, Sale,
+				Ui.On<ReceiptBodyForm>("1001\r1007\r{F11}"),
+				Ui.On<ManualDiscoutForm>("\r"),
+				Ui.On<ManualDiscountInputForm>("30\r"),
+				SellCash(""), LeaveSale(),
+				Ui.On<MainForm>("{F8}"),
+				Ui.On<FindNulabelReceiptForm>("\r"),
+				Ui.On<NulabelBodyForm>("\r"),
+				Pay("\r\u001b"),
+				Ui.On<MainForm>(f => { }))));
+			Assert.Equal("13400 13400", Domain.Journal.Documents("Sell").Single().GetAttribute("sum") + " " + LastDocument().GetAttribute("sum"));
+			Assert.Equal(new Money(0), Domain.SumInCashBox);
+		}
+
+		[Fact]
 		public void AnEmptyNumberOrOneThatIsNotTheLastIsRefused()
 		{
 			Ui.Sta(() => Ui.Run(Steps(Login, Sale,

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 
 using QuaneRen.Devices.BankTerminals;
+using QuaneRen.Globals.Units;
 using QuaneRen.MP2003.CashDesk.CashDeskGUI;
 using QuaneRen.MP2003.CashDesk.Globals.Exceptions;
 using QuaneRen.MP2003.Globals.CashDesk;
@@ -76,7 +77,14 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				throw new MPDomainException("По чеку N " + data.FiscalNumber + " был возврат: аннулирование невозможно");
 			NulabelReceipt nulabel = new NulabelReceipt(receipt, NulabelReason ?? new TxtBinInfo(0, TxtBinCls.NulabelReason, 0, ""));
 			foreach (XmlElement item in receipt.SelectNodes("item"))
-				nulabel.AddRefundItem(new Receipt.OfflineReceiptItem(nulabel, RefundArticle(item), Kopecks(item, "price"), JournalQuantity(item, "count")));
+			{
+				Receipt.OfflineReceiptItem offline = new Receipt.OfflineReceiptItem(nulabel, RefundArticle(item), Kopecks(item, "price"), JournalQuantity(item, "count"));
+				// скидка позиции: аннулируется оплаченная сумма (sum), а не цена (price) на количество
+				Money discount = offline.Price * offline.Count - Kopecks(item, "sum");
+				if (discount > new Money(0))
+					offline.ReceiptItem.SetManualDiscount(new DiscValues("Скидка", "", "") { ManualMoney = discount });
+				nulabel.AddRefundItem(offline);
+			}
 			nulabel.SetMaxAllNulabelItems();
 			XmlElement payment = (XmlElement)receipt.SelectSingleNode("payment");
 			if (payment != null)
