@@ -155,6 +155,23 @@ namespace CashDesk.Tests
 		}
 
 		[Fact]
+		public void SplitKeepsTheDiscountOfTheMovedDish()
+		{
+			Orders(Order(5, 1, Item("5003", 35000), Item("5012", 9000)));
+			Ui.Sta(() => Ui.Run(Login, Hall, MainHall, Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("1\r"), Ui.On<OrderListForm>("\r"),
+				Ui.On<RestaurantReceiptBodyForm>("{Up}{F11}"),
+				Ui.On<ManualDiscoutForm>("\r"),
+				Ui.On<ManualDiscountInputForm>("30\r"),
+				Ui.On<RestaurantReceiptBodyForm>("{F6}"),
+				Ui.On<HallChoiseForm>("1\r"), Ui.On<HallForm>("{F2}"), Ui.On<NumberKeyboardForm>("2\r"),
+				Ui.On<DevideOrderForm>("{Up, Alt}{F8}"),
+				Ui.On<RestaurantReceiptBodyForm>("\u001b"),
+				Ui.On<HallForm>(f => { })));
+			Receipt moved = Domain.Restaurant.PlaceOrders(2).Single();
+			Assert.Equal("Борщ 350.00 sent = 320.00", Rows(moved) + " = " + moved.ReceiptSum);
+		}
+
+		[Fact]
 		public void CancelledSplitLeavesTheOrderAsItWas()
 		{
 			Orders(Order(5, 1, Item("5003", 35000), Item("5012", 9000)));

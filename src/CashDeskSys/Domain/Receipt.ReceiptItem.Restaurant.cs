@@ -94,6 +94,12 @@ namespace QuaneRen.MP2003.CashDesk.CashDeskSys.Domain
 				copy.TarifficationStatus = TarifficationStatus;
 				copy.TarifficationStart = TarifficationStart;
 				copy.TarifficationTime = TarifficationTime;
+				copy.ManualDiscount = ManualDiscount;
+				copy.OnlineParameters = OnlineParameters;
+				copy.Si = Si;
+				copy.Ukz = Ukz;
+				copy.SerialNumber = SerialNumber;
+				copy.PartyNumber = PartyNumber;
 				return copy;
 			}
 		}
